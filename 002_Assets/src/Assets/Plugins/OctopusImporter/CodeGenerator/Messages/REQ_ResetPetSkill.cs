@@ -1,0 +1,90 @@
+namespace RENVIVIA
+{
+    /**
+	 * 请求重置宠物技能
+	 */
+    public sealed class REQ_ResetPetSkill : IMessage
+    {
+        public const int nMsgID = 10826;
+        private bool bSubMessageFlag;
+        public long nUserNo;
+        public short pet_id;
+        public short skill_id;
+
+        public REQ_ResetPetSkill()
+        {
+            bSubMessageFlag = false;
+        }
+
+        #region IMessage 成员
+
+        public override int GetID()
+        {
+            return nMsgID;
+        }
+
+        public override int GetLength()
+        {
+            int length = 0;
+            if (!bSubMessageFlag)
+            {
+                length += RENVIVIA.Translator.Serializer.GetIntLength(nMsgID);
+            }
+
+            length += RENVIVIA.Translator.Serializer.GetLongLength(nUserNo);
+            length += RENVIVIA.Translator.Serializer.GetShortLength(pet_id);
+            length += RENVIVIA.Translator.Serializer.GetShortLength(skill_id);
+
+            return length;
+        }
+
+
+        public override void Save(System.IO.BinaryWriter stream)
+        {
+            if (!bSubMessageFlag)
+            {
+                stream.Write(System.Net.IPAddress.HostToNetworkOrder((int)nMsgID));
+            }
+
+            Translator.Serializer.SaveLong(stream, nUserNo);
+            Translator.Serializer.SaveShort(stream, pet_id);
+            Translator.Serializer.SaveShort(stream, skill_id);
+
+        }
+
+
+        public override void Load(System.IO.BinaryReader stream)
+        {
+            if (!bSubMessageFlag)
+            {
+                int sharpMsgID = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+                if (sharpMsgID != nMsgID)
+                {
+                    throw new RENVIVIAException("REQ_ResetPetSkill.Load() - Invalid message identifier");
+                }
+            }
+
+            nUserNo = Translator.Serializer.LoadLong(stream);
+            pet_id = Translator.Serializer.LoadShort(stream);
+            skill_id = Translator.Serializer.LoadShort(stream);
+
+        }
+
+        #endregion
+
+        #region Sub protocol compatible functions
+
+        public override void SetSubMessageFlag(bool bSubMessageFlag)
+        {
+            this.bSubMessageFlag = bSubMessageFlag;
+        }
+
+        public override bool GetSubMessageFlag()
+        {
+            return bSubMessageFlag;
+        }
+
+        #endregion
+
+    }
+}

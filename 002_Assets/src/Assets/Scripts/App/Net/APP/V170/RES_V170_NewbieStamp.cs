@@ -1,0 +1,151 @@
+/**
+ * ファイル名   : RES_V170_NewbieStamp.cs
+ * 作成日時     : 2016/09/29
+ * 説明         : 初ログイン時新規スタンプ情報取得APIのメッセージクラスを定義するファイル.
+ */
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using RENVIVIA;
+using RENVIVIA.Translator;
+
+
+// <summary>
+// 初ログイン時新規スタンプ情報取得APIのメッセージveNo 1.7.0.
+// </summary>
+public sealed class RES_V170_NewbieStamp : IMessage
+{
+
+    //  <summary>メッセージ識別子.</summary>
+    public const int nMsgID = 31022154;
+
+
+    //  <summary>初期化.</summary>
+    public RES_V170_NewbieStamp()
+    {
+        this.bSubMessageFlag = false;
+    }
+
+    //  <summary>メッセージ識別IDの取得.</summary>
+    //  <returns>メッセージ識別子.</returns>
+    public override int GetID()
+    {
+        return RES_V170_NewbieStamp.nMsgID;
+    }
+
+    //  <summary>要求メッセージの文字列長の取得.</summary>
+    //  <returns>文字列長.</returns>
+    public override int GetLength()
+    {
+        int nLength = 0;
+
+        if (!this.bSubMessageFlag)
+        {
+            nLength += Serializer.GetIntLength(RES_V170_NewbieStamp.nMsgID);
+        }
+
+        nLength += Serializer.GetBooleanLength(this.hasShow);
+        nLength += Serializer.GetBooleanLength(this.firstLogin);
+        nLength += 4; // RENVIVIANewbieStampReward rewards length
+
+        foreach (RENVIVIANewbieStampReward reward in this.rewards)
+        {
+            nLength += Serializer.GetMessageLength(reward);
+        }
+
+        nLength += Serializer.GetIntLength(this.day);
+
+        return nLength;
+    }
+
+    /**
+     * @brief       DQM Management Server APIに変換データを送信.
+     *
+     *              DQM Management Server APIに変換データを送信する
+     * @param[in]   BinaryWriter writer
+     * @return      void
+     */
+    public override void Save(BinaryWriter stream)
+    {
+        if (!this.bSubMessageFlag)
+        {
+            stream.Write(System.Net.IPAddress.HostToNetworkOrder(RES_V170_NewbieStamp.nMsgID));
+        }
+
+        Serializer.SaveBoolean(stream, this.hasShow);
+        Serializer.SaveBoolean(stream, this.firstLogin);
+
+        stream.Write(System.Net.IPAddress.HostToNetworkOrder(rewards.Count));
+        foreach (RENVIVIANewbieStampReward reward in this.rewards)
+        {
+            Serializer.SaveMessage(stream, reward);
+        }
+
+        Serializer.SaveInt(stream, this.day);
+    }
+
+    /**
+     * @brief       XDRバイナリからメッセージオブジェクトに変換.
+     *
+     *              XDRバイナリからメッセージオブジェクトに変換する
+     * @param[in]   BinaryReader reader
+     * @return      void
+     */
+    public override void Load(BinaryReader stream)
+    {
+        if (!this.bSubMessageFlag)
+        {
+            int nMsgID = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+            if (nMsgID != RES_V170_NewbieStamp.nMsgID)
+            {
+                throw new RENVIVIAException("RES_V170_NewbieStamp.Load() - Invalid message identifier");
+            }
+        }
+
+        this.hasShow = Serializer.LoadBoolean(stream);
+        this.firstLogin = Serializer.LoadBoolean(stream);
+
+        this.rewards.Clear();
+        int nRewardNum = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+        for (int i = 0; i < nRewardNum; i++)
+        {
+            RENVIVIANewbieStampReward reward = new RENVIVIANewbieStampReward();
+            Serializer.LoadMessage(stream, reward);
+            this.rewards.Add(reward);
+        }
+
+        this.day = Serializer.LoadInt(stream);
+    }
+
+    /**
+     * @brief       XDRサブメッセージフラグの設定.
+     *
+     *              XDRサブメッセージのフラグを設定する。
+     * @param[in]   bool bSubMessageFlag
+     * @return      void
+     */
+    public override void SetSubMessageFlag(bool bSubMessageFlag)
+    {
+        this.bSubMessageFlag = bSubMessageFlag;
+    }
+
+    /**
+     * @brief       XDRサブメッセージフラグの取得.
+     *
+     *              XDRサブメッセージのフラグを取得する。
+     * @param[in]   なし
+     * @return      bool サブメッセージフラグ
+     */
+    public override bool GetSubMessageFlag()
+    {
+        return this.bSubMessageFlag;
+    }
+
+
+    private bool bSubMessageFlag;
+    public bool hasShow;
+    public bool firstLogin;
+    public List<RENVIVIANewbieStampReward> rewards = new List<RENVIVIANewbieStampReward>();
+    public int day;
+}

@@ -1,0 +1,87 @@
+using System.IO;
+using RENVIVIA.Translator;
+/// <summary>
+/// 分享终极转盘活动
+/// </summary>
+public sealed class REQ_ShareTurnTableActivity : RENVIVIA.IMessage
+{
+    //消息ID
+    public const int nMsgID = 10610;
+    private bool bSubMessageFlag;
+
+    /// <summary>
+    /// 用户Id
+    /// </summary>
+    public long nUserNo;
+
+    /// <summary>
+    /// 转盘Id
+    /// </summary>
+    public int turnTableId;
+
+    /// <summary>
+    /// 周期，每日转盘，则根据日期来计数；每月转盘，则根据月份来计数；
+    /// </summary>
+    public int period;
+
+
+
+    public REQ_ShareTurnTableActivity()
+    {
+        bSubMessageFlag = false;
+    }
+
+    public override int GetID()
+    {
+        return nMsgID;
+    }
+
+    public override int GetLength()
+    {
+        int nLength = 0;
+        if (false == bSubMessageFlag)
+        {
+            nLength += Serializer.GetIntLength(nMsgID);
+        }
+        nLength += Serializer.GetLongLength(nUserNo);
+        nLength += Serializer.GetIntLength(turnTableId);
+        nLength += Serializer.GetIntLength(period);
+        return nLength;
+    }
+
+    public override void Load(BinaryReader stream)
+    {
+        if (false == bSubMessageFlag)
+        {
+            int messageID = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+            if (messageID != nMsgID)
+            {
+                throw new RENVIVIA.RENVIVIAException("REQ_ShareTurnTableActivity.Load() - Invalid message identifier");
+            }
+        }
+        nUserNo = Serializer.LoadLong(stream);
+        turnTableId = Serializer.LoadInt(stream);
+        period = Serializer.LoadInt(stream);
+    }
+
+    public override void Save(BinaryWriter stream)
+    {
+        if (false == bSubMessageFlag)
+        {
+            Serializer.SaveInt(stream, nMsgID);
+        }
+        Serializer.SaveLong(stream, nUserNo);
+        Serializer.SaveInt(stream, turnTableId);
+        Serializer.SaveInt(stream, period);
+    }
+
+    public override bool GetSubMessageFlag()
+    {
+        return bSubMessageFlag;
+    }
+
+    public override void SetSubMessageFlag(bool bSubMessageFlag)
+    {
+        this.bSubMessageFlag = bSubMessageFlag;
+    }
+}

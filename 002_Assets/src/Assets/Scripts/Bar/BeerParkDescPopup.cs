@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class BeerParkDescPopup : LPCommonPopup
+{
+    public UILabel label;
+
+    private void Start(){
+        label.text = Localization.Get("lb_beerpark_desc");
+    }
+}

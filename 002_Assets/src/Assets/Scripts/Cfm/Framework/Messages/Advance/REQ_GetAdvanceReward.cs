@@ -1,0 +1,79 @@
+using System.IO;
+using System.Net;
+using RENVIVIA;
+using RENVIVIA.Translator;
+
+public sealed class REQ_GetAdvanceReward : IMessage
+{
+    public const int nMsgID = 10380;
+
+    private bool bSubMessageFlag;
+    public long userNo;
+    public short levelID;
+
+    public REQ_GetAdvanceReward()
+    {
+        this.bSubMessageFlag = false;
+    }
+
+    public override int GetID()
+    {
+        return nMsgID;
+    }
+
+    public override int GetLength()
+    {
+        int nTotalSize = 0;
+
+        if (!this.bSubMessageFlag)
+        {
+            nTotalSize += Serializer.GetIntLength(nMsgID);
+        }
+
+        nTotalSize += Serializer.GetLongLength(this.userNo);
+
+        nTotalSize += Serializer.GetShortLength(this.levelID);
+
+        return nTotalSize;
+    }
+
+    public override void Save(BinaryWriter stream)
+    {
+        if (!this.bSubMessageFlag)
+        {
+            stream.Write(IPAddress.HostToNetworkOrder(nMsgID));
+        }
+
+        Serializer.SaveLong(stream, this.userNo);
+
+        Serializer.SaveShort(stream, this.levelID);
+
+    }
+
+    public override void Load(BinaryReader stream)
+    {
+        if (!this.bSubMessageFlag)
+        {
+            int messageID = IPAddress.NetworkToHostOrder(stream.ReadInt32());
+            if (messageID != nMsgID)
+            {
+                throw new RENVIVIAException("REQ_GetAdvanceReward.Load() - Invalid message identifier");
+            }
+        }
+
+        this.userNo = Serializer.LoadLong(stream);
+
+        this.levelID = Serializer.LoadShort(stream);
+
+    }
+
+    public override void SetSubMessageFlag(bool bSubMessageFlag)
+    {
+        this.bSubMessageFlag = bSubMessageFlag;
+    }
+
+    public override bool GetSubMessageFlag()
+    {
+        return bSubMessageFlag;
+    }
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using System.Net;
+using System.IO;
+using RENVIVIA.Translator;
+
+public sealed class REQ_DailyLevelRewardReceive : RENVIVIA.IMessage
+{
+	public const int nMsgID = 10930;
+	bool bSubMessageFlag;
+	public REQ_DailyLevelRewardReceive()
+	{
+		bSubMessageFlag = false;
+	}
+
+	public override int GetID()
+	{
+		return nMsgID;
+	}
+
+	public override int GetLength()
+	{
+		int nLen = 0;
+		if (!bSubMessageFlag)
+		{
+			nLen += Serializer.GetIntLength(nMsgID);
+		}
+
+		return nLen;
+	}
+
+	public override void Save(BinaryWriter stream)
+	{
+		if (!bSubMessageFlag)
+		{
+			stream.Write(IPAddress.HostToNetworkOrder(nMsgID));
+		}
+
+	}
+
+	public override void Load(BinaryReader stream)
+	{
+		if (!bSubMessageFlag)
+		{
+			int nID = IPAddress.NetworkToHostOrder(stream.ReadInt32());
+			if (nID != nMsgID)
+			{
+				throw new RENVIVIA.RENVIVIAException("REQ_DailyLevelRewardReceive.Load() - Invalid message identifier");
+			}
+		}
+	}
+
+	public override void SetSubMessageFlag(bool bSubMessageFlag)
+	{
+		this.bSubMessageFlag = bSubMessageFlag;
+	}
+
+	public override bool GetSubMessageFlag()
+	{
+		return bSubMessageFlag;
+	}
+}

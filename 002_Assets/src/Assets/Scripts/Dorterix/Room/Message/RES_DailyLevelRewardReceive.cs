@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Net;
+using System.IO;
+using RENVIVIA.Translator;
+
+public sealed class RES_DailyLevelRewardReceive : RENVIVIA.IMessage
+{
+	public const int nMsgID = 10931;
+	bool bSubMessageFlag;
+	public int nErrCode;
+	public RES_DailyLevelRewardReceive()
+	{
+		bSubMessageFlag = false;
+	}
+
+	public override int GetID()
+	{
+		return nMsgID;
+	}
+
+	public override int GetLength()
+	{
+		int nLen = 0;
+		if (!bSubMessageFlag)
+		{
+			nLen += Serializer.GetIntLength(nMsgID);
+		}
+
+		nLen += Serializer.GetIntLength(nErrCode);
+		return nLen;
+	}
+
+	public override void Save(BinaryWriter stream)
+	{
+		if (!bSubMessageFlag)
+		{
+			stream.Write(IPAddress.HostToNetworkOrder(nMsgID));
+		}
+
+		Serializer.SaveInt(stream, nErrCode);
+	}
+
+	public override void Load(BinaryReader stream)
+	{
+		if (!bSubMessageFlag)
+		{
+			int nID = IPAddress.NetworkToHostOrder(stream.ReadInt32());
+			if (nID != nMsgID)
+			{
+				throw new RENVIVIA.RENVIVIAException("RES_DailyLevelRewardReceive.Load() - Invalid message identifier");
+			}
+		}
+		nErrCode = Serializer.LoadInt(stream);
+	}
+
+	public override void SetSubMessageFlag(bool bSubMessageFlag)
+	{
+		this.bSubMessageFlag = bSubMessageFlag;
+	}
+
+	public override bool GetSubMessageFlag()
+	{
+		return bSubMessageFlag;
+	}
+}

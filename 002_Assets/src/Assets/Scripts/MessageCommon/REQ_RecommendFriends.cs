@@ -1,0 +1,53 @@
+using System.IO;
+using RENVIVIA;
+using RENVIVIA.Translator;
+public sealed class REQ_RecommendFriends : IMessage
+{
+	private bool bSubMessageFlag;
+	public const int nMsgID = 10120;	
+	public long userNo;
+	public REQ_RecommendFriends()
+	{
+		bSubMessageFlag = false;
+	}
+	public override int GetID()
+	{
+		return nMsgID;
+	}
+	public override int GetLength()
+	{
+		int length = 0;
+		if (!bSubMessageFlag) {
+			length += Serializer.GetIntLength( nMsgID );
+		}
+		length += Serializer.GetLongLength( userNo );
+
+		return length;
+	}
+	public override void Save(BinaryWriter stream)
+	{
+		if (!bSubMessageFlag) {
+			stream.Write(System.Net.IPAddress.HostToNetworkOrder( nMsgID ));
+		}
+		Serializer.SaveLong( stream, userNo );
+	}
+	
+	public override void Load(BinaryReader stream)
+	{
+		if (!bSubMessageFlag) {
+			int nMsgID = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+			if (nMsgID != REQ_RecommendFriends.nMsgID) {
+				throw new RENVIVIAException("REQ_RecommendFriends.Load() - Invalid message identifier");
+			}
+		}
+		userNo = Serializer.LoadLong(stream);
+	}
+    public override void SetSubMessageFlag(bool bSubMessageFlag)
+    {
+        this.bSubMessageFlag = bSubMessageFlag;
+    }
+    public override bool GetSubMessageFlag()
+    {
+        return bSubMessageFlag; 
+    }
+}

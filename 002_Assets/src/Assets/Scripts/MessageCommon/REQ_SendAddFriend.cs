@@ -1,0 +1,57 @@
+using System.IO;
+using RENVIVIA;
+using RENVIVIA.Translator;
+public sealed class REQ_SendAddFriend : IMessage
+{
+	private bool bSubMessageFlag;
+	public const int nMsgID = 10100;	
+	public long userNo;
+	public long friendNo;
+	public REQ_SendAddFriend()
+	{
+		bSubMessageFlag = false;
+	}
+	public override int GetID()
+	{
+		return nMsgID;
+	}
+	public override int GetLength()
+	{
+		int length = 0;
+		if (!bSubMessageFlag) {
+			length += Serializer.GetIntLength( nMsgID );
+		}
+		length += Serializer.GetLongLength( userNo );
+		length += Serializer.GetLongLength( friendNo );
+
+		return length;
+	}
+	public override void Save(BinaryWriter stream)
+	{
+		if (!bSubMessageFlag) {
+			stream.Write(System.Net.IPAddress.HostToNetworkOrder( nMsgID ));
+		}
+		Serializer.SaveLong( stream, userNo );
+		Serializer.SaveLong( stream, friendNo );
+	}
+	
+	public override void Load(BinaryReader stream)
+	{
+		if (!bSubMessageFlag) {
+			int nMsgID = System.Net.IPAddress.NetworkToHostOrder(stream.ReadInt32());
+			if (nMsgID != REQ_SendAddFriend.nMsgID) {
+				throw new RENVIVIAException("REQ_SendAddFriend.Load() - Invalid message identifier");
+			}
+		}
+		userNo = Serializer.LoadLong(stream);
+		friendNo = Serializer.LoadLong(stream);
+	}
+    public override void SetSubMessageFlag(bool bSubMessageFlag)
+    {
+        this.bSubMessageFlag = bSubMessageFlag;
+    }
+    public override bool GetSubMessageFlag()
+    {
+        return bSubMessageFlag; 
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ListItemBase : MonoBehaviour
+{
+	private void Awake()
+	{
+		this.Prev = (this.Next = null);
+	}
+
+	[HideInInspector]
+	public ListItemBase Prev;
+
+	[HideInInspector]
+	public ListItemBase Next;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class LPCenterOnChild : UICenterOnChild
+{
+	public override UIScrollView GetScrollView()
+	{
+		return base.gameObject.GetComponent<UIDraggablePanel2>();
+	}
+}

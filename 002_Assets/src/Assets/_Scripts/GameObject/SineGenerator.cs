@@ -1,0 +1,127 @@
+using System;
+using UnityEngine;
+public class SineGenerator : MonoBehaviour
+{
+	private Action<float, bool> _fast;
+	private Action<float, bool> _normal;
+	private Action<float, bool> _slow;
+	private const float SINE_PERIOD = 1f;
+	private const float SINE_SPEED = (float)(2.0 * 3.1415927410125732);
+	private const float SINE_OFFSET = 4.712391f;
+	private float _elapsedTime;
+	private float _fastValue = -1f;
+	private float _normalValue = -1f;
+	private float _slowValue = -1f;
+
+	public static SineGenerator instance
+	{
+		get;
+		private set;
+	}
+
+	private void Awake()
+	{
+		instance = this;
+	}
+
+	private void Start()
+	{
+		UpdateEnable();
+	}
+
+	private void OnDestroy()
+	{
+		instance = null;
+		_fast = null;
+		_normal = null;
+		_slow = null;
+	}
+
+	private void Update()
+	{
+		_elapsedTime += Time.deltaTime;
+		if (_elapsedTime >= 1f)
+		{
+			_elapsedTime -= 1f;
+		}
+		float num = SINE_SPEED * _elapsedTime;
+		float num2 = 0f;
+		bool flag = false;
+		num2 = Mathf.Sin(3f * num + SINE_OFFSET);
+		flag = (num2 > _fastValue);
+		_fastValue = num2;
+		if (_fast != null)
+		{
+			_fast(_fastValue, flag);
+		}
+		num2 = Mathf.Sin(2f * num + SINE_OFFSET);
+		flag = (num2 > _normalValue);
+		_normalValue = num2;
+		if (_normal != null)
+		{
+			_normal(_normalValue, flag);
+		}
+		num2 = Mathf.Sin(num + SINE_OFFSET);
+		flag = (num2 > _slowValue);
+		_slowValue = num2;
+		if (_slow != null)
+		{
+			_slow(_slowValue, flag);
+		}
+	}
+
+	private void UpdateEnable()
+	{
+		if (_fast != null || _normal != null || _slow != null)
+		{
+			if (!base.enabled)
+			{
+				base.enabled = true;
+			}
+		}
+		else if (base.enabled)
+		{
+			base.enabled = false;
+			_elapsedTime = 0f;
+			_fastValue = -1f;
+			_normalValue = -1f;
+			_slowValue = -1f;
+		}
+	}
+
+	public void AddFast(Action<float, bool> fast)
+	{
+		_fast += fast;
+		UpdateEnable();
+	}
+
+	public void RemoveFast(Action<float, bool> fast)
+	{
+		_fast -= fast;
+		UpdateEnable();
+	}
+
+	public void AddNormal(Action<float, bool> normal)
+	{
+		_normal += normal;
+		UpdateEnable();
+	}
+
+	public void RemoveNormal(Action<float, bool> normal)
+	{
+		_normal -= normal;
+		UpdateEnable();
+	}
+
+	public void AddSlow(Action<float, bool> slow)
+	{
+		_slow += slow;
+		UpdateEnable();
+	}
+
+	public void RemoveSlow(Action<float, bool> slow)
+	{
+		_slow -= slow;
+		UpdateEnable();
+	}
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BombTrigger : MonoBehaviour
+{
+	[SerializeField]
+	private PackedSprite[] _oddStars;
+
+	[SerializeField]
+	private PackedSprite[] _evenStars;
+
+	[SerializeField]
+	private PackedSprite _touch;
+
+	[SerializeField]
+	private PackedSprite _trigger;
+
+	[SerializeField]
+	private GameObject _box;
+
+	[SerializeField]
+	private global::UnityEngine.Animation _animEffect;
+
+	[SerializeField]
+	private EZUIButton _triggerButton;
+
+	private bool _isPushed;
+
+	public void OnDestroy()
+	{
+		_oddStars = null;
+		_evenStars = null;
+		_touch = null;
+		_trigger = null;
+		_box = null;
+		_animEffect = null;
+		_triggerButton = null;
+	}
+
+	public void ShowBombTrigger(Action next)
+	{
+		_isPushed = false;
+		_triggerButton.controlIsEnabled = true;
+		StartCoroutine(_AnimTrigger(next));
+		StartCoroutine(_AnimBlinkStar());
+	}
+
+	public void HideBombTrigger()
+	{
+		if (Speaker.instance.isPlaying(SoundTags.IG_FX_BOMBTRIGGER_A))
+		{
+			Speaker.instance.StopLoop(SoundTags.IG_FX_BOMBTRIGGER_A);
+		}
+		_triggerButton.controlIsEnabled = false;
+		StopAllCoroutines();
+	}
+
+	public void OnButtonPushTrigger()
+	{
+		_isPushed = true;
+	}
+
+	private IEnumerator _AnimTrigger(Action next)
+	{
+		_trigger.PlayAnim(0);
+		Speaker.instance.PlayLoop(SoundTags.IG_FX_BOMBTRIGGER_A);
+		while (!_isPushed)
+		{
+			yield return null;
+		}
+		Speaker.instance.StopLoop(SoundTags.IG_FX_BOMBTRIGGER_A);
+		Speaker.instance.Play(SoundTags.IG_FX_BOMBTRIGGER_B);
+		_trigger.StopAnim();
+		_trigger.SetFrame(1, 0);
+		yield return new WaitForSeconds(0.2f);
+		_trigger.SetFrame(1, 1);
+		Shake.Do(_box, new Vector3(10f, 0f, 0f), 7f, 0.5f, 0f, null, null);
+		yield return new WaitForSeconds(0.5f);
+		_animEffect.gameObject.SetActive(true);
+		_animEffect.Play();
+		_trigger.SetFrame(1, 0);
+		yield return new WaitForSeconds(0.2f);
+		if (next != null)
+		{
+			next();
+		}
+	}
+
+	private IEnumerator _AnimBlinkStar()
+	{
+		_animEffect.gameObject.SetActive(false);
+		PackedSprite[] oddStars = _oddStars;
+		foreach (PackedSprite obj in oddStars)
+		{
+			obj.color.a = 0f;
+		}
+		PackedSprite[] evenStars = _evenStars;
+		foreach (PackedSprite obj2 in evenStars)
+		{
+			obj2.color.a = 0f;
+		}
+		float alphaTime = 0f;
+		float oddAlpha = 0f;
+		float evenAlpha = 0f;
+		while (true)
+		{
+			yield return null;
+			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
+			evenAlpha = 1f - oddAlpha;
+			PackedSprite[] oddStars2 = _oddStars;
+			foreach (PackedSprite obj3 in oddStars2)
+			{
+				obj3.color.a = oddAlpha;
+			}
+			alphaTime += Time.deltaTime;
+			if (alphaTime > 0.25f || _isPushed)
+			{
+				break;
+			}
+		}
+		while (!_isPushed)
+		{
+			yield return null;
+			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
+			evenAlpha = 1f - oddAlpha;
+			PackedSprite[] oddStars3 = _oddStars;
+			foreach (PackedSprite obj4 in oddStars3)
+			{
+				obj4.color.a = oddAlpha;
+			}
+			PackedSprite[] evenStars2 = _evenStars;
+			foreach (PackedSprite obj5 in evenStars2)
+			{
+				obj5.color.a = evenAlpha;
+			}
+			alphaTime += Time.deltaTime;
+			if (alphaTime > 1f)
+			{
+				alphaTime -= 1f;
+			}
+		}
+		while (true)
+		{
+			yield return new WaitForSeconds(0.1f);
+			if (oddAlpha < 1f)
+			{
+				oddAlpha += 0.08f;
+				oddAlpha = Mathf.Min(oddAlpha, 1f);
+			}
+			if (evenAlpha < 1f)
+			{
+				evenAlpha += 0.08f;
+				evenAlpha = Mathf.Min(evenAlpha, 1f);
+			}
+			PackedSprite[] oddStars4 = _oddStars;
+			foreach (PackedSprite obj6 in oddStars4)
+			{
+				obj6.color.a = oddAlpha;
+			}
+			PackedSprite[] evenStars3 = _evenStars;
+			foreach (PackedSprite obj7 in evenStars3)
+			{
+				obj7.color.a = evenAlpha;
+			}
+			if (oddAlpha == 1f && evenAlpha == 1f)
+			{
+				break;
+			}
+		}
+	}
+}

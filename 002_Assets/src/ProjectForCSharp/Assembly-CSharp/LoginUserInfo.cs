@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class LoginUserInfo
+{
+	public string uid;
+
+	public string username;
+
+	public string pwd;
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+using MessagePack;
+
+public class JamesGiftPopup : LPCommonPopup
+{
+    public void OnOkay()
+    {
+        Speaker.instance.Play(SoundTags.LB_FX_COMMON_CLOSE);
+
+        if (NetworkController.isWaitingForResponse)
+            return;
+
+        OnClosePopupButtonClicked();
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FriendsOvertakingPopup : LPCommonPopup
+{
+	public FriendsOvertakingPopup ()
+	{
+	}
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class LPHorizontalLayoutGroup : MonoBehaviour
+{
+	public Vector2 cellSize;
+	public int space = 0;
+	public bool rightToLeft = false;
+	public Vector2 size = new Vector2 ();
+	public int count = 0;
+
+	void Start()
+	{
+		UpdateList ();
+	}
+
+	void OnEnable()
+	{
+		InvokeRepeating ("UpdateList", 0.0f, 0.1f);
+	}
+
+	void OnDisable()
+	{
+		CancelInvoke ("UpdateList");
+	}
+
+	void UpdateList()
+	{
+		int active_count = 0;
+		for (int i = 0; i < transform.childCount; i++) 
+		{
+			Transform child = transform.GetChild(i);
+			if(child.gameObject.activeSelf)
+			{
+				Vector3 local_pos = Vector3.zero;
+				local_pos.x = (active_count * cellSize.x) * (rightToLeft ? -1 : 1) + (rightToLeft ? -cellSize.x/2.0f : cellSize.x / 2.0f) + (space * active_count) * (rightToLeft ? -1 : 1);
+				if(child.localPosition != local_pos)
+				{
+					child.localPosition = local_pos;
+				}
+				++active_count;
+			}
+		}
+		size.x = (active_count * cellSize.x) + (space * (active_count - 1));
+		size.y = cellSize.y;
+		count = active_count;
+	}
+}
