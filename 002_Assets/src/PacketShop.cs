@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using RENVIVIA;
-using Translator = RENVIVIA.Translator;
 using Serializer = RENVIVIA.Translator.Serializer;
 
     public sealed class Reward : IMessage

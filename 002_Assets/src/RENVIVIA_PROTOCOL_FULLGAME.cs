@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using RENVIVIA;
 using RENVIVIA.Translator;
+using com.galrobex.utils;
 
 
 #pragma warning disable 0219

@@ -3,7 +3,6 @@ using System.Net;
 using System.IO;
 using System.Collections.Generic;
 using RENVIVIA;
-using RENVIVIA.Collections;
 using RENVIVIA.Translator;
 
 		

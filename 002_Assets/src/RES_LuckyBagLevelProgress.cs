@@ -1,7 +1,6 @@
 using System.Net;
 using System.IO;
 using RENVIVIA;
-using RENVIVIA.Collections;
 using RENVIVIA.Translator;
 
 		

@@ -3,18 +3,6 @@ using UnityEngine;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Sfs2X;
-using Sfs2X.Core;
-using Sfs2X.Entities;
-using Sfs2X.Entities.Data;
-using Sfs2X.Requests;
-using Sfs2X.Logging;
-using Sfs2X.Protocol.Serialization;
-using AS3;
-using HANA;
-using SimpleJSON;
-using HutongGames.PlayMaker;
-using DG.Tweening;
 using RENVIVIA;
 
 public sealed class RES_GetLevelScoreRankInfoListData : RENVIVIA.IMessage

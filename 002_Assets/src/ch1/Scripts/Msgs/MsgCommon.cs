@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net;
 using RENVIVIA;
-using Translator = RENVIVIA.Translator;
 
 public sealed class COMMON_PROMOTION_MASTER : IMessage
 {
