@@ -1,0 +1,236 @@
+// Stand-in for UnityEngine.Object (Unity engine): names, identity, the "destroyed is null" rule,
+// Instantiate (a copy of a GameObject hierarchy with its serialized fields) and Destroy.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId = 1;
+        readonly int instanceId = nextId++;
+        internal bool destroyed;
+        string objectName;
+
+        public virtual string name
+        {
+            get { return objectName ?? string.Empty; }
+            set { objectName = value; }
+        }
+
+        public HideFlags hideFlags { get; set; }
+
+        public int GetInstanceID() { return instanceId; }
+
+        public override int GetHashCode() { return instanceId; }
+
+        public override bool Equals(object other)
+        {
+            return other is Object o ? this == o : other == null && !Alive(this);
+        }
+
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+        internal static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+
+        public static implicit operator bool(Object o) { return Alive(o); }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = !Alive(a), bNull = !Alive(b);
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        // --- destroy
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (!Alive(obj)) return;
+            PlayerLoop.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
+        {
+            if (!Alive(obj)) return;
+            obj.DestroyNow();
+        }
+
+        public static void DestroyObject(Object obj) { Destroy(obj); }
+        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
+
+        internal virtual void DestroyNow() { destroyed = true; }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+        }
+
+        // --- find
+
+        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
+
+        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
+
+        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = new List<Object>();
+            foreach (GameObject root in GameObject.SceneRoots())
+            {
+                foreach (Transform t in root.transform.SelfAndDescendants())
+                {
+                    if (!t.gameObject.activeInHierarchy) continue;
+                    if (type.IsInstanceOfType(t.gameObject)) found.Add(t.gameObject);
+                    foreach (Component c in t.gameObject.components)
+                    {
+                        if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) found.Add(c);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
+
+        // --- instantiate
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
+
+        public static Object Instantiate(Object original) { return Instantiate(original, null, false); }
+
+        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false); }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Instantiate(original, position, rotation, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            Object copy = Instantiate(original, parent, false);
+            Transform t = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
+            if (t != null)
+            {
+                t.position = position;
+                t.rotation = rotation;
+            }
+            return copy;
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        {
+            if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            GameObject sourceGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (sourceGo == null)
+            {
+                Object clone = (Object)Activator.CreateInstance(original.GetType(), true);
+                CopySerializedFields(original, clone, null);
+                clone.name = original.name + "(Clone)";
+                return clone;
+            }
+            var map = new Dictionary<Object, Object>();
+            GameObject copy = CloneTree(sourceGo, map);
+            copy.name = sourceGo.name + "(Clone)";
+            foreach (var pair in map)
+            {
+                if (pair.Key is Component) CopySerializedFields(pair.Key, pair.Value, map);
+            }
+            copy.transform.SetParent(parent, worldPositionStays);
+            if (parent == null) GameObject.AddRoot(copy);
+            copy.StartLife();
+            return original is Component ? map[original] : copy;
+        }
+
+        static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
+        {
+            var copy = new GameObject(source.name, true);
+            copy.placeholder = source.placeholder;
+            copy.selfActive = source.selfActive;
+            copy.layer = source.layer;
+            copy.tag = source.tag;
+            map[source] = copy;
+            Transform st = source.transform, ct = copy.transform;
+            ct.localPosition = st.localPosition;
+            ct.localRotation = st.localRotation;
+            ct.localScale = st.localScale;
+            map[st] = ct;
+            foreach (Component c in source.components)
+            {
+                if (c is Transform) continue;
+                Component cc = copy.AttachUnstarted(c.GetType());
+                if (c is Behaviour b) ((Behaviour)cc).enabledFlag = b.enabledFlag;
+                map[c] = cc;
+            }
+            foreach (Transform child in st.children)
+            {
+                GameObject childCopy = CloneTree(child.gameObject, map);
+                childCopy.transform.AttachTo(ct);
+            }
+            return copy;
+        }
+
+        internal static IEnumerable<FieldInfo> SerializedFields(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) continue;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
+                }
+            }
+        }
+
+        static void CopySerializedFields(Object from, Object to, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in SerializedFields(from.GetType()))
+            {
+                object value = f.GetValue(from);
+                f.SetValue(to, Remap(value, f.FieldType, map));
+            }
+        }
+
+        static object Remap(object value, Type type, Dictionary<Object, Object> map)
+        {
+            if (value == null || map == null) return value;
+            if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : value;
+            if (value is Array array && array.GetType().GetElementType() is Type et && typeof(Object).IsAssignableFrom(et))
+            {
+                Array copy = Array.CreateInstance(et, array.Length);
+                for (int i = 0; i < array.Length; i++) copy.SetValue(Remap(array.GetValue(i), et, map), i);
+                return copy;
+            }
+            if (value is System.Collections.IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+            {
+                var copy = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list) copy.Add(Remap(item, null, map));
+                return copy;
+            }
+            return value;
+        }
+    }
+
+    [Flags]
+    public enum HideFlags
+    {
+        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
+        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61,
+    }
+}

@@ -1,0 +1,108 @@
+// Part of the Unity stand-in: blank placeholders for the scene and prefab content that the
+// project does not hold. A component made as part of a scene or a prefab gets, for each null
+// field that Unity would serialize, what Unity would load there: a placeholder object named
+// after the field, an empty array or list, an empty string, a new serializable object.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        const int MaxDepth = 4;
+        static int depth;
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+        /// <summary>A placeholder child of that name under a placeholder.</summary>
+        internal static GameObject Child(Transform parent, string name)
+        {
+            var go = new GameObject(name, true) { placeholder = true };
+            go.transform.AttachTo(parent);
+            go.layer = parent.gameObject.layer;
+            if (go.activeInHierarchy) go.StartLife();
+            return go;
+        }
+
+        /// <summary>The placeholder prefab for a Resources path: an object outside the scenes.</summary>
+        internal static GameObject Prefab(string path)
+        {
+            if (prefabs.TryGetValue(path, out GameObject prefab) && Object.Alive(prefab)) return prefab;
+            string name = path.Substring(path.LastIndexOf('/') + 1);
+            prefab = new GameObject(name, true) { placeholder = true };
+            prefabs[path] = prefab;
+            return prefab;
+        }
+
+        /// <summary>A blank asset (texture, sprite, clip, material, font ...) of that type.</summary>
+        internal static Object Asset(Type type, string name)
+        {
+            if (type.IsAbstract || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        internal static void Fill(Component c)
+        {
+            if (depth >= MaxDepth) return;
+            depth++;
+            try
+            {
+                foreach (FieldInfo f in Object.SerializedFields(c.GetType()))
+                {
+                    object value = f.GetValue(c);
+                    if (value is Object o ? Object.Alive(o) : value != null) continue;
+                    object made = Make(f.FieldType, f.Name, c.transform);
+                    if (made != null) f.SetValue(c, made);
+                }
+            }
+            finally
+            {
+                depth--;
+            }
+        }
+
+        static object Make(Type type, string name, Transform owner)
+        {
+            if (type == typeof(string)) return string.Empty;
+            if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (type == typeof(GameObject)) return Child(owner, name);
+            if (type == typeof(Transform)) return Child(owner, name).transform;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                if (type.IsAbstract || depth >= MaxDepth) return null;
+                if (type.Assembly != typeof(Object).Assembly)
+                {
+                    Component existing = Existing(type);
+                    if (existing != null) return existing;
+                }
+                return Child(owner, name).AddComponent(type);
+            }
+            if (typeof(Object).IsAssignableFrom(type)) return Asset(type, name);
+            if (type.IsClass && !type.IsAbstract && type.IsSerializable && !typeof(Delegate).IsAssignableFrom(type)
+                && type.GetConstructor(Type.EmptyTypes) != null && type.Namespace != "System")
+            {
+                return Activator.CreateInstance(type);
+            }
+            return null;
+        }
+
+        /// <summary>A component of exactly that type already in the loaded scenes (the scene's own object).</summary>
+        static Component Existing(Type type)
+        {
+            foreach (GameObject root in GameObject.SceneRoots())
+            {
+                foreach (Transform t in root.transform.SelfAndDescendants())
+                {
+                    Component c = t.gameObject.components.FirstOrDefault(x => x.GetType() == type && !x.destroyed);
+                    if (c != null) return c;
+                }
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,206 @@
+// Stand-in for UnityEngine.Resources, TextAsset and AssetBundle (Unity engine). A TextAsset is read
+// from a real file of the project's Resources folders when there is one; a prefab is a placeholder
+// named after its path; art is blank. An asset bundle file's bytes stand for its main asset.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+
+        public TextAsset() : this(string.Empty) {}
+
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? string.Empty); }
+
+        internal TextAsset(byte[] bytes, string name)
+        {
+            data = bytes;
+            this.name = name;
+        }
+
+        public string text
+        {
+            get
+            {
+                int skip = data.Length >= 3 && data[0] == 0xEF && data[1] == 0xBB && data[2] == 0xBF ? 3 : 0;
+                return Encoding.UTF8.GetString(data, skip, data.Length - skip);
+            }
+        }
+
+        public byte[] bytes { get { return data; } }
+
+        public override string ToString() { return text; }
+    }
+
+    public static class Resources
+    {
+        /// <summary>The project's Resources folders, searched in order (the host adds them).</summary>
+        public static readonly List<string> folders = new List<string>();
+
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        /// <summary>The file of a Resources path, whatever its extension, or null.</summary>
+        internal static string FindFile(string path)
+        {
+            foreach (string folder in folders)
+            {
+                string full = Path.Combine(folder, path);
+                string dir = Path.GetDirectoryName(full);
+                if (!Directory.Exists(dir)) continue;
+                string name = Path.GetFileName(full);
+                string file = Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileName(f) == name || (Path.GetFileNameWithoutExtension(f) == name && !f.EndsWith(".meta")));
+                if (file != null) return file;
+            }
+            return null;
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (string.IsNullOrEmpty(path)) return null;
+            string file = FindFile(path);
+            if (systemTypeInstance == typeof(TextAsset) || (systemTypeInstance == typeof(Object) && file != null && !typeof(GameObject).IsAssignableFrom(systemTypeInstance)))
+            {
+                return file == null ? null : new TextAsset(File.ReadAllBytes(file), Path.GetFileNameWithoutExtension(file));
+            }
+            if (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)) return Placeholders.Prefab(path);
+            if (typeof(Component).IsAssignableFrom(systemTypeInstance)) return Placeholders.Prefab(path).GetComponent(systemTypeInstance);
+            string key = systemTypeInstance.FullName + ":" + path;
+            if (!assets.TryGetValue(key, out Object asset) || !asset)
+            {
+                asset = Placeholders.Asset(systemTypeInstance, path.Substring(path.LastIndexOf('/') + 1));
+                assets[key] = asset;
+            }
+            return asset;
+        }
+
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
+
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            var found = new List<Object>();
+            foreach (string folder in folders)
+            {
+                string dir = Path.Combine(folder, path);
+                if (!Directory.Exists(dir)) continue;
+                foreach (string f in Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f))
+                {
+                    if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
+                        found.Add(new TextAsset(File.ReadAllBytes(f), Path.GetFileNameWithoutExtension(f)));
+                }
+            }
+            return found.ToArray();
+        }
+
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+
+        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+
+        public static void UnloadAsset(Object assetToUnload) {}
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public class AssetBundle : Object
+    {
+        static readonly List<AssetBundle> open = new List<AssetBundle>();
+        byte[] data;
+        string file;
+
+        /// <summary>A bundle file: its bytes stand for its main asset, a TextAsset named after the file.</summary>
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (!File.Exists(path)) return null;
+            var bundle = new AssetBundle { data = File.ReadAllBytes(path), file = path, name = Path.GetFileNameWithoutExtension(path) };
+            open.Add(bundle);
+            return bundle;
+        }
+
+        public static AssetBundle LoadFromMemory(byte[] binary)
+        {
+            var bundle = new AssetBundle { data = binary, name = "memory" };
+            open.Add(bundle);
+            return bundle;
+        }
+
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
+
+        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) }; }
+
+        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
+
+        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return LoadFromMemory(binary); }
+
+        public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
+
+        public Object mainAsset { get { return new TextAsset(data, name); } }
+
+        public bool isStreamedSceneAssetBundle { get { return false; } }
+
+        public bool Contains(string name) { return true; }
+
+        public string[] GetAllAssetNames() { return new[] { name }; }
+
+        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
+
+        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
+
+        public Object LoadAsset(string name, Type type)
+        {
+            if (type == typeof(TextAsset) || type == typeof(Object)) return new TextAsset(data, name);
+            if (type == typeof(GameObject)) return Placeholders.Prefab(this.name + "/" + name);
+            return Placeholders.Asset(type, name);
+        }
+
+        public Object Load(string name) { return LoadAsset(name); }
+
+        public Object Load(string name, Type type) { return LoadAsset(name, type); }
+
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { asset = LoadAsset(name, type) }; }
+
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
+
+        public AssetBundleRequest LoadAsync(string name, Type type) { return LoadAssetAsync(name, type); }
+
+        public Object[] LoadAllAssets() { return new Object[] { mainAsset }; }
+
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            open.Remove(this);
+            destroyed = true;
+        }
+
+        public static void UnloadAllAssetBundles(bool unloadAllObjects)
+        {
+            foreach (AssetBundle b in open.ToList()) b.Unload(unloadAllObjects);
+        }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation
+    {
+        public AssetBundle assetBundle { get; internal set; }
+    }
+
+    public class AssetBundleRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+        public Object[] allAssets { get { return new[] { asset }; } }
+    }
+}

@@ -1,0 +1,145 @@
+// Stand-in for UnityEngine.SceneManagement (Unity engine). The scenes' content is not in the
+// project: the host registers each scene's root scripts, and loading a scene makes one root object
+// per script (a placeholder, see Placeholders). A single-mode load first destroys what is not
+// DontDestroyOnLoad. Loads happen at the start of the next frame, as in Unity.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public struct Scene
+    {
+        readonly string sceneName;
+
+        internal Scene(string name) { sceneName = name; }
+
+        public string name { get { return sceneName; } }
+        public int buildIndex { get { return SceneManager.BuildIndex(sceneName); } }
+        public bool isLoaded { get { return SceneManager.loaded.Contains(sceneName); } }
+        public string path { get { return "Assets/Scenes/" + sceneName + ".unity"; } }
+        public bool IsValid() { return sceneName != null; }
+        public int rootCount { get { return GetRootGameObjects().Length; } }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            string n = sceneName;
+            return GameObject.SceneRoots().Where(r => r.sceneName == n).ToArray();
+        }
+    }
+
+    public static class SceneManager
+    {
+        static readonly List<KeyValuePair<string, Type[]>> registry = new List<KeyValuePair<string, Type[]>>();
+        internal static readonly List<string> loaded = new List<string>();
+        static string active;
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+
+        /// <summary>For the host: the root scripts of a scene, in build order.</summary>
+        public static void RegisterScene(string name, params Type[] rootScripts)
+        {
+            registry.RemoveAll(r => r.Key == name);
+            registry.Add(new KeyValuePair<string, Type[]>(name, rootScripts));
+        }
+
+        internal static int BuildIndex(string name) { return registry.FindIndex(r => r.Key == name); }
+
+        internal static void ResetLoaded()
+        {
+            loaded.Clear();
+            active = null;
+        }
+
+        public static int sceneCount { get { return loaded.Count; } }
+        public static int sceneCountInBuildSettings { get { return registry.Count; } }
+
+        public static Scene GetActiveScene() { return new Scene(active ?? string.Empty); }
+        public static bool SetActiveScene(Scene scene) { active = scene.name; return true; }
+        public static Scene GetSceneByName(string name) { return new Scene(name); }
+        public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
+        public static Scene GetSceneByBuildIndex(int index) { return new Scene(registry[index].Key); }
+
+        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
+        public static void LoadScene(int sceneBuildIndex) { LoadScene(registry[sceneBuildIndex].Key, LoadSceneMode.Single); }
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(registry[sceneBuildIndex].Key, mode); }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(registry[sceneBuildIndex].Key, mode); }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            int index = BuildIndex(sceneName);
+            if (index < 0)
+            {
+                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+                return null;
+            }
+            bool done = false;
+            var op = new AsyncOperation { doneWhen = () => done };
+            PlayerLoop.pendingLoads.Add(() =>
+            {
+                Load(sceneName, mode);
+                done = true;
+                op.Complete();
+            });
+            return op;
+        }
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName)
+        {
+            Unload(sceneName);
+            return new AsyncOperation();
+        }
+
+        public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
+
+        public static bool UnloadScene(string sceneName) { Unload(sceneName); return true; }
+
+        static void Unload(string sceneName)
+        {
+            foreach (GameObject root in GameObject.SceneRoots().Where(r => r.sceneName == sceneName && !r.dontDestroyOnLoad))
+            {
+                Object.DestroyImmediate(root);
+            }
+            loaded.Remove(sceneName);
+            sceneUnloaded?.Invoke(new Scene(sceneName));
+        }
+
+        static void Load(string sceneName, LoadSceneMode mode)
+        {
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (GameObject root in GameObject.SceneRoots().Where(r => !r.dontDestroyOnLoad))
+                {
+                    Object.DestroyImmediate(root);
+                }
+                foreach (string s in loaded.ToList()) sceneUnloaded?.Invoke(new Scene(s));
+                loaded.Clear();
+                active = sceneName;
+                Time.LevelLoaded();
+            }
+            if (active == null) active = sceneName;
+            loaded.Add(sceneName);
+            var made = new List<Component>();
+            foreach (Type script in registry[BuildIndex(sceneName)].Value)
+            {
+                var go = new GameObject(script.Name, true) { placeholder = true, sceneName = sceneName };
+                GameObject.AddRoot(go);
+                made.Add(go.AttachUnstarted(script));
+            }
+            foreach (Component c in made) Placeholders.Fill(c);
+            foreach (Component c in made) c.gameObject.StartLife();
+            foreach (GameObject root in GameObject.SceneRoots())
+            {
+                root.BroadcastMessage("OnLevelWasLoaded", BuildIndex(sceneName), SendMessageOptions.DontRequireReceiver);
+            }
+            sceneLoaded?.Invoke(new Scene(sceneName), mode);
+        }
+    }
+}
