@@ -3,7 +3,6 @@ using System.Threading;
 using System.Collections;
 using System.Collections.Generic;
 
-using Group.Pdk.Android;
 using System;
 using System.Security.Cryptography;
 

@@ -119,7 +119,7 @@ public partial class Stage : MonoBehaviour {
                             return;
                         }
 
-                        LPCommon.instance.itemType = rewardType;
+                        LPCommon.instance.itemType = (int)rewardType;
 
                         REQ_ShopItemsList req = new REQ_ShopItemsList();
                         req.userNo = LPCommon.instance.user._number;

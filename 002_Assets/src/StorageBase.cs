@@ -82,7 +82,7 @@ public class BaseSerializer
         for (int i = 0; i < count; ++i)
         {
             K key = loadKeyMethod(stream);
-            V value = RENVIVIA.BaseMessage.Load<V>(stream);
+            V value = BaseMessage.Load<V>(stream);
             dict.Add(key, value);
         }
         return dict;
@@ -116,7 +116,7 @@ public class BaseSerializer
         int count = RENVIVIA.Translator.Serializer.LoadInt(stream);
         for (int i = 0; i < count; ++i)
         {
-            list.Add(RENVIVIA.BaseMessage.Load<T>(stream));
+            list.Add(BaseMessage.Load<T>(stream));
         }
         return list;
     }

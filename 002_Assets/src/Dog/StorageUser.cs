@@ -64,13 +64,13 @@ public class StorageUser : StorageBase
                     lastUnlockStage = LoadSimple(reader, BaseMessage.Load<BaseValue>);
                     break;
                 case "mapAsset":
-                    mapAsset = LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    mapAsset = LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapInven":
-                    mapInven = LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    mapInven = LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapStage":
-                    mapStage = LoadDict(reader, Serializer.LoadInt);
+                    mapStage = LoadDict<int, UserStage>(reader, Serializer.LoadInt);
                     break;
 
                 case "headiconUrl":// 老的字段，用于数据兼容
@@ -83,10 +83,10 @@ public class StorageUser : StorageBase
                     _isGoodGuy = LoadSimple(reader, Serializer.LoadBoolean);
                     break;
                 case "bonusLevelRewardMap":
-                    bonusLevelRewardMap = LoadDict(reader, Serializer.LoadShort);
+                    bonusLevelRewardMap = LoadDict<short, BonusLevelReward>(reader, Serializer.LoadShort);
                     break;
                 case "bonusLevelRewardStatusMap":
-                    bonusLevelRewardStatusMap = LoadDict(reader, Serializer.LoadShort);
+                    bonusLevelRewardStatusMap = LoadDict<short, BonusLEvelRewardStatus>(reader, Serializer.LoadShort);
                     break;
                 default:
                     SkipData(reader);
@@ -145,10 +145,10 @@ public class StorageUser : StorageBase
                     lastUnlockStage = LoadSimple(reader, BaseMessage.Load<BaseValue>);
                     break;
                 case "mapAsset":
-                    mapAsset = LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    mapAsset = LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapInven":
-                    mapInven = LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    mapInven = LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapStage":
                     {
@@ -167,10 +167,10 @@ public class StorageUser : StorageBase
                     }
                     break;
                 case "bonusLevelRewardMap":
-                    bonusLevelRewardMap = LoadDict(reader, Serializer.LoadShort);
+                    bonusLevelRewardMap = LoadDict<short, BonusLevelReward>(reader, Serializer.LoadShort);
                     break;
                 case "bonusLevelRewardStatusMap":
-                    bonusLevelRewardStatusMap = LoadDict(reader, Serializer.LoadShort);
+                    bonusLevelRewardStatusMap = LoadDict<short, BonusLEvelRewardStatus>(reader, Serializer.LoadShort);
                     break;
                 default:
                     isStop = true;
@@ -214,19 +214,19 @@ public class StorageUser : StorageBase
                     LoadSimple(reader, BaseMessage.Load<BaseValue>);
                     break;
                 case "mapAsset":
-                    LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapInven":
-                    LoadDict(reader, UserAsset.LoadIntCommonRewardType);
+                    LoadDict<CommonRewardType, UserAsset>(reader, UserAsset.LoadIntCommonRewardType);
                     break;
                 case "mapStage":
                     ServerMapStage = LoadSimple(reader, Serializer.LoadInt);
                     break;
                 case "bonusLevelRewardMap":
-                    LoadDict(reader, Serializer.LoadShort);
+                    LoadDict<short, BonusLevelReward>(reader, Serializer.LoadShort);
                     break;
                 case "bonusLevelRewardStatusMap":
-                    LoadDict(reader, Serializer.LoadShort);
+                    LoadDict<short, BonusLEvelRewardStatus>(reader, Serializer.LoadShort);
                     break;
                 default:
                     isStop = true;

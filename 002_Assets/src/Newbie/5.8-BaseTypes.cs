@@ -1,4 +1,4 @@
-using Stage;
+using static Stage;
 
 public class BaseTypes
 {

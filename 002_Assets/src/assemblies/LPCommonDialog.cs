@@ -54,7 +54,7 @@ public class LPCommonDialog : LPCommonPopup
     {
     }
 
-    public static void ShowOkay( string msg, Action okay )
+    public static void ShowOkay( string msg, Action okay = null )
     {
         Debug.Log("ShowOkay");
         instance._okStyle.SetActive(true);

@@ -1,6 +1,5 @@
 using UnityEngine;
-using Data;
-using NetLib;
+using RENVIVIA;
 
 public static class SMSBillingUtil
 {

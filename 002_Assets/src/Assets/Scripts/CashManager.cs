@@ -1,4 +1,3 @@
-using LPCommonSdk;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

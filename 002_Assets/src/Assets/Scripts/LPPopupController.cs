@@ -2,12 +2,6 @@ using RENVIVIA;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using LinePop2.UI.Common;
-using LinePop2.Manager;
-using LinePop2.Popup;
-using LPLIB.Amazon.IAP;
-using LPLIB.Manager;
-using LPLIB.Utils;
 using UnityEngine;
 
 public partial class LPPopupController : MonoBehaviour

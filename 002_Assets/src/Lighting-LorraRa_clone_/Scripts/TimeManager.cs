@@ -74,7 +74,7 @@ public class TimeManager : MonoBehaviour
     {
         var reqMsg = new REQ_ServerTime();
         reqMsg.userNo = LPCommon.instance.user._number;
-        NetworkController.instance.HttpAsyncCall(reqMsg, autoRedirect:true, showLoading:false, -1, "rest/");
+        NetworkController.instance.HttpAsyncCall(reqMsg, true, false, -1, "rest/");
     }
 
     public void StartTimeRunning(long serverTime)

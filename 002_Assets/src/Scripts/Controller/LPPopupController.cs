@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class LPPopupController : MonoBehaviour 
 {
@@ -612,7 +610,7 @@ public partial class LPPopupController : MonoBehaviour
 			{
 				var itemType = GrowthyController.GetCodeItemType(msg.usedRewardId, 0);
 
-				StageControl.instance.AddUseItem(itemType);
+				StageControl.instance.AddUseItem(itemType, 1);
 				StageControl.instance._stage.UpdateItemCount();
 				StageControl.instance._stage.ExecuteUsingItem(true);
 			}

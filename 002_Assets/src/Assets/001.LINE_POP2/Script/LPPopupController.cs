@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using System;
-using NetworkCommon;
 
 public partial class LPPopupController : MonoBehaviour {
 
@@ -143,7 +142,7 @@ public partial class LPPopupController : MonoBehaviour {
 		{
 			if (PopupManager.instance.IsPopupShown<ShopPopup>() == true)
 			{
-				PopupManager.instance.GetPopup<ShopPopup>().ChangeViewState(ShopView.State.HEART);
+				PopupManager.instance.GetPopup<ShopPopup>().ChangeViewState(ShopPopup.SHOP_MODE.HEART);
 			}
 		}
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text.RegularExpressions;
 
-using UIRoot.PopupSystem;
 
 public class BugPopup : LPCommonPopup {
     public UIInput bugInput;

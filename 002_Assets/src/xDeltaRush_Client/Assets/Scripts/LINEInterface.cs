@@ -14,6 +14,7 @@ public enum LPDirection
 enum LINEPOP2_ERROR_CODE
 {
     ERR_SUCCESS = 0,
+    ERR_NONE = 0,
     ERR_FAILED = -1,
 
     ANS_COMMON_ERROR = 10000,

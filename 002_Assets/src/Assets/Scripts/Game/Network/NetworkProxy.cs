@@ -7,8 +7,6 @@ using System;
 using System.Net.Sockets;
 
 using RENVIVIA;
-using ProtocolSerializer;
-using Define;
 using System.Net.NetworkInformation;
 using System.Net;
 
@@ -289,7 +287,7 @@ public RENVIVIA.IMessage[] OfflineREQ_NoviceGuide(REQ_NoviceGuide req) {
 	res.error = 0; // SUCCCESS
 	return new RES_NoviceGuide[]{res};
 }
-public RENVIVIA.IMessage[] OfflineREQ_ActivityInfo(REQ_V220_ActivityInfo req) {
+public RENVIVIA.IMessage[] OfflineREQ_V236_ActivityInfo(REQ_V236_ActivityInfo req) {
 	RES_V220_ActivityInfo res = new RES_V220_ActivityInfo();
 	res.lstCount = 0;	// 진행중인 정보가 없음
 	return new RES_V220_ActivityInfo[]{res};
@@ -591,7 +589,7 @@ public RENVIVIA.IMessage[] OfflineREQ_V200_PlayLevelResult(REQ_V200_PlayLevelRes
 public void OnlineRES_V200_PlayLevelResult(RES_V200_PlayLevelResult res) {
 	storage.savePlayLevelResult(res);
 }
-public RENVIVIA.IMessage[] OfflineREQ_V180_MessageList(REQ_V220_MessageList req) {
+public RENVIVIA.IMessage[] OfflineREQ_V220_MessageList(REQ_V220_MessageList req) {
 	RES_V220_MessageList res = new RES_V220_MessageList();
 	res.resultCode = 0;
 	return new IMessage[] { res };

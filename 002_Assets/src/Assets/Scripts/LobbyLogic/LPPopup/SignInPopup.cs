@@ -484,7 +484,7 @@ public class SignInPopup : LPCommonPopup
 
             REQ_Sign req = new REQ_Sign();
             req.userNo = LPCommon.instance.user._number;
-            NetworkController.instance.HttpAsyncCall(req, blockUI: true, allowRetry: false, retryWaitTime: -1);
+            NetworkController.instance.HttpAsyncCall(req, true, false, -1);
 
             isCanTouch = false;
         }
@@ -527,7 +527,7 @@ public class SignInPopup : LPCommonPopup
     {
         REQ_RepairSign req = new REQ_RepairSign();
         req.nUserNo = LPCommon.instance.user._number;
-        NetworkController.instance.HttpAsyncCall(req, blockUI: true, allowRetry: false, retryWaitTime: -1);
+        NetworkController.instance.HttpAsyncCall(req, true, false, -1);
     }
 
     public void ReceiveSignShow(RES_Sign msg)
@@ -591,7 +591,7 @@ public class SignInPopup : LPCommonPopup
         yield return new WaitForSeconds(1f);
         REQ_SignInfo msg = new REQ_SignInfo();
         msg.userNo = LPCommon.instance.user._number;
-        NetworkController.instance.HttpAsyncCall(msg, blockUI: true, allowRetry: false, retryWaitTime: -1);
+        NetworkController.instance.HttpAsyncCall(msg, true, false, -1);
     }
 
     private void ChanggeButtonState()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using RENVIVIA;
 
 public partial class LPPopupController : MonoBehaviour
 {
@@ -197,14 +198,14 @@ public partial class LPPopupController : MonoBehaviour
 			{
 				LPCommon.instance.chapterRewardReceiveStatusMap = NetworkProxy.instance.storage.getBonusLevelRewardStatusMap();
 			}
-			if (LPCommon.instance.chapterRewardReceiveStatusMap.ContainsKey((int)msg.nPlayLevel))
+			if (LPCommon.instance.chapterRewardReceiveStatusMap.ContainsKey(msg.nPlayLevel))
 			{
 				List<byte> list = null;
-				LPCommon.instance.chapterRewardReceiveStatusMap.TryGetValue((int)msg.nPlayLevel, out list);
+				LPCommon.instance.chapterRewardReceiveStatusMap.TryGetValue(msg.nPlayLevel, out list);
 				if (list == null)
 				{
 					list = new List<byte>();
-					LPCommon.instance.chapterRewardReceiveStatusMap.Add((int)msg.nPlayLevel, list);
+					LPCommon.instance.chapterRewardReceiveStatusMap.Add(msg.nPlayLevel, list);
 				}
 				if (!list.Contains(msg.medal))
 				{
@@ -216,7 +217,7 @@ public partial class LPPopupController : MonoBehaviour
 			ChapterList.instance.RedDotStatusUpdate();
 			if (PopupManager.instance.IsPopupShown<ChapterRewardPopup>())
 			{
-				PopupManager.instance.GetPopup<ChapterRewardPopup>().OnReceiveMapRewardMedalReward((int)msg.nPlayLevel, msg.medal);
+				PopupManager.instance.GetPopup<ChapterRewardPopup>().OnReceiveMapRewardMedalReward(msg.nPlayLevel, msg.medal);
 			}
 		}
 	}
@@ -226,7 +227,7 @@ public partial class LPPopupController : MonoBehaviour
 		HorizontalStageData stageData = HorizontalStageController.instance.GetStageData(msg.nUnlockStage);
 		if (msg.friendHelpTimes >= stageData.helpCost)
 		{
-			HorizontalStageController.instance.RequestUnlockChapter(1, (ushort)stageData.helpCost, (int)msg.nUnlockStage);
+			HorizontalStageController.instance.RequestUnlockChapter(1, (ushort)stageData.helpCost, msg.nUnlockStage);
 		}
 		else
 		{
@@ -270,5 +271,4 @@ public partial class LPPopupController : MonoBehaviour
 		AbsPlatUtils.instance.SetLoginUserInfo(msg);
 	}
 
-	private static LPPopupController _instance = null;
 }

@@ -363,7 +363,7 @@ public partial class LPPopupController : MonoBehaviour
                     break;
             }
 
-            PopupManager.instance.GetPopup<PartnerPopup>().OnToggle(false, true);
+            PopupManager.instance.GetPopup<PartnerPopup>().OnToggle(false, true, true);
 
             return;
         }
