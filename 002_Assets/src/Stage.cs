@@ -124,7 +124,7 @@ public partial class Stage : MonoBehaviour {
                         REQ_ShopItemsList req = new REQ_ShopItemsList();
                         req.userNo = LPCommon.instance.user._number;
                         req.stype = 1; //item
-                        req.showType = (int)LPBuyPopup.PopupType.USE_ITEM; //스테이지 아이템 리스트
+                        req.showType = SHOP_CATEGORY_ITEM_SHOW_TYPE.SHOP_CATEGORY_SHOP_ITEM; //스테이지 아이템 리스트
                         NetworkController.instance.HttpAsyncCall(req);
                         return;
                     }

@@ -272,6 +272,15 @@ public class SpringPanel : MonoBehaviour
         return sp;
     }
 
+    /// <summary>
+    /// Springs the object to that local position, then calls finished, then onFinished (an
+    /// OnFinished or null: typed Delegate so that `delegate { }, null` keeps to the form above).
+    /// </summary>
+    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength, OnFinished finished, Delegate onFinished)
+    {
+        return Begin(go, pos, strength, finished == null ? (Action<SpringPanel>)null : s => finished(), onFinished as OnFinished);
+    }
+
     void Update()
     {
         Transform t = transform;

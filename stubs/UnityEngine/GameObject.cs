@@ -15,8 +15,10 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true;
         internal bool placeholder;
+        internal bool fromPrefab;
         internal bool dontDestroyOnLoad;
         internal string sceneName;
+        internal List<TextAsset> textAssets;
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";

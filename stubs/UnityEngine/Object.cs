@@ -162,6 +162,8 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, true);
             copy.placeholder = source.placeholder;
+            copy.fromPrefab = source.fromPrefab;
+            copy.textAssets = source.textAssets;
             copy.selfActive = source.selfActive;
             copy.layer = source.layer;
             copy.tag = source.tag;

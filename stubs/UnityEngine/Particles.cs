@@ -23,9 +23,12 @@ namespace UnityEngine
         }
 
         /// <summary>Plays this system and the ones below it.</summary>
-        public void Play()
+        public void Play() { Play(true); }
+
+        /// <summary>Plays this system, and the ones below it when withChildren.</summary>
+        public void Play(bool withChildren)
         {
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this })
             {
                 if (!p.isPlaying) p.startedAt = Time.time;
                 p.playing = true;
@@ -33,9 +36,12 @@ namespace UnityEngine
         }
 
         /// <summary>Stops this system and the ones below it.</summary>
-        public void Stop()
+        public void Stop() { Stop(true); }
+
+        /// <summary>Stops this system, and the ones below it when withChildren.</summary>
+        public void Stop(bool withChildren)
         {
-            foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true)) p.playing = false;
+            foreach (ParticleSystem p in withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }) p.playing = false;
         }
     }
 

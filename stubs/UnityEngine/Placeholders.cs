@@ -2,6 +2,11 @@
 // project does not hold. A component made as part of a scene or a prefab gets, for each null
 // field that Unity would serialize, what Unity would load there: a placeholder object named
 // after the field, an empty array or list, an empty string, a new serializable object.
+// The project's own logic components are not made up: a field of such a type refers to the
+// scene's one object of that type when the owner is scene content (a prefab cannot refer to
+// scene objects), else it stays null, as references set by the code at run time are in Unity.
+// The project's own widgets (types built on a library widget, e.g. a list on UIScrollView)
+// are content, and get placeholders.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -19,7 +24,7 @@ namespace UnityEngine
         /// <summary>A placeholder child of that name under a placeholder.</summary>
         internal static GameObject Child(Transform parent, string name)
         {
-            var go = new GameObject(name, true) { placeholder = true };
+            var go = new GameObject(name, true) { placeholder = true, fromPrefab = parent.gameObject.fromPrefab };
             go.transform.AttachTo(parent);
             go.layer = parent.gameObject.layer;
             if (go.activeInHierarchy) go.StartLife();
@@ -31,7 +36,7 @@ namespace UnityEngine
         {
             if (prefabs.TryGetValue(path, out GameObject prefab) && Object.Alive(prefab)) return prefab;
             string name = path.Substring(path.LastIndexOf('/') + 1);
-            prefab = new GameObject(name, true) { placeholder = true };
+            prefab = new GameObject(name, true) { placeholder = true, fromPrefab = true };
             prefabs[path] = prefab;
             return prefab;
         }
@@ -68,6 +73,9 @@ namespace UnityEngine
         static object Make(Type type, string name, Transform owner)
         {
             if (type == typeof(string)) return string.Empty;
+            List<TextAsset> texts = owner.gameObject.textAssets;
+            if (texts != null && type == typeof(TextAsset[])) return texts.ToArray();
+            if (texts != null && type == typeof(List<TextAsset>)) return new List<TextAsset>(texts);
             if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
             if (type == typeof(GameObject)) return Child(owner, name);
@@ -75,11 +83,7 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || depth >= MaxDepth) return null;
-                if (type.Assembly != typeof(Object).Assembly)
-                {
-                    Component existing = Existing(type);
-                    if (existing != null) return existing;
-                }
+                if (IsProjectLogic(type)) return owner.gameObject.fromPrefab ? null : Existing(type);
                 return Child(owner, name).AddComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type)) return Asset(type, name);
@@ -91,18 +95,31 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A component of exactly that type already in the loaded scenes (the scene's own object).</summary>
+        /// <summary>The project's own component built directly on MonoBehaviour (not on a library widget).</summary>
+        static bool IsProjectLogic(Type type)
+        {
+            Type t = type;
+            while (t != null && t.Assembly != typeof(Object).Assembly) t = t.BaseType;
+            return t == typeof(MonoBehaviour) && type.Assembly != typeof(Object).Assembly;
+        }
+
+        /// <summary>The one component of exactly that type in the loaded scenes (the scene's own object), else null.</summary>
         static Component Existing(Type type)
         {
+            Component found = null;
             foreach (GameObject root in GameObject.SceneRoots())
             {
                 foreach (Transform t in root.transform.SelfAndDescendants())
                 {
-                    Component c = t.gameObject.components.FirstOrDefault(x => x.GetType() == type && !x.destroyed);
-                    if (c != null) return c;
+                    foreach (Component c in t.gameObject.components)
+                    {
+                        if (c.GetType() != type || c.destroyed) continue;
+                        if (found != null) return null;
+                        found = c;
+                    }
                 }
             }
-            return null;
+            return found;
         }
     }
 }

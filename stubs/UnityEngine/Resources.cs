@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Resources, TextAsset and AssetBundle (Unity engine). A TextAsset is read
 // from a real file of the project's Resources folders when there is one; a prefab is a placeholder
-// named after its path; art is blank. An asset bundle file's bytes stand for its main asset.
+// named after its path; art is blank. An asset bundle file's bytes stand for its main asset; a
+// bundle that is a folder stands for a prefab whose text assets are the folder's files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -123,12 +124,30 @@ namespace UnityEngine
         static readonly List<AssetBundle> open = new List<AssetBundle>();
         byte[] data;
         string file;
+        GameObject prefab;
 
-        /// <summary>A bundle file: its bytes stand for its main asset, a TextAsset named after the file.</summary>
+        /// <summary>
+        /// A bundle file: its bytes stand for its main asset, a TextAsset named after the file.
+        /// A bundle folder stands for a prefab: its main asset is a placeholder prefab whose
+        /// components get the folder's files as the text assets of their serialized lists.
+        /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
-            if (!File.Exists(path)) return null;
-            var bundle = new AssetBundle { data = File.ReadAllBytes(path), file = path, name = Path.GetFileNameWithoutExtension(path) };
+            var bundle = new AssetBundle { file = path, name = Path.GetFileNameWithoutExtension(path) };
+            if (Directory.Exists(path))
+            {
+                bundle.prefab = new GameObject(bundle.name, true) { placeholder = true, fromPrefab = true };
+                bundle.prefab.textAssets = Directory.GetFiles(path).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
+                    .Select(f => new TextAsset(File.ReadAllBytes(f), Path.GetFileNameWithoutExtension(f))).ToList();
+            }
+            else if (File.Exists(path))
+            {
+                bundle.data = File.ReadAllBytes(path);
+            }
+            else
+            {
+                return null;
+            }
             open.Add(bundle);
             return bundle;
         }
@@ -150,7 +169,7 @@ namespace UnityEngine
 
         public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
 
-        public Object mainAsset { get { return new TextAsset(data, name); } }
+        public Object mainAsset { get { return prefab != null ? (Object)prefab : new TextAsset(data, name); } }
 
         public bool isStreamedSceneAssetBundle { get { return false; } }
 
@@ -164,8 +183,9 @@ namespace UnityEngine
 
         public Object LoadAsset(string name, Type type)
         {
+            if (prefab != null && (type == typeof(TextAsset) || type == typeof(Object))) return prefab.textAssets.FirstOrDefault(t => t.name == name);
             if (type == typeof(TextAsset) || type == typeof(Object)) return new TextAsset(data, name);
-            if (type == typeof(GameObject)) return Placeholders.Prefab(this.name + "/" + name);
+            if (type == typeof(GameObject)) return prefab ?? Placeholders.Prefab(this.name + "/" + name);
             return Placeholders.Asset(type, name);
         }
 

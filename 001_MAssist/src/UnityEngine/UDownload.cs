@@ -577,6 +577,8 @@ public class UDownload {
         Downloading,
         Failed,
         Cancelled,
+        Ready = Initial,
+        Progress = Downloading,
     }
 }
 

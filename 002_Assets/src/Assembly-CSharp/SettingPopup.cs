@@ -1,10 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using Json;
-using SimpleJsonItem_WebApp;
-using Json_WebApp;
-using Json_WebApp.StageScene;
 
 public class SettingPopup : LPCommonPopup {
     private SettingState _settingState;

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Network;
-using RENVIVIA.Protocol;
 using RENVIVIA;
 
 public class HorizontalStage : LPUIListItem

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using XDS;
+using RENVIVIA;
 
 public class PartnerListItem : LPUIListItem
 {

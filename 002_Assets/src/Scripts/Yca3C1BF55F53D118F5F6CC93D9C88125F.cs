@@ -1,4 +1,5 @@
 using UnityEngine;
+using RENVIVIA;
 
 public class PartnerPopup : LPCommonPopup
 {
@@ -124,7 +125,7 @@ public class PartnerPopup : LPCommonPopup
 	{
 		OnToggle(isFriend, req: false, clearPanel: true);
 		showPanel.ReqData();
-		SetDelegate(Clear, destroy: false);
+		SetDelegate(Clear, false);
 		if (LPCommon.PartnerPopupBtnHighlight)
 		{
 			LPCommon.PartnerPopupBtnHighlight = false;

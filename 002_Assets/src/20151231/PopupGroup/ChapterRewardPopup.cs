@@ -214,7 +214,7 @@ public class ChapterRewardPopup : LPCommonPopup
 			medalList.Add(medal);
 			medalList.Sort();
 
-			foreach(var stageData in HorizontalStageController.instance._scroll.mList)
+			foreach(HorizontalStage stageData in HorizontalStageController.instance._scroll.mList)
 			{
 				if(stageData.GetStageData().index == _stageData.index)
 				{

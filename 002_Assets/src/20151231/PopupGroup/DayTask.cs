@@ -128,7 +128,7 @@ public class DayTaskListItem : LPUIListItem
 				dayTaskPop.OnCloseButtonClicked();
 				int index = NewLobbyControl.instance._stageController.GetStageIndex(LPCommon.instance.curLevel);
 				Logger.Log("curIndex: " + index);
-				HorizontalStageController.instance.SetScrollPosition(index, LPCommon.instance.curLevel, 1000, null);               
+				HorizontalStageController.instance.SetScrollPosition(index, LPCommon.instance.curLevel, 1000);               
 			}
 			else if(_taskData.forwardId == 2) //Store
 			{

@@ -11,7 +11,7 @@ public class PausePopup : LPCommonPopup
 
     public void InitPopup()
     {
-        SetDelegate();
+        SetDelegate(null);
 
         var soundOn = System.Convert.ToBoolean(PlayerPrefs.GetInt("soundEff", 1));
         _EFFOn.gameObject.SetActive(soundOn);

@@ -300,7 +300,7 @@ public class ScorePack : MonoBehaviour {
 
 	IEnumerator _animBonusScore(int bonus)
 	{
-		GameObject go = (GameObject)StageControl.instance._stage.flyweights.Acquire(FlyweightManifest.BonusScore);
+		GameObject go = (GameObject)StageControl.instance._stage.flyweights.Acquire((int)Fly.Indexer.BonusScore);
 
 		if (go == null)
 		{

@@ -1,4 +1,3 @@
-using CapturingLady;
 using UnityEngine;
 using System;
 using System.Collections;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using RENVIVIA;
-using snakybo.Spell.Core.ObjectPooling;
 
 using Random = UnityEngine.Random;
 

@@ -112,7 +112,15 @@ public struct Fly : IEquatable<Fly>
 		BigHammerNew = 104,
 		TurnTrail = 105,
 		TurnTrailBurst = 106,
-		FingerBase = 107
+		FingerBase = 107,
+		BoomBang = HammerBurst,
+		MagicBoomBang = MagicWandBurst,
+		Boundary = VrtBoundary,
+		Boundary_v = AscBoundary,
+		Boundary_tilt = DscBoundary,
+		MagicGlove = MagicGloveSelect,
+		MagicGloveArrow = MagicGloveArround,
+		MoveTurn = PlusMove
 	}
 
 	private GameObject _go;

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using RENVIVIA;
-using DataTable;
 
 public class EveryDayRewardReceivePopup : LPCommonPopup {
     [SerializeField]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using RENVIVIA.LightPuzzle;
 
 public class GameNewRecordItem : LPUIListItem 
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RENVIVIA.LightPuzzle;
 using System;
 
 public class GanEnYaoQingpopup : LPCommonPopup {

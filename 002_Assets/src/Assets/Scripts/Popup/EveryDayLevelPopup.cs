@@ -305,7 +305,7 @@ public class EveryDayLevelPopup : LPCommonPopup
 
         if (time <= 0.0)
         {                        
-            LPCommonDialog dialog = LPCommonDialog.ShowOkay(Localization.Get("lb_everyday_notopen_time"));            
+            LPCommonDialog.ShowOkay(Localization.Get("lb_everyday_notopen_time"));            
             return;
         }
 
@@ -321,7 +321,7 @@ public class EveryDayLevelPopup : LPCommonPopup
         else
         {
             string mstrTemp = string.Format(Localization.Get("lb_everyday_limtlevel"), openFunc.openLevel);
-            LPCommonDialog dialog = LPCommonDialog.ShowOkay(mstrTemp);
+            LPCommonDialog.ShowOkay(mstrTemp);
         }
         
     }

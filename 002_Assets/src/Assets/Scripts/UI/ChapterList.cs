@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Spine.Unity;
-using LPCommonSdk;
 using RENVIVIA;
 
 public class ChapterList : MonoBehaviour {

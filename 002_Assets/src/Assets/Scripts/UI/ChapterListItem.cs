@@ -1,4 +1,3 @@
-using LPCommonSdk;
 using System.Collections.Generic;
 using UnityEngine;
 using RENVIVIA;

@@ -1,4 +1,3 @@
-using LPCommonSdk;
 using UnityEngine;
 using RENVIVIA;
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LitJson;
-using Tactical.Behavior;
 
 using UnityEngine;
 
@@ -157,7 +155,7 @@ public class TutorialManager : MonoBehaviour
 		}
 		if (control.isOngoing)
 		{
-			control.GameTutorialEnd(shouldMonsterDraw: false, inOtherTutorialCheck: true);
+			control.GameTutorialEnd(false, true);
 		}
 
 		currStep = step;

@@ -1255,7 +1255,7 @@ public class BaseHold : StageObject
 						if(nextDir != LPDirection.None)
 						{
 							beforeSpeed = j.speed;
-							BaseHold next = GetDirection(nextDir);
+							next = GetDirection(nextDir);
 							next.PushJewel(j);
 							j.Sliding(nextDir);
 							delta = j.GetDelta (delta_y);
@@ -2480,6 +2480,7 @@ public class BaseHold : StageObject
 			_boss.transform.parent = this._platform;
 			_boss.transform.localPosition = new Vector3(0f, 0f, -30f);
 			_boss.transform.localScale = Vector3.one;
+			_boss.category = mbc;
 			_boss.Init(_stage, this);
 			_stage.boss = _boss;
 
@@ -4800,7 +4801,7 @@ public class BaseHold : StageObject
 		yield return null;
 	}
 
-	public void NormalBang(bool hyper, bool scored)
+	public void NormalBang(bool hyper = false, bool scored = false)
 	{
 		highlighted = true;
 
@@ -4820,7 +4821,7 @@ public class BaseHold : StageObject
 		CollectImpacted(hyper);
 	}
 	
-	public void Bang(Category trigger, bool hyper, bool scored)
+	public void Bang(Category trigger, bool hyper = false, bool scored = false)
 	{
 		if(jewel && jewel.breakIHyper)
 		{

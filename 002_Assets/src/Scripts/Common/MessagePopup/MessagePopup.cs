@@ -430,7 +430,7 @@ public class MessagePopup : LPCommonPopup
                     MessageListItem listItem = (MessageListItem)item;
                     listItem.SetInfo(_listFriendInfo[index], true, true, true, this);
 
-                    switch (_listFriendInfo[index].nRewardType)
+                    switch ((int)_listFriendInfo[index].nRewardType)
                     {
                         case (int)REWARD_CONTENT_TYPE.eREWARD_CONTENT_TYPE_FRIEND_INVITE:
                         case (int)REWARD_CONTENT_TYPE.eREWARD_CONTENT_TYPE_LEAVE_GUEST_MESSAGE:
@@ -519,7 +519,7 @@ public class MessagePopup : LPCommonPopup
                         listItem.SetInfo(_listGiftInfo[index], true, false, true, this);
                     }
 
-                    switch (_listGiftInfo[index].nRewardType)
+                    switch ((int)_listGiftInfo[index].nRewardType)
                     {
                         case (int)REWARD_CONTENT_TYPE.eREWARD_CONTENT_TYPE_FRIEND_INVITE:
                         case (int)REWARD_CONTENT_TYPE.eREWARD_CONTENT_TYPE_LEAVE_GUEST_MESSAGE:

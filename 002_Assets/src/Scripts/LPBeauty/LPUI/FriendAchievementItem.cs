@@ -1,4 +1,5 @@
 using UnityEngine;
+using RENVIVIA;
 
 public class FriendAchievementItem : LPUIListItem {
 	[SerializeField]

@@ -1,4 +1,4 @@
-using Fly;
+using static Fly;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -452,7 +452,7 @@ public class Conveyor:MonoBehaviour
         // Find empty tile to link from
         bh = _basehold.GetDirection(dir);
         // Fail when there's no tile, or the tile is not valid and holds no conveyor.
-        if (bh == null || (bh.baseState != BaseHold.BaseState.Valid && !bh.ContainObject(Indexer.Conveyor)))
+        if (bh == null || (bh.baseState != BaseState.Valid && !bh.ContainObject(Indexer.Conveyor)))
         {
             Logger.Log("Can't place conveyor there.");
             return;
@@ -543,7 +543,7 @@ public class Conveyor:MonoBehaviour
         List<BaseHold> bhList = new List<BaseHold>();
         bhList.Add(_basehold);
         bool bIsJam = false;
-        if (_basehold.baseState != BaseHold.BaseState.Valid)
+        if (_basehold.baseState != BaseState.Valid)
         {
             bIsJam = true;
         }
@@ -555,7 +555,7 @@ public class Conveyor:MonoBehaviour
             bh = GetPrevBaseHold();
             while(bh && !bhList.Contains(bh))
             {
-                if (bh.baseState != BaseHold.BaseState.Valid)
+                if (bh.baseState != BaseState.Valid)
                 {
                     bIsJam = true;
                     break;
@@ -573,7 +573,7 @@ public class Conveyor:MonoBehaviour
             bh = GetNextBaseHold();
             while (bh && !bhList.Contains(bh))
             {
-                if (bh.baseState != BaseHold.BaseState.Valid)
+                if (bh.baseState != BaseState.Valid)
                 {
                     bIsJam = true;
                     break;

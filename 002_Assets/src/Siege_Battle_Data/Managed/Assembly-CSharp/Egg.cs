@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fly;
 
 public class Egg : MonoBehaviour
 {

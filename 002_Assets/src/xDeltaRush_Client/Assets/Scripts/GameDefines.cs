@@ -130,7 +130,9 @@ public enum MissionType
     EggClear,
     ThiefClear,
     BossClear,
-    Collect
+    Collect,
+    Normal = GoalScore,
+    Standard = GoalScore
 }
 
 enum MoneyType
@@ -208,7 +210,8 @@ enum PromotionPopupType
 {
     NONE = 0,
     SALLY = 1,
-    LEONARD = 2
+    LEONARD = 2,
+    PPT_RUBY_SHOP = 2
 }
 
 public enum PurchaseType
@@ -296,7 +299,8 @@ enum ShareMsgType
 public enum StageType
 {
     Turn,
-    Time
+    Time,
+    Normal = Turn
 }
 
 public enum ThiefCategory

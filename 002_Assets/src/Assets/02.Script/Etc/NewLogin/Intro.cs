@@ -3,6 +3,7 @@ using UnityEngine;
 using System.IO;
 using UnityEngine.SceneManagement;
 using System;
+using RENVIVIA;
 
 public class Intro : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using RENVIVIA;
-using ReadyOrNot;
 
 public class ShopItemBuyPopup : LPCommonPopup {
 	

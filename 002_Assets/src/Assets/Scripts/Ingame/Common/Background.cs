@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using LP_PUZZLE;
-using LP_PUZZLE_ACTIVITY;
 using Spine.Unity;
 
 public class Background : MonoBehaviour

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using RENVIVIA.CP.API;
 
 public class SignInPopup : LPCommonPopup
 {
@@ -458,7 +457,7 @@ public class SignInPopup : LPCommonPopup
         OnClosePopupButtonClicked();
 
         if ((IsSign)&&(NewLobbyControl.instance._signBtn.activeInHierarchy))
-            NewLobbyControl.instance.IsShowSignBtnFly(false);
+            NewLobbyControl.instance.IsShowSignBtnFly(false, null);
     }
 
     /// <summary>

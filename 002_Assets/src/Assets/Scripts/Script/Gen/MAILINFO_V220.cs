@@ -3,7 +3,7 @@ using System.Net;
 using RENVIVIA;
 using RENVIVIA.Translator;
 
-public sealed class MAILINFO_V220 : IMessage
+public sealed partial class MAILINFO_V220 : IMessage
 {
 	public const int nMsgID = 10252;
 

@@ -3,32 +3,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Protocols;
 using RENVIVIA;
-/// <summary>
-/// UI 대기 상태.
-/// 이 플래그는 상단 UI(하트, 코인 등) 및 하단 UI(레벨, 편지, 친구)를 숨길지 여부를 제어합니다.
-/// 1 : 상단 슬롯, 2 : 하단 UI, 3 : 이벤트 중 하단 UI (상하 UI 강제 숨김), XX001111 = UI 표시 제어 가능, XX010101 = 제어 불가
-/// </summary>
-public enum UIState
-{
-	// controllable
-	TopUI			= 0x0001,	// Top (heart, coin, money)
-	BottomUI		= 0x0002,	// Bottom (level, mail, friend)
-	EventUI			= 0x0004,	// Event show (hide top, bottom)
-	MenuUI          = 0x0008,
-
-	TopCtrl			= 0x0010,	// Top UI (NGUI Control)
-	BottomCtrl		= 0x0020,	// Bottom UI (NGUI Control)
-	
-	// uncontrollable
-	TopForce		= 0x0100,	// Top UI (NGUI Control)
-	BottomNoMail	= 0x0200,	// Bottom UI (level, friend)
-	BottomNo		= 0x0400,	// Bottom UI (NGUI Control)
-
-	BottomFilter	= BottomUI | EventUI | MenuUI,
-}
-
 //----------------------------------------------------------------------------
 /*!
 	\brief ロビー画面UI操作用クラス

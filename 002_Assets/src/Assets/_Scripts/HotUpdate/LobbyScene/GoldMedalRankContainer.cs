@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using com.galrobex.utils;
 //金牌列表
 public class GoldMedalRankContainer : BasePanel
 {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using com.galrobex.utils;
 public class GoldMedalRankItem : LPUIListItem
 {
     

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DataTable;
 
 public class LoginEventPopup : LPCommonPopup
 {

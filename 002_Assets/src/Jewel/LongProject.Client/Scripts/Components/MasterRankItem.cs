@@ -1,4 +1,5 @@
 using UnityEngine;
+using com.galrobex.utils;
 
 public class MasterRankItem : LPUIListItem {
 	

@@ -2,7 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Fly;
+using static Fly;
+using DRAVARIA2_ERROR_CODE = LINEPOP2_ERROR_CODE;
 
 public partial class Stage : MonoBehaviour
 {
@@ -20,7 +21,7 @@ public partial class Stage : MonoBehaviour
             {
                 nUserNo = LPCommon.instance.user._number,
                 itemType = type,
-                nGoodsType = (int)License.GOLD
+                nGoodsType = (int)BUY_GOODS_TYPE.STAGE_ITEM
             };
 
             NetworkController.instance.HttpAsyncCall(req);
@@ -135,7 +136,7 @@ public partial class Stage : MonoBehaviour
                 CheckBujang(EnableStage);
             });
 
-        _controls.PlayGame();
+        _controls.PlayGame(true);
     }
 
     public void FailureUseItem(CommonRewardType type)
@@ -148,7 +149,7 @@ public partial class Stage : MonoBehaviour
                 CheckBujang(EnableStage);
             });
         
-        _controls.PlayGame();
+        _controls.PlayGame(true);
     }
 
     public void ContinueLevel(CommonRewardType type)
@@ -359,7 +360,7 @@ public partial class Stage : MonoBehaviour
                             Speaker.instance.Play(SoundTags.IG_FX_PARTY_AUTO_BREAK);
 
                             // 스코어 기록
-                            Scoreboard.instance.Record((uint)ScoreType.PartyChanged);
+                            Scoreboard.instance.Record((int)ScoreType.PartyChanged);
 
                             LPBehaviourDelayCall effect = trail2.target.basehold.GetObject<LPBehaviourDelayCall>(Indexer.TurnTrailBurst);
                             if (effect)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MessagePack;
 
 public class JamesGiftPopup : LPCommonPopup
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using PlayerPrefs = SecuredPlayerPrefs;
 
 using UnityEngine;
 using UnityEngine.Networking;
@@ -267,8 +266,8 @@ public partial class Stage : MonoBehaviour
 
                 s.RequestUsingItem(CommonRewardType.CRT_MAGIC_HAND, () =>
                 {
-                    NewbieDotController.Send(NewbieDotActionType.Scene, NewbieDotActionNameType.Stamp,
-                                         NewbieDotLabelType.Use, ItemUtils.GetItemName(CommonRewardType.CRT_MAGIC_HAND));
+                    NewbieDotController.Send("scene", "stamp",
+                                         "use", ItemUtils.GetItemName(CommonRewardType.CRT_MAGIC_HAND));
                     s.StartCoroutine(s._useMagicGlove(lhs, rhs));
                 }, _isLocalUse);
 

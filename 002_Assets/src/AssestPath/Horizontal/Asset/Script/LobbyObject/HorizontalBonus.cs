@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using CrossPromotion;
 using UnityEngine;
 
 public class HorizontalBonus : HorizontalButton

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Spine.Unity;
 using UnityEngine;
-using XDS;
 
 public class SpritReward : LPCommonPopup
 {

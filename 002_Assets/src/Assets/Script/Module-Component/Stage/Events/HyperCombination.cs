@@ -45,7 +45,7 @@ public partial class Stage : MonoBehaviour
                     // 업적 : 콤비네이션
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = HyperCategory.CombII;
+                        int hc = (int)HyperCategory.CombII;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);
@@ -75,7 +75,7 @@ public partial class Stage : MonoBehaviour
                     // 업적 : 콤비네이션, 마스크 제거
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = (HyperCategory)selectRowbowHyperCategory;
+                        int hc = selectRowbowHyperCategory;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);
@@ -95,7 +95,7 @@ public partial class Stage : MonoBehaviour
                     var hyperCategory = (int)(lhs.hyperCategory | HyperCategory.Four | HyperCategory.Comb);
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = (HyperCategory)hyperCategory;
+                        int hc = hyperCategory;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);
@@ -116,7 +116,7 @@ public partial class Stage : MonoBehaviour
                     var hyperCategory = (int)(rhs.hyperCategory | HyperCategory.Four | HyperCategory.Comb);
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = (HyperCategory)hyperCategory;
+                        int hc = hyperCategory;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);
@@ -139,7 +139,7 @@ public partial class Stage : MonoBehaviour
                     // 업적 : 콤비네이션
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = (HyperCategory)hyperCategory;
+                        int hc = hyperCategory;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);
@@ -179,7 +179,7 @@ public partial class Stage : MonoBehaviour
                     // 업적 : 콤비네이션
                     if (Scoreboard.instance.missionType == MissionType.HyperClear)
                     {
-                        HyperCategory hc = HyperCategory.CombFF;
+                        int hc = (int)HyperCategory.CombFF;
                         if (Scoreboard.instance.Achieve(hc))
                         {
                             Scoreboard.instance.Capture(lhs.basehold, (int)lhs.category, 0, (int)lhs.hyperCategory, hc);

@@ -142,7 +142,7 @@ public class ChapterPopup : LPCommonPopup
                 {
                     if (obj)
                     {
-                        NewLobbyControl.instance.flyweights.Release(obj: obj);
+                        NewLobbyControl.instance.flyweights.Release(obj);
                     }
                 }
             }
@@ -189,7 +189,7 @@ public class ChapterPopup : LPCommonPopup
 
         foreach (DecoData data in _stageData.lstIntroDeco)
         {
-            GameObject obj = NewLobbyControl.instance.flyweights.Acquire(3) as GameObject;
+            GameObject obj = (GameObject)NewLobbyControl.instance.flyweights.Acquire(3);
             if (obj == null)
                 continue;
 
@@ -200,7 +200,7 @@ public class ChapterPopup : LPCommonPopup
 
         foreach (AniData data in _stageData.lstIntroAni)
         {
-            GameObject obj = NewLobbyControl.instance.flyweights.Acquire(6) as GameObject;
+            GameObject obj = (GameObject)NewLobbyControl.instance.flyweights.Acquire(6);
             if (obj == null)
                 continue;
 
@@ -211,7 +211,7 @@ public class ChapterPopup : LPCommonPopup
 
         foreach (SpriteData data in _stageData.lstIntroSprite)
         {
-            GameObject obj = NewLobbyControl.instance.flyweights.Acquire(7) as GameObject;
+            GameObject obj = (GameObject)NewLobbyControl.instance.flyweights.Acquire(7);
             if (obj == null)
                 continue;
 
@@ -225,7 +225,7 @@ public class ChapterPopup : LPCommonPopup
             if (_isLoadHorizontalBalloon)
                 return;
 
-            GameObject obj = NewLobbyControl.instance.flyweights.Acquire(9) as GameObject;
+            GameObject obj = (GameObject)NewLobbyControl.instance.flyweights.Acquire(9);
             if (obj == null)
                 continue;
 
@@ -389,7 +389,7 @@ public class ChapterPopup : LPCommonPopup
     {      
         if (TutorialManager.instance.isOnGoing)
         {
-            TutorialManager.instance.NextStep(TutorialManager.TutorialStep.Outside_18, bNextRequestData: true);
+            TutorialManager.instance.NextStep(TutorialManager.TutorialStep.Outside_18, true);
             return;
         }
 
@@ -440,7 +440,7 @@ public class ChapterPopup : LPCommonPopup
     {
         if (TutorialManager.instance.isOnGoing)
         {
-            TutorialManager.instance.NextStep(TutorialManager.TutorialStep.Outside_18, bNextRequestData: true);
+            TutorialManager.instance.NextStep(TutorialManager.TutorialStep.Outside_18, true);
             return;
         }
 

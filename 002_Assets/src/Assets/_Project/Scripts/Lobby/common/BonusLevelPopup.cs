@@ -7,7 +7,7 @@ public class BonusLevelPopup : LPCommonPopup
 
     Action _okay;
 
-    public void InitPopup(int reward, Action next)
+    public void InitPopup(int reward, Action next = null)
     {
         if (LobbyUIControl.instance)
         {

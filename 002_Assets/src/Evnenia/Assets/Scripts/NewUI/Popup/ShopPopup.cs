@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 using UnityEngine;
 
-public class ShopPopup : LPCommonPopup
+public partial class ShopPopup : LPCommonPopup
 {
 	[SerializeField]
 	private Spine.Unity.SkeletonAnimation _topAni;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using com.galrobex.utils;
 
 public class ConsumeCoinRankContainer : BasePanel
 {
@@ -161,7 +162,7 @@ public class ConsumeCoinRankContainer : BasePanel
     private void OnpageHandler()
     {
         REQ_GetRankList req = new REQ_GetRankList();
-        req.rankType = (short)RankType.RT_COINRANK;  //현재 요청한 랭킹 타입 지정  
+        req.rankType = (byte)RankType.RT_COINRANK;  //현재 요청한 랭킹 타입 지정  
 
         //현재 페이지 설정
         if (_dir == 1)
@@ -345,7 +346,7 @@ public class ConsumeCoinRankContainer : BasePanel
 
         // 타입 종류 - RT_AREARANK = 1, RT_RATINGRANK = 2, RT_HOTRANK = 3, RT_COINRANK = 4, RT_FRIENDRANK = 20,
         REQ_GetInitRankList req = new REQ_GetInitRankList();
-        req.rankType = (short)RankType.RT_COINRANK;  //현재 요청한 랭킹 타입 지정
+        req.rankType = (byte)RankType.RT_COINRANK;  //현재 요청한 랭킹 타입 지정
         NetworkController.instance.HttpAsyncCall(req, true, false, -1, "rest/");
     }
     #endregion
