@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.SceneManagement (Unity engine). The scenes' content is not in the
-// project: the host registers each scene's root scripts, and loading a scene makes one root object
-// per script (a placeholder, see Placeholders). A single-mode load first destroys what is not
-// DontDestroyOnLoad. Loads happen at the start of the next frame, as in Unity.
+// project: the host registers each scene's scripts with the path of the object that carries them,
+// and loading a scene makes those objects (placeholders, see Placeholders) with the scripts on
+// them. A single-mode load first destroys what is not DontDestroyOnLoad. Loads happen at the
+// start of the next frame, as in Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,18 +33,18 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        static readonly List<KeyValuePair<string, Type[]>> registry = new List<KeyValuePair<string, Type[]>>();
+        static readonly List<KeyValuePair<string, (string path, Type script)[]>> registry = new List<KeyValuePair<string, (string path, Type script)[]>>();
         internal static readonly List<string> loaded = new List<string>();
         static string active;
 
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
         public static event Action<Scene> sceneUnloaded;
 
-        /// <summary>For the host: the root scripts of a scene, in build order.</summary>
-        public static void RegisterScene(string name, params Type[] rootScripts)
+        /// <summary>For the host: a scene's scripts and the paths of their objects ("Root/Child"), in build order.</summary>
+        public static void RegisterScene(string name, params (string path, Type script)[] objects)
         {
             registry.RemoveAll(r => r.Key == name);
-            registry.Add(new KeyValuePair<string, Type[]>(name, rootScripts));
+            registry.Add(new KeyValuePair<string, (string path, Type script)[]>(name, objects));
         }
 
         internal static int BuildIndex(string name) { return registry.FindIndex(r => r.Key == name); }
@@ -127,14 +128,23 @@ namespace UnityEngine.SceneManagement
             if (active == null) active = sceneName;
             loaded.Add(sceneName);
             var made = new List<Component>();
-            foreach (Type script in registry[BuildIndex(sceneName)].Value)
+            var roots = new List<GameObject>();
+            foreach (var (path, script) in registry[BuildIndex(sceneName)].Value)
             {
-                var go = new GameObject(script.Name, true) { placeholder = true, sceneName = sceneName };
-                GameObject.AddRoot(go);
-                made.Add(go.AttachUnstarted(script));
+                string[] parts = path.Split('/');
+                GameObject root = roots.FirstOrDefault(r => r.name == parts[0]);
+                if (root == null)
+                {
+                    root = new GameObject(parts[0], true) { placeholder = true, sceneName = sceneName };
+                    GameObject.AddRoot(root);
+                    roots.Add(root);
+                }
+                Transform t = root.transform;
+                foreach (string part in parts.Skip(1)) t = t.FindExisting(part) ?? Placeholders.Child(t, part).transform;
+                if (script != null) made.Add(t.gameObject.AttachUnstarted(script));
             }
             foreach (Component c in made) Placeholders.Fill(c);
-            foreach (Component c in made) c.gameObject.StartLife();
+            foreach (GameObject root in roots) root.StartLife();
             foreach (GameObject root in GameObject.SceneRoots())
             {
                 root.BroadcastMessage("OnLevelWasLoaded", BuildIndex(sceneName), SendMessageOptions.DontRequireReceiver);
