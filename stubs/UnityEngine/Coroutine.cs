@@ -57,7 +57,7 @@ namespace UnityEngine
         internal void Complete() { completed?.Invoke(this); }
     }
 
-    /// <summary>A running coroutine: stepped once a frame, after Update.</summary>
+    /// <summary>A running coroutine: stepped once a frame, after Update (from the frame after it yielded).</summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
@@ -69,6 +69,7 @@ namespace UnityEngine
         float waitUntil = -1f;
         object waitObject;
         bool endOfFrame;
+        int steppedFrame = -1;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, Coroutine parent)
         {
@@ -87,6 +88,7 @@ namespace UnityEngine
         {
             if (finished) return true;
             if (atEndOfFrame != endOfFrame) return true;
+            if (!endOfFrame && steppedFrame == Time.frameCount) return true;
             if (waitingOn != null && !waitingOn.finished) return true;
             if (waitUntil >= 0f && Time.time < waitUntil) return true;
             if (waitObject is AsyncOperation op && !op.isDone) return true;
@@ -97,6 +99,7 @@ namespace UnityEngine
         /// <summary>Runs the routine to its next yield.</summary>
         internal void Step()
         {
+            steppedFrame = Time.frameCount;
             waitingOn = null;
             waitUntil = -1f;
             waitObject = null;

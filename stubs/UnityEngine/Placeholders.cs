@@ -2,11 +2,9 @@
 // project does not hold. A component made as part of a scene or a prefab gets, for each null
 // field that Unity would serialize, what Unity would load there: a placeholder object named
 // after the field, an empty array or list, an empty string, a new serializable object.
-// The project's own logic components are not made up: a field of such a type refers to the
-// scene's one object of that type when the owner is scene content (a prefab cannot refer to
-// scene objects), else it stays null, as references set by the code at run time are in Unity.
-// The project's own widgets (types built on a library widget, e.g. a list on UIScrollView)
-// are content, and get placeholders.
+// A field of one of the project's own logic components refers to the scene's one object of that
+// type when the owner is scene content (a prefab cannot refer to scene objects); else it gets a
+// placeholder child like the rest.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,9 +19,11 @@ namespace UnityEngine
         static int depth;
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-        /// <summary>A placeholder child of that name under a placeholder.</summary>
+        /// <summary>A placeholder child of that name under a placeholder (the one there already, if any).</summary>
         internal static GameObject Child(Transform parent, string name)
         {
+            Transform there = parent.FindExisting(name);
+            if (there != null) return there.gameObject;
             var go = new GameObject(name, true) { placeholder = true, fromPrefab = parent.gameObject.fromPrefab };
             go.transform.AttachTo(parent);
             go.layer = parent.gameObject.layer;
@@ -38,7 +38,22 @@ namespace UnityEngine
             string name = path.Substring(path.LastIndexOf('/') + 1);
             prefab = new GameObject(name, true) { placeholder = true, fromPrefab = true };
             prefabs[path] = prefab;
+            if (Resources.declared.TryGetValue(path, out var objects)) Build(prefab, objects);
             return prefab;
+        }
+
+        /// <summary>The declared objects ("Child/Grandchild" under the root, "" the root) with their scripts.</summary>
+        internal static List<Component> Build(GameObject root, IEnumerable<(string path, Type script)> objects, bool fill = true)
+        {
+            var made = new List<Component>();
+            foreach (var (path, script) in objects)
+            {
+                Transform t = root.transform;
+                foreach (string part in path.Split('/').Where(p => p.Length > 0)) t = t.FindExisting(part) ?? Child(t, part).transform;
+                if (script != null) made.Add(t.gameObject.AttachUnstarted(script));
+            }
+            if (fill) foreach (Component c in made) Fill(c);
+            return made;
         }
 
         /// <summary>A blank asset (texture, sprite, clip, material, font ...) of that type.</summary>
@@ -83,7 +98,11 @@ namespace UnityEngine
             if (typeof(Component).IsAssignableFrom(type))
             {
                 if (type.IsAbstract || depth >= MaxDepth) return null;
-                if (IsProjectLogic(type)) return owner.gameObject.fromPrefab ? null : Existing(type);
+                if (IsProjectLogic(type) && !owner.gameObject.fromPrefab)
+                {
+                    Component existing = Existing(type);
+                    if (existing != null) return existing;
+                }
                 return Child(owner, name).AddComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type)) return Asset(type, name);

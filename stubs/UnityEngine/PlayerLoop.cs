@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (Unity engine), stepped by the host one frame at a time on a
-// frame clock: pending scene loads, Start, Update, Invoke, coroutines, LateUpdate, OnGUI,
+// frame clock: pending scene loads, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI,
 // end-of-frame coroutines, then the destroys that are due.
 using System;
 using System.Collections.Generic;
@@ -43,6 +43,11 @@ namespace UnityEngine
                 if (mb.started || !IsLive(mb)) continue;
                 mb.started = true;
                 Call(mb, "Start");
+            }
+            while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
+            {
+                Time.FixedStep();
+                foreach (MonoBehaviour mb in Live()) if (mb.started && IsLive(mb)) Call(mb, "FixedUpdate");
             }
             foreach (MonoBehaviour mb in Live()) if (mb.started && IsLive(mb)) Call(mb, "Update");
             foreach (Invocation inv in invokes.Where(i => i.time <= Time.time).ToList())

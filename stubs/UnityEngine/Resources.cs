@@ -44,6 +44,16 @@ namespace UnityEngine
         public static readonly List<string> folders = new List<string>();
 
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, (string path, Type script)[]> declared = new Dictionary<string, (string path, Type script)[]>();
+
+        /// <summary>
+        /// For the host: what a prefab holds that the code cannot do without (the objects under its
+        /// root by path, "" for the root, and the scripts on them); the rest stays placeholder.
+        /// </summary>
+        public static void RegisterPrefab(string path, params (string path, Type script)[] objects)
+        {
+            declared[path] = objects;
+        }
 
         /// <summary>The file of a Resources path, whatever its extension, or null.</summary>
         internal static string FindFile(string path)

@@ -127,21 +127,19 @@ namespace UnityEngine.SceneManagement
             }
             if (active == null) active = sceneName;
             loaded.Add(sceneName);
-            var made = new List<Component>();
             var roots = new List<GameObject>();
-            foreach (var (path, script) in registry[BuildIndex(sceneName)].Value)
+            foreach (var group in registry[BuildIndex(sceneName)].Value.GroupBy(o => o.path.Split('/')[0]))
             {
-                string[] parts = path.Split('/');
-                GameObject root = roots.FirstOrDefault(r => r.name == parts[0]);
-                if (root == null)
-                {
-                    root = new GameObject(parts[0], true) { placeholder = true, sceneName = sceneName };
-                    GameObject.AddRoot(root);
-                    roots.Add(root);
-                }
-                Transform t = root.transform;
-                foreach (string part in parts.Skip(1)) t = t.FindExisting(part) ?? Placeholders.Child(t, part).transform;
-                if (script != null) made.Add(t.gameObject.AttachUnstarted(script));
+                var root = new GameObject(group.Key, true) { placeholder = true, sceneName = sceneName };
+                GameObject.AddRoot(root);
+                roots.Add(root);
+            }
+            var made = new List<Component>();
+            foreach (GameObject root in roots)
+            {
+                var objects = registry[BuildIndex(sceneName)].Value.Where(o => o.path.Split('/')[0] == root.name)
+                    .Select(o => (o.path.Contains("/") ? o.path.Substring(o.path.IndexOf('/') + 1) : string.Empty, o.script));
+                made.AddRange(Placeholders.Build(root, objects, false));
             }
             foreach (Component c in made) Placeholders.Fill(c);
             foreach (GameObject root in roots) root.StartLife();

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float scaled, unscaled, levelLoad;
+        static float scaled, unscaled, levelLoad, fixedClock;
 
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -17,7 +17,9 @@ namespace UnityEngine
         public static float maximumDeltaTime { get; set; } = 1f / 3f;
         public static float timeSinceLevelLoad { get { return scaled - levelLoad; } }
         public static int captureFramerate { get; set; }
-        public static float fixedTime { get { return scaled; } }
+        public static float fixedTime { get { return fixedClock; } }
+
+        internal static void FixedStep() { fixedClock += fixedDeltaTime; }
 
         internal static void BeginFrame()
         {
@@ -30,7 +32,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            scaled = unscaled = levelLoad = 0f;
+            scaled = unscaled = levelLoad = fixedClock = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
