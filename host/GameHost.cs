@@ -38,8 +38,62 @@ public class GameHost
     /// <summary>The scenes and the objects that carry the project's scripts in them.</summary>
     public static void RegisterScenes()
     {
+        // CorpLogo.Start loads Intro additively and calls Intro.instance.InitLoginScene
         SceneManager.RegisterScene("CorpLogo",
             ("CorpLogo", typeof(CorpLogo)));
+        // Intro.Start asks GameObject.Find("UI_Popup") whether Common is up: Intro sits on its own root
+        SceneManager.RegisterScene("Intro",
+            ("UI_Intro", typeof(Intro)));
+        // Intro.StartLoad loads Common additively; everything in it stays (DontDestroyOnLoad)
+        SceneManager.RegisterScene("Common",
+            // LPPopupController: OnLobbyRelay and the login; its UIControl holds the lobby UI and the popups
+            ("UI_Popup", typeof(LPPopupController)),
+            ("UI_Popup/Camera_UI/UIControl", typeof(LobbyUIControl)),
+            ("UI_Popup/Camera_UI/UIControl", typeof(PopupManager)),
+            // the Anchor: GameObject.Find("UI_Popup/Camera_UI/UIControl/Anchor...") in LPPopupController and TutorialControl
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Top_Panel", typeof(LobbyTopUI)),
+            // LobbyUIControl.SetFriendCount / SetTaskCount: the badges the count labels sit on (SceneContent.References)
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Top_Panel/FriendBadge", typeof(UISprite)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Top_Panel/FriendBadge/Count", typeof(UILabel)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Bottom_Panel", typeof(NewLobbyBottomPanel)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Bottom_Panel/TaskBadge", typeof(UISprite)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/Bottom_Panel/TaskBadge/Count", typeof(UILabel)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/LeftBottom_Panel", typeof(NewLeftBottomPanel)),
+            ("UI_Popup/Camera_UI/UIControl/Anchor/AchievementTip", typeof(LPAchievementTip)),
+            // NetworkController (and the NetworkProxy it adds): every request, offline
+            ("NetworkController", typeof(NetworkController)),
+            ("LPRefreshController", typeof(LPRefreshController)),
+            // LPDownload: the StreamingAssets bundles (map data, language, tutorial data)
+            ("LPDownload", typeof(LPDownload)),
+            ("LPDownload", typeof(LPSimpleDownload)),
+            ("LPLoading", typeof(LPLoading)),
+            // LPPopupController.CheckLoadScene waits for Speaker.instance.started
+            ("Speaker", typeof(Speaker)),
+            // LPLocalization.instance takes the scene's Localization as an LPLocalization (without it: null, asked again and again)
+            ("LPLocalization", typeof(LPLocalization)),
+            // the tutorials' root (Tutorial_Root.instance.anchor in TutorialControl), kept across scenes
+            ("ToturialObject", typeof(AutoDonotDestroy)),
+            ("ToturialObject/Tutorial_Root", typeof(Tutorial_Root)));
+        // LPPopupController.CheckLoadScene and LPCommon.ChangeScene load NewLobby
+        SceneManager.RegisterScene("NewLobby",
+            ("UI_HLobby/UIControl", typeof(NewLobbyControl)),
+            ("UI_HLobby/UIControl/Anchor/StageList", typeof(HorizontalStageController)),
+            ("UI_HLobby/UIControl/Anchor/ChapterList", typeof(ChapterList)),
+            // the lists' templates carry their item scripts (UIDraggablePanel(2) take the LPUIListItem of the template)
+            ("UI_HLobby/UIControl/Anchor/ChapterList/_dragPanel/TemplatePrefab", typeof(ChapterListItem)),
+            ("UI_HLobby/UIControl/Anchor/StageList/_scroll/TemplatePrefab", typeof(HorizontalStage)),
+            ("UI_HLobby/UIControl/Anchor/Buff", typeof(TimeBaseItem)),
+            ("UI_HLobby/UIControl/Anchor/BeerPark", typeof(BeerParkController)),
+            ("UI_HLobby/UIControl/Anchor/OpenBonusLevel", typeof(OpenBonusLevel)),
+            // NewLobbyControl.flyweights: the lobby map's buttons and decorations (SceneContent.Values: its templates)
+            ("UI_HLobby/Flyweights", typeof(Flyweights)));
+        // LPCommon.ChangeScene("Stage") after a level start
+        SceneManager.RegisterScene("Stage",
+            ("Game", typeof(StageControl)),
+            ("Game/Stage", typeof(Stage)),
+            ("Game/GameUIControl", typeof(GameUIControl)),
+            ("Game/Scoreboard", typeof(Scoreboard)),
+            ("Flyweights", typeof(Flyweights)));
     }
 
     public void Start()
@@ -50,6 +104,7 @@ public class GameHost
         if (!Resources.folders.Contains(resources)) Resources.folders.Add(resources);
         CopyFolder(Path.Combine(root, "002_Assets", "StreamingAssets"), Application.streamingAssetsPath);
         RegisterScenes();
+        SceneContent.Register();
         SceneManager.LoadScene("CorpLogo");
         PlayerLoop.Run(StartFrames);
     }
@@ -110,7 +165,32 @@ public class GameHost
             Transform t = root.transform;
             foreach (string part in parts.Skip(1))
             {
-                t = Children(t).FirstOrDefault(c => c.name == part && c.gameObject.activeInHierarchy);
+                // "Name#N": the N-th active child of that name (screen numbers the second and later ones)
+                string name = part;
+                int nth = 1, hash = part.LastIndexOf('#');
+                if (hash > 0 && int.TryParse(part.Substring(hash + 1), out int n))
+                {
+                    name = part.Substring(0, hash);
+                    nth = n;
+                }
+                t = Children(t).Where(c => c.name == name && c.gameObject.activeInHierarchy).Skip(nth - 1).FirstOrDefault();
+                if (t == null) break;
+            }
+            if (t != null) return t.gameObject;
+        }
+        return null;
+    }
+
+    /// <summary>The object at that hierarchy path, active or not, or null.</summary>
+    public static GameObject FindAny(string path)
+    {
+        string[] parts = path.Split('/');
+        foreach (GameObject root in SceneRoots().Where(r => r.name == parts[0]))
+        {
+            Transform t = root.transform;
+            foreach (string part in parts.Skip(1))
+            {
+                t = Children(t).FirstOrDefault(c => c.name == part);
                 if (t == null) break;
             }
             if (t != null) return t.gameObject;
@@ -152,6 +232,8 @@ public class GameHost
     static void List(Transform t, int depth, StringBuilder sb)
     {
         sb.Append(' ', depth * 2).Append(t.name);
+        int nth = t.parent == null ? 1 : Children(t.parent).Where(c => c.name == t.name && c.gameObject.activeSelf).TakeWhile(c => c != t).Count() + 1;
+        if (nth > 1) sb.Append('#').Append(nth);
         foreach (UILabel label in t.gameObject.GetComponents<UILabel>())
         {
             if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');

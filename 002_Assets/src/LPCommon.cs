@@ -230,8 +230,36 @@ public class LPCommon : MonoBehaviour
 	public sbyte osType = 0;
 	public string sharePoolURL = string.Empty;
 
-	public int ruby = 0;
-	public int friendCoin = 0;
+	int _ruby = 0;
+	int _friendCoin = 0;
+
+	/// <summary>
+	/// 红宝石：设置时大厅顶部的计数也随之更新（代码用 friendCoin = friendCoin 刷新显示）
+	/// </summary>
+	public int ruby
+	{
+		get { return _ruby; }
+		set
+		{
+			_ruby = value;
+			if (LobbyUIControl.instance)
+				LobbyUIControl.instance._ruby.text = value.ToString(LobbyUIControl.instance._ruby.format);
+		}
+	}
+
+	/// <summary>
+	/// 友情币：设置时大厅顶部的计数也随之更新
+	/// </summary>
+	public int friendCoin
+	{
+		get { return _friendCoin; }
+		set
+		{
+			_friendCoin = value;
+			if (LobbyUIControl.instance)
+				LobbyUIControl.instance._friendCoin.text = value.ToString(LobbyUIControl.instance._friendCoin.format);
+		}
+	}
 	public int heartCount = 0;
 	public int remainingForHeart = 0;
 	public bool isTimeBaseHeartEnabled = false;

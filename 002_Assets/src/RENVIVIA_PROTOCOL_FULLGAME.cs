@@ -259,8 +259,10 @@ public sealed class RES_GetPlatformInfo : IMessage
 
         nLength += Serializer.GetIntLength(this.nErrCode);
 
-        nLength += Serializer.GetStringLength(this.msg,"utf-8");
-        nLength += Serializer.GetStringLength(this.data,"utf-8");
+        if(this.nErrCode !=0)
+            nLength += Serializer.GetStringLength(this.msg,"utf-8");
+        if(this.nErrCode ==0)
+            nLength += Serializer.GetStringLength(this.data,"utf-8");
 
         return nLength;
     }
@@ -273,7 +275,8 @@ public sealed class RES_GetPlatformInfo : IMessage
         }
         Serializer.SaveInt(stream, this.nErrCode);
 
-        Serializer.SaveString(stream, this.msg,"utf-8");
+        if(this.nErrCode !=0)
+            Serializer.SaveString(stream, this.msg,"utf-8");
         
         if(this.nErrCode ==0)
         {

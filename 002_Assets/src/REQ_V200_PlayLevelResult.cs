@@ -60,7 +60,7 @@ public sealed class REQ_V200_PlayLevelResult : RENVIVIA.IMessage
 		RENVIVIA.Translator.Serializer.SaveBoolean(stream, this.isItemConsumeOnLevelStart);
 		if(this.isItemConsumeOnLevelStart == false)
 		{
-			stream.Write((byte)System.Net.IPAddress.HostToNetworkOrder(this.equippedItemIdList.Count));
+			stream.Write((byte)this.equippedItemIdList.Count);
 			foreach(CommonRewardType item in this.equippedItemIdList)
 			{
 				RENVIVIA.Translator.Serializer.SaveShort(stream, (short)item);
@@ -88,7 +88,7 @@ public sealed class REQ_V200_PlayLevelResult : RENVIVIA.IMessage
 		if(this.isItemConsumeOnLevelStart == false)
 		{
 			this.equippedItemIdList.Clear();
-			int iEquippedItemIdListCount = System.Net.IPAddress.NetworkToHostOrder((short)stream.ReadByte());
+			int iEquippedItemIdListCount = stream.ReadByte();
 			for(int i = 0; i < iEquippedItemIdListCount; i++)
 			{
 				CommonRewardType val = (CommonRewardType)RENVIVIA.Translator.Serializer.LoadShort(stream);

@@ -1,4 +1,5 @@
-// Stand-in for NGUI (Tasharen Entertainment): EventDelegate lists, and the click as UICamera
+// Stand-in for NGUI (Tasharen Entertainment): EventDelegate lists (a button's call of a script's
+// method is serialized, so a prefab's clone calls its own script), and the click as UICamera
 // delivers it. UICamera.Click(go) is the one entry the host uses to click an object: it sends
 // OnClick to the object's scripts as NGUI does, which reaches UIButton (its onClick list),
 // UIEventTrigger, UIEventListener, UIToggle, UIPlayTween, UIPlayAnimation and the game's own
@@ -9,13 +10,16 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
 
-    readonly MonoBehaviour mTarget;
-    readonly string mMethodName;
-    readonly Callback mCallback;
+    [SerializeField] MonoBehaviour mTarget;
+    [SerializeField] string mMethodName;
+    [NonSerialized] Callback mCallback;
+
+    EventDelegate() {}
 
     public EventDelegate(Callback call)
     {
@@ -224,7 +228,7 @@ public class UIEventTrigger : MonoBehaviour
 {
     public static UIEventTrigger current;
 
-    [NonSerialized] public List<EventDelegate> onClick = new List<EventDelegate>();
+    public List<EventDelegate> onClick = new List<EventDelegate>();
 
     void OnClick()
     {
@@ -246,7 +250,7 @@ public class UIButton : MonoBehaviour
 {
     public static UIButton current;
 
-    [NonSerialized] public List<EventDelegate> onClick = new List<EventDelegate>();
+    public List<EventDelegate> onClick = new List<EventDelegate>();
 
     [SerializeField] string mNormalSprite;
     [SerializeField] string mHoverSprite;

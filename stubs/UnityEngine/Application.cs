@@ -49,7 +49,7 @@ namespace UnityEngine
         public static string absoluteURL { get { return string.Empty; } }
 
         /// <summary>Set when the game asked to quit; the host stops then.</summary>
-        public static bool quitRequested { get; private set; }
+        public static bool quitRequested { get; internal set; }
 
         public static void Quit()
         {

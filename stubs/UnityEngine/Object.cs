@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.Object (Unity engine): names, identity, the "destroyed is null" rule,
-// Instantiate (a copy of a GameObject hierarchy with its serialized fields) and Destroy.
+// Instantiate (a copy of a GameObject hierarchy with its serialized fields; the serializable data
+// objects in them are copied too, their references into the hierarchy pointing at the copy) and
+// Destroy.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -209,10 +211,22 @@ namespace UnityEngine
             }
         }
 
-        static object Remap(object value, Type type, Dictionary<Object, Object> map)
+        static object Remap(object value, Type type, Dictionary<Object, Object> map, int depth = 0)
         {
             if (value == null || map == null) return value;
             if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : value;
+            if (depth < 10 && IsSerializableData(value.GetType()))
+            {
+                object data = Activator.CreateInstance(value.GetType(), true);
+                foreach (FieldInfo f in SerializedFields(value.GetType())) f.SetValue(data, Remap(f.GetValue(value), f.FieldType, map, depth + 1));
+                return data;
+            }
+            if (depth < 10 && value is System.Collections.IList dataList && value.GetType().IsGenericType && IsSerializableData(value.GetType().GetGenericArguments()[0]))
+            {
+                var copy = (System.Collections.IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in dataList) copy.Add(Remap(item, null, map, depth + 1));
+                return copy;
+            }
             if (value is Array array && array.GetType().GetElementType() is Type et && typeof(Object).IsAssignableFrom(et))
             {
                 Array copy = Array.CreateInstance(et, array.Length);
@@ -226,6 +240,15 @@ namespace UnityEngine
                 return copy;
             }
             return value;
+        }
+
+        /// <summary>An object of the project's or a library's [Serializable] class: Unity stores it by value.</summary>
+        static bool IsSerializableData(Type type)
+        {
+            return type.IsClass && type.IsSerializable && !type.IsArray && !type.IsGenericType && type != typeof(string)
+                && !typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type)
+                && (type.Namespace == null || !type.Namespace.StartsWith("System"))
+                && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null;
         }
     }
 

@@ -4,7 +4,8 @@
 // after the field, an empty array or list, an empty string, a new serializable object.
 // A field of one of the project's own logic components refers to the scene's one object of that
 // type when the owner is scene content (a prefab cannot refer to scene objects); else it gets a
-// placeholder child like the rest.
+// placeholder child like the rest. A [HideInInspector] field of an object type stays None: no one
+// could set it in the inspector.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -75,6 +76,7 @@ namespace UnityEngine
                 {
                     object value = f.GetValue(c);
                     if (value is Object o ? Object.Alive(o) : value != null) continue;
+                    if (typeof(Object).IsAssignableFrom(f.FieldType) && f.IsDefined(typeof(HideInInspector), true)) continue;
                     object made = Make(f.FieldType, f.Name, c.transform);
                     if (made != null) f.SetValue(c, made);
                 }

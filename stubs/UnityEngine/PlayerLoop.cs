@@ -92,12 +92,14 @@ namespace UnityEngine
             pendingLoads.Clear();
             Time.Reset();
             SceneManagement.SceneManager.ResetLoaded();
+            Application.quitRequested = false;
         }
 
-        /// <summary>Sends OnApplicationQuit to the live behaviours.</summary>
+        /// <summary>The player quits: OnApplicationQuit to the live behaviours, then every object is destroyed (OnDisable, OnDestroy).</summary>
         public static void Quit()
         {
             foreach (MonoBehaviour mb in Live()) Call(mb, "OnApplicationQuit");
+            foreach (GameObject root in GameObject.SceneRoots()) Object.DestroyImmediate(root);
         }
 
         static List<MonoBehaviour> Live() { return behaviours.ToList(); }

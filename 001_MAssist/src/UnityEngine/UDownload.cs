@@ -117,7 +117,7 @@ public class UDownload {
     }
     
     public static int _userLastUnlockStage = 0;
-    public static List<UDownloadList.Item> _lateDownloadList = null;
+    public static List<UDownloadList.Item> _lateDownloadList = new List<UDownloadList.Item>();
 
 
     private static AssetBundle _zippedBundle = null;

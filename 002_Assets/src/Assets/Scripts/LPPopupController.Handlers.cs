@@ -80,7 +80,8 @@ public partial class LPPopupController : MonoBehaviour
 
 	void OnMaxChapter(RES_MaxChapter msg)
 	{
-		LPCommon.instance.maxOpenChapter = (int)msg.maxChapter;
+		// 0: no server has told the open chapters yet (offline from the first start): every chapter of the lobby map
+		LPCommon.instance.maxOpenChapter = msg.maxChapter > 0 ? (int)msg.maxChapter : HorizontalStageController.instance.GetStageCount() - 1;
 	}
 
 	void OnError(RES_Error msg)

@@ -45,7 +45,7 @@ namespace RENVIVIA
 			length	+= RENVIVIA.Translator.Serializer.GetByteLength( rewardCount);
 			for (int i = 0; i < rewardDataLst.Count ; i++ )
 			{
-				length += RENVIVIA.Translator.Serializer.GetMessageLength(rewardDataLst[i]);
+				length += RENVIVIA.Translator.Serializer.GetUIntLength(rewardDataLst[i].count) + RENVIVIA.Translator.Serializer.GetMessageLength(rewardDataLst[i]) + RENVIVIA.Translator.Serializer.GetBooleanLength(rewardDataLst[i].isReward);
 			}
 			length	+= RENVIVIA.Translator.Serializer.GetBooleanLength( lastboxReward );
 			length	+= RENVIVIA.Translator.Serializer.GetByteLength( boxCount);
@@ -70,9 +70,11 @@ namespace RENVIVIA
 				RENVIVIA.Translator.Serializer.SaveMessage( stream, item );
 			}
 			RENVIVIA.Translator.Serializer.SaveByte( stream, rewardCount );
-			foreach ( IMessage item in this.rewardDataLst )
+			foreach ( Reward item in this.rewardDataLst )
 			{
+				RENVIVIA.Translator.Serializer.SaveUInt( stream, item.count );
 				RENVIVIA.Translator.Serializer.SaveMessage( stream, item );
+				RENVIVIA.Translator.Serializer.SaveBoolean( stream, item.isReward );
 			}
 			RENVIVIA.Translator.Serializer.SaveBoolean( stream, lastboxReward );
 			RENVIVIA.Translator.Serializer.SaveByte( stream, boxCount );
@@ -104,7 +106,6 @@ namespace RENVIVIA
 				aryElement.isFinish = RENVIVIA.Translator.Serializer.LoadBoolean(stream);
 				aryElement.finishCount = RENVIVIA.Translator.Serializer.LoadInt( stream );
 				aryElement.finishTotal = RENVIVIA.Translator.Serializer.LoadInt( stream );
-				RENVIVIA.Translator.Serializer.LoadMessage( stream, aryElement );
 				taskDatalst.Add(aryElement);
 			}
 			this.rewardCount	= RENVIVIA.Translator.Serializer.LoadByte( stream );

@@ -35,7 +35,7 @@ public sealed class RES_UserInven : RENVIVIA.IMessage
 		{
 			stream.Write(System.Net.IPAddress.HostToNetworkOrder(62176986));
 		}
-		stream.Write(System.Net.IPAddress.HostToNetworkOrder(this.rewardDic.Count));
+		stream.Write(System.Net.IPAddress.HostToNetworkOrder((short)this.rewardDic.Count));
 		foreach (KeyValuePair<CommonRewardType, Reward> keyValuePair in this.rewardDic)
 		{
 			RENVIVIA.Translator.Serializer.SaveShort(stream, (short)keyValuePair.Value.rewardType);

@@ -35,6 +35,7 @@ public sealed class RES_GameDataSync : RENVIVIA.IMessage {
                 nLen += RENVIVIA.Translator.Serializer.GetMessageLength(message);
             }
         }
+        nLen += RENVIVIA.Translator.Serializer.GetIntLength(LPCommon.instance._key_registered_user_count);
 
         return nLen;
     }
@@ -43,12 +44,6 @@ public sealed class RES_GameDataSync : RENVIVIA.IMessage {
 
         if (!bSubMessageFlag) {
             stream.Write(IPAddress.HostToNetworkOrder(RES_GameDataSync.nMsgID));
-        }
-        { // list of GameConstValue
-            stream.Write(IPAddress.HostToNetworkOrder(constValues.Count));
-            foreach(RENVIVIA.IMessage message in constValues) {
-                RENVIVIA.Translator.Serializer.SaveMessage(stream, message);
-            }
         }
         { // list of ItemGoodsData
             stream.Write(IPAddress.HostToNetworkOrder(itemGoodsDatas.Count));
@@ -62,6 +57,13 @@ public sealed class RES_GameDataSync : RENVIVIA.IMessage {
                 RENVIVIA.Translator.Serializer.SaveMessage(stream, message);
             }
         }
+        { // list of GameConstValue
+            stream.Write(IPAddress.HostToNetworkOrder(constValues.Count));
+            foreach(RENVIVIA.IMessage message in constValues) {
+                RENVIVIA.Translator.Serializer.SaveMessage(stream, message);
+            }
+        }
+        stream.Write(IPAddress.HostToNetworkOrder(LPCommon.instance._key_registered_user_count));
     }
 
     public override void Load(BinaryReader stream) {
@@ -320,6 +322,7 @@ public sealed class RES_V190_AssetSync : RENVIVIA.IMessage {
         nLen += RENVIVIA.Translator.Serializer.GetBooleanLength(canSign);
         nLen += RENVIVIA.Translator.Serializer.GetBooleanLength(canTurnLottery);
         nLen += RENVIVIA.Translator.Serializer.GetBooleanLength(canEveryDay);
+        nLen += RENVIVIA.Translator.Serializer.GetBooleanLength(bShowInviteButton);
 
         return nLen;
     }
@@ -348,6 +351,7 @@ public sealed class RES_V190_AssetSync : RENVIVIA.IMessage {
         RENVIVIA.Translator.Serializer.SaveBoolean(stream, canSign);
         RENVIVIA.Translator.Serializer.SaveBoolean(stream, canTurnLottery);
         RENVIVIA.Translator.Serializer.SaveBoolean(stream, canEveryDay);
+        RENVIVIA.Translator.Serializer.SaveBoolean(stream, bShowInviteButton);
     }
 
     public override void Load(BinaryReader stream) {
@@ -755,6 +759,7 @@ public sealed class RES_UseCoupon : RENVIVIA.IMessage {
             nLen += RENVIVIA.Translator.Serializer.GetIntLength(nMsgID);
         }
         nLen += RENVIVIA.Translator.Serializer.GetIntLength(nErrCode);
+        nLen += RENVIVIA.Translator.Serializer.GetByteLength(rewardCount);
         for (int i=0; i < rewardInfo.Count; ++i) {
             nLen += RENVIVIA.Translator.Serializer.GetMessageLength(rewardInfo[i]);
         }

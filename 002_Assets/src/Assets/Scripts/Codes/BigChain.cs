@@ -7,7 +7,7 @@ using UnityEngine;
 public class BigChain : MonoBehaviour
 {
     [SerializeField]
-    private GameObject[] _links;
+    protected GameObject[] _links;
 
     private int _direction;
 
@@ -27,7 +27,7 @@ public class BigChain : MonoBehaviour
         }
     }
 
-    void OnDestroy()
+    protected virtual void OnDestroy()
     {
         _links = null;
     }

@@ -89,7 +89,7 @@ public sealed class RES_PlayLevelMain : IMessage
         nHeart = Serializer.LoadUShort(stream);
         nRemainSec = Serializer.LoadUShort(stream);
         lstFriendLevelScoreRanking.Clear();
-        int nfriendLevelScoreRankingCount = IPAddress.NetworkToHostOrder(stream.ReadInt16());
+        int nfriendLevelScoreRankingCount = IPAddress.NetworkToHostOrder(stream.ReadInt32());
         for (int pfriendLevelScoreRanking = 0; pfriendLevelScoreRanking < nfriendLevelScoreRankingCount; pfriendLevelScoreRanking++)
         {
             FRIEND_LEVEL_SCORE_RANKINGINFO friendLevelScoreRanking = new FRIEND_LEVEL_SCORE_RANKINGINFO();
@@ -97,7 +97,7 @@ public sealed class RES_PlayLevelMain : IMessage
             lstFriendLevelScoreRanking.Add(friendLevelScoreRanking);
         }
         lstServerLevelScoreRanking.Clear();
-        int nserverLevelScoreRankingCount = IPAddress.NetworkToHostOrder(stream.ReadInt16());
+        int nserverLevelScoreRankingCount = IPAddress.NetworkToHostOrder(stream.ReadInt32());
         for (int pserverLevelScoreRanking = 0; pserverLevelScoreRanking < nserverLevelScoreRankingCount; pserverLevelScoreRanking++)
         {
             FRIEND_LEVEL_SCORE_RANKINGINFO serverLevelScoreRanking = new FRIEND_LEVEL_SCORE_RANKINGINFO();

@@ -26,7 +26,7 @@ public sealed class RES_StageOpenPriceInfo : IMessage
         nLen += 2;
         foreach( KeyValuePair<ushort, STAGE_OPEN_PRICEINFO_LIST> pair in mapStageOpenPrice )
         {
-            nLen += Serializer.GetIntLength( pair.Key );
+            nLen += Serializer.GetUShortLength( pair.Key );
             nLen += Serializer.GetMessageLength( pair.Value );
         }
         return nLen;
@@ -37,10 +37,10 @@ public sealed class RES_StageOpenPriceInfo : IMessage
         if( !bSubMessageFlag )
             stream.Write( IPAddress.HostToNetworkOrder( nMsgID ) );
 
-        stream.Write( IPAddress.HostToNetworkOrder( ( int )( ushort )mapStageOpenPrice.Count ) );
+        stream.Write( IPAddress.HostToNetworkOrder( ( short )mapStageOpenPrice.Count ) );
         foreach( KeyValuePair<ushort, STAGE_OPEN_PRICEINFO_LIST> pair in mapStageOpenPrice )
         {
-            Serializer.SaveInt( stream, pair.Key );
+            Serializer.SaveUShort( stream, pair.Key );
             Serializer.SaveMessage( stream, pair.Value );
         }
     }

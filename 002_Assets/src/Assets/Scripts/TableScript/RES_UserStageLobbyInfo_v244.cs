@@ -57,6 +57,7 @@ public sealed class RES_UserStageLobbyInfo_v244 : IMessage
 
         nLen += Serializer.GetMessageLength( oUserMoneyInfo );
 
+        nLen += 4;
         foreach( KeyValuePair<short, FRIENDS_PLAYINFO> pair in friendsLevelList )
         {
             nLen += Serializer.GetShortLength( pair.Key );
@@ -64,14 +65,15 @@ public sealed class RES_UserStageLobbyInfo_v244 : IMessage
         }
 
         nLen += Serializer.GetBooleanLength(needUpdate);
-        nLen += Serializer.GetStringLength(cdnVersion);
-        nLen += Serializer.GetStringLength(cdnDesc);
+        if (needUpdate)
+            nLen += Serializer.GetStringLength(cdnVersion) + Serializer.GetStringLength(cdnDesc);
 
         nLen += 1;
         foreach (FunctionBean value in functionList)
         {
             nLen += value.GetLength();
         }
+        nLen += Serializer.GetStringLength(clientVersion, "utf-8");
 
         return nLen;
     }
@@ -100,6 +102,7 @@ public sealed class RES_UserStageLobbyInfo_v244 : IMessage
 
         Serializer.SaveMessage(stream, oUserMoneyInfo);
 
+        stream.Write(IPAddress.HostToNetworkOrder(friendsLevelList.Count));
         foreach (KeyValuePair<short, FRIENDS_PLAYINFO> pair in friendsLevelList)
         {
             Logger.LogError("friendsLevelList : ushort" + pair.Key);
@@ -119,6 +122,7 @@ public sealed class RES_UserStageLobbyInfo_v244 : IMessage
         {
             functionBean.Save(stream);
         }
+        Serializer.SaveString(stream, clientVersion, "utf-8");
     }
 
     public override void Load(BinaryReader stream)

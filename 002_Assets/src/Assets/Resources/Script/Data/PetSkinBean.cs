@@ -52,8 +52,9 @@ public sealed class PetSkinBean
 		RENVIVIA.Translator.Serializer.SaveString(stream, this.skin_name, "utf-8");
 		RENVIVIA.Translator.Serializer.SaveByte(stream, this.skin_status);
 		RENVIVIA.Translator.Serializer.SaveShort(stream, this.sort_index);
+		RENVIVIA.Translator.Serializer.SaveString(stream, this.skin_prefab, "utf-8");
 		RENVIVIA.Translator.Serializer.SaveByte(stream, this.is_show);
-		RENVIVIA.Translator.Serializer.SaveShort(stream, this.skin_type);
+		RENVIVIA.Translator.Serializer.SaveByte(stream, this.skin_type);
 		RENVIVIA.Translator.Serializer.SaveBoolean(stream, this.is_skin_limit);
 	}
 }

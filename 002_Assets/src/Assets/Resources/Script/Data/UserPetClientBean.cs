@@ -44,7 +44,7 @@ public sealed class UserPetClientBean
 		length += RENVIVIA.Translator.Serializer.GetIntLength(this.last_feed_max_wait_time);
 		length += RENVIVIA.Translator.Serializer.GetByteLength(this.receive_reward_times);
 		length += RENVIVIA.Translator.Serializer.GetBooleanLength(this.isHaveReward);
-		if (this.reward != null)
+		if (this.isHaveReward)
 		{
 			length += RENVIVIA.Translator.Serializer.GetUIntLength((uint)this.reward.rewardType);
 			length += RENVIVIA.Translator.Serializer.GetUIntLength(this.reward.rewardAmount);
@@ -141,18 +141,19 @@ public sealed class UserPetClientBean
 			RENVIVIA.Translator.Serializer.SaveInt(stream, (int)this.reward.rewardAmount);
 		}
 
-		stream.Write(IPAddress.HostToNetworkOrder(pet_extra_skillList.Count));
+		RENVIVIA.Translator.Serializer.SaveByte(stream, (byte)pet_extra_skillList.Count);
 		foreach (short skill in pet_extra_skillList)
 		{
 			RENVIVIA.Translator.Serializer.SaveShort(stream, skill);
 		}
-		stream.Write(IPAddress.HostToNetworkOrder(pet_special_skinList.Count));
+		RENVIVIA.Translator.Serializer.SaveShort(stream, this.pet_skin_id);
+		RENVIVIA.Translator.Serializer.SaveByte(stream, (byte)pet_special_skinList.Count);
 		foreach (PetSpecialSkinData skinData in pet_special_skinList)
 		{
 			RENVIVIA.Translator.Serializer.SaveShort(stream, skinData.skin_id);
 			RENVIVIA.Translator.Serializer.SaveInt(stream, skinData.last_time);
 		}
-		stream.Write(IPAddress.HostToNetworkOrder(skin_idList.Count));
+		RENVIVIA.Translator.Serializer.SaveShort(stream, (short)skin_idList.Count);
 		for (int i = 0; i < skin_idList.Count; i++)
 		{
 			RENVIVIA.Translator.Serializer.SaveShort(stream, skin_idList[i]);

@@ -46,7 +46,7 @@ public sealed class UserPetInfoClientBean
 			length += RENVIVIA.Translator.Serializer.GetIntLength(task_need_num);
 			length += RENVIVIA.Translator.Serializer.GetIntLength(task_forward_id);
 			length += RENVIVIA.Translator.Serializer.GetBooleanLength(isHaveTaskReward);
-			if (task_reward != null)
+			if (isHaveTaskReward)
 			{
 				length += RENVIVIA.Translator.Serializer.GetIntLength((int)task_reward.rewardType);
 				length += RENVIVIA.Translator.Serializer.GetIntLength((int)task_reward.rewardAmount);

@@ -411,6 +411,8 @@ public class RES_GetReviewVersionUrl : IMessage
 				throw new RENVIVIAException("RES_GetReviewVersionUrl.Load() - Invalid message identifier");
 		}
 		url = RENVIVIA.Translator.Serializer.LoadString(LoadStream);
+		vsrsionStatus = RENVIVIA.Translator.Serializer.LoadByte(LoadStream);
+		if (vsrsionStatus != 0) forceUrl = RENVIVIA.Translator.Serializer.LoadString(LoadStream, "utf-8");
 	}
 
 	public override void Save(System.IO.BinaryWriter stream)

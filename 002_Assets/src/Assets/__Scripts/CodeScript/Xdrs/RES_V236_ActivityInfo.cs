@@ -72,7 +72,7 @@ public class RES_V236_ActivityInfo : IMessage
         }
 
         this.activityList.Clear();
-        short activityNum = Serializer.LoadShort(LoadStream);//活动数量
+        int activityNum = Serializer.LoadInt(LoadStream);//活动数量
         for (int length1 = 0; length1 < activityNum; length1++)
         {
             ActivityInfo activityInfo = new ActivityInfo();

@@ -47,7 +47,7 @@ public sealed class REQ_GetLevelScoreRankInfo : IMessage
 
         Serializer.SaveLong(stream, userNo);
         Serializer.SaveShort(stream, levelNo);
-        Serializer.SaveShort(stream, (short)rankType);
+        Serializer.SaveByte(stream, rankType);
     }
 
     public override void Load(BinaryReader stream) 

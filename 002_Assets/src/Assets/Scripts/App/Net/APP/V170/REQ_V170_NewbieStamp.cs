@@ -82,7 +82,7 @@ public sealed class REQ_V170_NewbieStamp : IMessage
         }
 
         //long禁止要求
-        Serializer.LoadLong(stream);
+        this.userNo = Serializer.LoadLong(stream);
 
     }
 

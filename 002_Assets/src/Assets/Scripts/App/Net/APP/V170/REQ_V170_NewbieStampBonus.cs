@@ -80,7 +80,6 @@ public sealed class REQ_V170_NewbieStampBonus : IMessage
         }
 
         //long禁止要求
-        Serializer.LoadLong(stream);
 
     }
 

@@ -51,7 +51,6 @@ public sealed class REQ_PlayAdvanceLevelResult : IMessage
 
         if (!this.isItemConsumeOnLevelStart)
         {
-            nTotalSize += 1;
             foreach (CommonRewardType item in this.lstConsumProp )
             {
                 nTotalSize += Serializer.GetShortLength((short)item);
@@ -125,6 +124,7 @@ public sealed class REQ_PlayAdvanceLevelResult : IMessage
             }
         }
 
+        this.inGameStat = new RENVIVIAInGameStat();
         Serializer.LoadMessage(stream, inGameStat);
     }
 
