@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 /// and that the code cannot do without: prefab children, references to objects elsewhere in the
 /// scene, inspector values, list templates and the buttons' click wiring. Only what the jobs need.
 /// </summary>
-public static class SceneContent
+public static partial class SceneContent
 {
     const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -28,9 +28,21 @@ public static class SceneContent
             Wire(root.GetComponent(script) as MonoBehaviour, root.transform.Find(button).gameObject, method);
         }
 
+        RegisterStage();
+        RegisterLobbyPopups();
+        RegisterTools();
+
         SceneManager.sceneLoaded -= OnSceneLoaded;
         SceneManager.sceneLoaded += OnSceneLoaded;
     }
+
+    // each part of the game declares its own content in a file of its own (SceneContent.<part>.cs)
+    static partial void RegisterStage();
+    static partial void RegisterLobbyPopups();
+    static partial void RegisterTools();
+    static partial void StageLoaded(Scene scene);
+    static partial void LobbyPopupsLoaded(Scene scene);
+    static partial void ToolsLoaded(Scene scene);
 
     /// <summary>
     /// The sizes of a prefab's arrays that its script indexes: prefab, script, field, count. The
@@ -128,6 +140,9 @@ public static class SceneContent
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
+        StageLoaded(scene);
+        LobbyPopupsLoaded(scene);
+        ToolsLoaded(scene);
         foreach (var (sceneName, script, field, path) in References.Where(r => r.scene == scene.name))
         {
             GameObject go = GameHost.FindAny(path);
