@@ -140,9 +140,6 @@ public static partial class SceneContent
 
     static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
-        StageLoaded(scene);
-        LobbyPopupsLoaded(scene);
-        ToolsLoaded(scene);
         foreach (var (sceneName, script, field, path) in References.Where(r => r.scene == scene.name))
         {
             GameObject go = GameHost.FindAny(path);
@@ -166,6 +163,9 @@ public static partial class SceneContent
         {
             foreach (MonoBehaviour target in UnityEngine.Object.FindObjectsOfType(script).Cast<MonoBehaviour>()) Wire(target, button, method);
         }
+        StageLoaded(scene);
+        LobbyPopupsLoaded(scene);
+        ToolsLoaded(scene);
     }
 
     /// <summary>The object of the script's field ("" its own object) clicks to that method of the script.</summary>
