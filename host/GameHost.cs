@@ -43,6 +43,9 @@ public class GameHost
             ("CorpLogo", typeof(CorpLogo)));
         // Intro.Start asks GameObject.Find("UI_Popup") whether Common is up: Intro sits on its own root
         SceneManager.RegisterScene("Intro",
+            // TutorialManager's cameras (TransPos), mask and exceptSteps are inspector content: a scene object (kept
+            // across scenes), up before Intro.Awake takes TutorialManager.instance
+            ("TutorialManager", typeof(TutorialManager)),
             ("UI_Intro", typeof(Intro)));
         // Intro.StartLoad loads Common additively; everything in it stays (DontDestroyOnLoad)
         SceneManager.RegisterScene("Common",
@@ -85,6 +88,8 @@ public class GameHost
             ("UI_HLobby/UIControl/Anchor/Buff", typeof(TimeBaseItem)),
             ("UI_HLobby/UIControl/Anchor/BeerPark", typeof(BeerParkController)),
             ("UI_HLobby/UIControl/Anchor/OpenBonusLevel", typeof(OpenBonusLevel)),
+            // HorizontalLevel.ShowGoldFly: a level's new medal flies to the chapter list (ChapterListGoldFly.instance)
+            ("UI_HLobby/UIControl/Anchor/ChapterListGoldFly", typeof(ChapterListGoldFly)),
             // NewLobbyControl.flyweights: the lobby map's buttons and decorations (SceneContent.Values: its templates)
             ("UI_HLobby/Flyweights", typeof(Flyweights)));
         // LPCommon.ChangeScene("Stage") after a level start
@@ -92,11 +97,30 @@ public class GameHost
             ("Game", typeof(StageControl)),
             ("Game/Stage", typeof(Stage)),
             ("Game/GameUIControl", typeof(GameUIControl)),
+            // GameUIControl._background: the HUD (mission, moves, score) that MissionPopup and TutorialControl find at "Game/GameUIControl/Bg_2/..."
+            ("Game/GameUIControl/Bg_2", typeof(Background)),
+            // Background._mission*: the mission boards, at the paths MissionPopup.startAnimation finds them
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Score", typeof(MissionScore)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Score/Score", typeof(SpriteText)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Score/Dest Score", typeof(SpriteText)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Choco", typeof(MissionChoco)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Block", typeof(MissionBlock)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Thief", typeof(MissionThief)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Boss", typeof(MissionBoss)),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/MIssion Collect", typeof(MissionCollect)),
+            // MissionPopup: the star particles and the panel its flying items are drawn in
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/mubiao_effect", null),
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/AnimationPanel", typeof(UIPanel)),
+            // GameUIControl._itemHammerButton, at the path TutorialControl.PlayTutorial805 finds it
+            ("Game/GameUIControl/Button For ItemA", typeof(EZUIButton)),
+            // the stage's camera (Camera.main; MissionPopup.createAnimation finds "Main Camera")
+            ("Main Camera", typeof(Camera)),
             ("Game/Scoreboard", typeof(Scoreboard)),
             ("Flyweights", typeof(Flyweights)));
     }
 
-    public void Start()
+    /// <summary>Starts the game (CorpLogo), or a tool in its own scene (SceneContent.Tools).</summary>
+    public void Start(string scene = "CorpLogo")
     {
         PlayerLoop.Reset();
         string root = ProjectRoot;
@@ -105,7 +129,13 @@ public class GameHost
         CopyFolder(Path.Combine(root, "002_Assets", "StreamingAssets"), Application.streamingAssetsPath);
         RegisterScenes();
         SceneContent.Register();
-        SceneManager.LoadScene("CorpLogo");
+        if (scene != "CorpLogo")
+        {
+            // Unity's editor runs the tools in the project folder: here the data root, so that their files land there
+            Environment.SetEnvironmentVariable("GAME_DATA_ROOT", Application.dataRoot);
+            Directory.SetCurrentDirectory(Application.dataRoot);
+        }
+        SceneManager.LoadScene(scene);
         PlayerLoop.Run(StartFrames);
     }
 
@@ -147,10 +177,23 @@ public class GameHost
             case "screen":
                 output.Write(Screen());
                 break;
+            case "seed":
+                // a session played again with the same seed deals the same jewels
+                UnityEngine.Random.InitState(words.Length > 1 && int.TryParse(words[1], out int seed) ? seed : 0);
+                break;
+            case "board":
+                output.Write(StageInput.Board());
+                break;
+            case "swap":
+            case "tap":
+                int[] cells = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).Select(w => int.TryParse(w, out int v) ? v : -1).ToArray();
+                if (words[0] == "swap") output.WriteLine(cells.Length == 4 ? StageInput.Swap(cells[0], cells[1], cells[2], cells[3]) : "swap X1 Y1 X2 Y2");
+                else output.WriteLine(cells.Length == 2 ? StageInput.Tap(cells[0], cells[1]) : "tap X Y");
+                break;
             case "quit":
                 return false;
             default:
-                output.WriteLine("commands: frames N | click PATH | type PATH TEXT | screen | quit");
+                output.WriteLine("commands: frames N | click PATH | type PATH TEXT | screen | board | swap X1 Y1 X2 Y2 | tap X Y | seed N | quit");
                 break;
         }
         return !Application.quitRequested;
@@ -237,6 +280,11 @@ public class GameHost
         foreach (UILabel label in t.gameObject.GetComponents<UILabel>())
         {
             if (label.enabled && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+        }
+        // the stage's HUD is EZGUI: its texts too (moves, score, the mission)
+        foreach (SpriteText text in t.gameObject.GetComponents<SpriteText>())
+        {
+            if (text.enabled && !string.IsNullOrEmpty(text.Text)) sb.Append(" \"").Append(text.Text.Replace("\n", "\\n")).Append('"');
         }
         foreach (UISprite sprite in t.gameObject.GetComponents<UISprite>())
         {

@@ -144,7 +144,8 @@ public class LPCommon : MonoBehaviour
 	public static bool _advanceProcessState = false;
 	public static bool _advancePanelIsShow = false;
 	public static int _clickAdvanceGiftBoxLevelId = 0;
-	public static ActorName _actorRandomName;
+	// 关卡的角色（1..3）：LevelStartPopup 抽取之前（第1关的教学不经过它）为第一个角色，Background 取 _bearList[n - 1]
+	public static ActorName _actorRandomName = (ActorName)1;
 	public static int RANK_RANDOM = -1;
 
 	public static LPCommon instance
@@ -436,6 +437,9 @@ public class LPCommon : MonoBehaviour
 		}
 		else if (sceneName == "Stage")
 		{
+			// 关卡数据读完（StageControl._OnActivated 设 _isLoaded）之后再开始界面：StartGameUI 要用关卡的任务
+			while (StageControl.instance && !StageControl.instance._isLoaded)
+				yield return null;
 			if (StageControl.instance)
 				StageControl.instance.StartGameUI();
 		}

@@ -70,7 +70,7 @@ public class UIToggle : MonoBehaviour
 
     [SerializeField] bool startsActive;
 
-    [NonSerialized] public List<EventDelegate> onChange = new List<EventDelegate>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
 
     bool mIsActive;
     bool mStarted;

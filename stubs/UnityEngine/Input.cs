@@ -1,19 +1,33 @@
 // Stand-in for UnityEngine.Input, Screen and SystemInfo (Unity engine): no device. The input
-// state is what the host sets; the screen is a 720 x 1280 portrait phone.
+// state is what the host sets (the mouse position, the keys and mouse buttons pressed and released
+// between frames); the screen is a 720 x 1280 portrait phone.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        // the frame in which a key went down or up: GetKeyDown / GetKeyUp hold during that frame only
+        static readonly Dictionary<KeyCode, int> downFrames = new Dictionary<KeyCode, int>();
+        static readonly Dictionary<KeyCode, int> upFrames = new Dictionary<KeyCode, int>();
+
+        /// <summary>
+        /// For the host: the player presses (true) or releases (false) a key or a mouse button
+        /// (KeyCode.Mouse0 ...) before the next frame; GetKeyDown / GetKeyUp see it in that frame.
+        /// </summary>
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed == keysHeld.Contains(key)) return;
+            if (pressed) keysHeld.Add(key);
+            else keysHeld.Remove(key);
+            (pressed ? downFrames : upFrames)[key] = Time.frameCount + 1;
+        }
 
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
         public static bool anyKey { get { return keysHeld.Count > 0; } }
-        public static bool anyKeyDown { get { return keysDown.Count > 0; } }
+        public static bool anyKeyDown { get { return downFrames.ContainsValue(Time.frameCount); } }
         public static int touchCount { get { return 0; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static bool touchSupported { get { return false; } }
@@ -25,9 +39,9 @@ namespace UnityEngine
 
         public static Touch GetTouch(int index) { return touches[index]; }
 
-        public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return downFrames.TryGetValue(key, out int f) && f == Time.frameCount; }
         public static bool GetKey(KeyCode key) { return keysHeld.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return upFrames.TryGetValue(key, out int f) && f == Time.frameCount; }
         public static bool GetKeyDown(string name) { return false; }
         public static bool GetKey(string name) { return false; }
         public static bool GetKeyUp(string name) { return false; }

@@ -197,9 +197,28 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) continue;
+                    if (!Serializable(f.FieldType)) continue;
                     if (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) yield return f;
                 }
             }
+        }
+
+        /// <summary>
+        /// A type Unity serializes: not a delegate, a dictionary, a set or another generic collection
+        /// (only List&lt;T&gt;), nor a multidimensional or nested array. A clone gets such fields from its
+        /// own initializers.
+        /// </summary>
+        static bool Serializable(Type type)
+        {
+            if (typeof(Delegate).IsAssignableFrom(type)) return false;
+            if (type.IsArray) return type.GetArrayRank() == 1 && Element(type.GetElementType());
+            if (type.IsGenericType) return type.GetGenericTypeDefinition() == typeof(List<>) && Element(type.GetGenericArguments()[0]);
+            return true;
+        }
+
+        static bool Element(Type type)
+        {
+            return !type.IsArray && !type.IsGenericType && Serializable(type);
         }
 
         static void CopySerializedFields(Object from, Object to, Dictionary<Object, Object> map)

@@ -32,6 +32,12 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>A new start of the program: the prefabs are loaded again, as the host declares them.</summary>
+        internal static void ForgetPrefabs()
+        {
+            prefabs.Clear();
+        }
+
         /// <summary>The placeholder prefab for a Resources path: an object outside the scenes.</summary>
         internal static GameObject Prefab(string path)
         {

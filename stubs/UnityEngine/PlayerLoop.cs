@@ -86,6 +86,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject root in GameObject.SceneRoots()) Object.DestroyImmediate(root);
+            Placeholders.ForgetPrefabs();
             behaviours.Clear();
             invokes.Clear();
             destroys.Clear();

@@ -47,6 +47,13 @@ namespace UnityEngine.SceneManagement
             registry.Add(new KeyValuePair<string, (string path, Type script)[]>(name, objects));
         }
 
+        /// <summary>For the host: the objects registered for that scene (a scene that holds another's objects too).</summary>
+        public static (string path, Type script)[] RegisteredObjects(string name)
+        {
+            int index = BuildIndex(name);
+            return index < 0 ? new (string path, Type script)[0] : registry[index].Value;
+        }
+
         internal static int BuildIndex(string name) { return registry.FindIndex(r => r.Key == name); }
 
         internal static void ResetLoaded()

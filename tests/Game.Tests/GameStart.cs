@@ -33,14 +33,16 @@ namespace Game.Tests
 
         /// <summary>
         /// Starts the program as a new process would on that data root: the data root is set and the
-        /// game's local storage is made again (it reads the files there), then GameHost starts.
+        /// game's local storage is made again (it reads the files there), then GameHost starts (the game, or a tool's scene).
         /// </summary>
-        public static GameHost Run(string root)
+        public static GameHost Run(string root, string scene = "CorpLogo")
         {
             Environment.SetEnvironmentVariable("GAME_DATA_ROOT", root);
             typeof(LocalStorage).GetField("_inst", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // the bag's data (ItemDataManage) keeps the items of every inventory answer it was given
+            typeof(ItemDataManage).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             var host = new GameHost(TextWriter.Null);
-            host.Start();
+            host.Start(scene);
             return host;
         }
 

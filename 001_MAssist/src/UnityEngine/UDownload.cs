@@ -619,7 +619,7 @@ public class UDownloadList : MonoBehaviour {
     [NonSerialized] public int _downloadFails;
     [NonSerialized] public WWW _www;
 
-    public static Dictionary<string,Item> _history;
+    public static Dictionary<string,Item> _history = new Dictionary<string,Item>();
     public const string ZipExtension = ".bytes";
     public const string BundleExtension = ".unity3d";
 

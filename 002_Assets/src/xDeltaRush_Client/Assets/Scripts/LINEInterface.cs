@@ -7,9 +7,9 @@ public enum LPDirection
     North,
     NorthWest,
     NorthEast,
-    SouthWest,
+    South,
     SouthEast,
-    South
+    SouthWest
 }
 enum LINEPOP2_ERROR_CODE
 {

@@ -912,7 +912,7 @@ public class LobbyUIControl : MonoBehaviour
 
 	public void ShowNoticePopup(RES_NoticeList msg)
 	{
-		PopupManager.instance.ShowPopup<NoticePopup>().SetInfo(msg);
+		PopupManager.instance.GetPopup<NoticePopup>().SetInfo(msg);
 	}
 	
 	public void ShowRubyShopPopup(RES_GetRubyGoodsList info)
