@@ -47,6 +47,8 @@ public static partial class SceneContent
         GameObject levelStart = Resources.Load<GameObject>("Prefabs/Popup/LevelStartPopup");
         var popup = levelStart.GetComponent<LevelStartPopup>();
         foreach (var (button, method) in LevelStartButtons) Wire(popup, levelStart.transform.Find(button).gameObject, method);
+        // LevelStartPopup.ShowAni (the level start tutorials, TutorialManager.TutorialByOpenStartPanel) has no caller in code: an event of the popup's appear animation
+        levelStart.AddComponent<AppearAnimationEvent>().function = "ShowAni";
         // the boosters' toggles (+3 moves, rainbow ball, mix ball: LevelStartPopup.getItemIndex) call SelectItem01..03 when switched
         for (int i = 0; i < popup._itemToggle.Length; i++) popup._itemToggle[i].onChange.Add(new EventDelegate(popup, "SelectItem0" + (i + 1)));
         // TutorialControl shows the tutorials' steps in this prefab: a touch on its background goes on to the
@@ -214,5 +216,35 @@ public static partial class SceneContent
             templates.Add(template);
         }
         return templates;
+    }
+}
+
+/// <summary>
+/// A popup prefab's appear animation and the event at its end: LPCommonPopup.ShowPopup plays _popupAni's
+/// popup_appear (ShowAction waits its default clip's length) and HidePopup its popup_disappear. The stand-in's
+/// Animation keeps no events: this sends the event's method to the popup's scripts when popup_appear has run
+/// to its end on the frame clock (not when it was stopped before).
+/// </summary>
+public class AppearAnimationEvent : MonoBehaviour
+{
+    const string Appear = "popup_appear";
+    const float Length = 0.2f;
+
+    public string function;
+    bool playing;
+
+    Animation clips { get { return GetComponent<LPCommonPopup>()._popupAni; } }
+
+    void Awake()
+    {
+        clips.clip = new AnimationClip { name = Appear, length = Length };
+        clips.AddClip(new AnimationClip { name = "popup_disappear", length = Length }, "popup_disappear");
+    }
+
+    void Update()
+    {
+        bool now = clips.IsPlaying(Appear);
+        if (playing && !now && clips[Appear].normalizedTime >= 1f) SendMessage(function);
+        playing = now;
     }
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Asks the player to review the game for a reward (RES_RequestStoreReview), answers the server with
-/// REQ_StoreReviewFinishReward, and shows the reward it gave (RES_StoreReviewFinishReward).
+/// Asks the player to review the game for a reward (RES_RequestStoreReview), and shows the reward
+/// the server gave (RES_StoreReviewFinishReward).
 /// </summary>
 public class ReviewPopup : LPCommonPopup
 {
@@ -10,8 +10,6 @@ public class ReviewPopup : LPCommonPopup
 	public GameObject _rewardView;
 	public UISprite _rewardIcon;
 	public UILabel _rewardCount;
-
-	string _reviewEventId = string.Empty;
 
 	public override void OnDestroy()
 	{
@@ -24,7 +22,6 @@ public class ReviewPopup : LPCommonPopup
 
 	public void InitPopup(RES_RequestStoreReview msg)
 	{
-		_reviewEventId = msg.reviewEventId;
 		_requestView.SetActive(true);
 		_rewardView.SetActive(false);
 		SetReward(msg.rewardType, msg.amount);
@@ -41,28 +38,5 @@ public class ReviewPopup : LPCommonPopup
 	{
 		ItemUtils.SetRewardTypeSprite((CommonRewardType)rewardType, _rewardIcon);
 		_rewardCount.text = "x" + amount.ToString();
-	}
-
-	public void OnReviewButtonClicked()
-	{
-		Speaker.instance.Play(SoundTags.LB_FX_COMMON_OK);
-		RequestFinishReview(false);
-		OnClosePopupButtonClicked();
-	}
-
-	public void OnDeclineButtonClicked()
-	{
-		Speaker.instance.Play(SoundTags.LB_FX_COMMON_CLOSE);
-		RequestFinishReview(true);
-		OnClosePopupButtonClicked();
-	}
-
-	void RequestFinishReview(bool isReviewDecline)
-	{
-		REQ_StoreReviewFinishReward req = new REQ_StoreReviewFinishReward();
-		req.userNo = LPCommon.instance.user._number;
-		req.reviewEventId = _reviewEventId;
-		req.isReviewDecline = isReviewDecline;
-		NetworkController.instance.HttpAsyncCall(req);
 	}
 }

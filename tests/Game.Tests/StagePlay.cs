@@ -23,12 +23,23 @@ namespace Game.Tests
                 && !stage.isBusy && !stage.isFinished && PopupManager.instance.enabledPopupsCount == 0;
         }
 
+        public const string Tutorial = "ToturialObject/Tutorial_Root/_anchor/Tutorial_0_Control";
+
         /// <summary>A new guest: the login goes straight into level 1 (LPCommon.StartTutorialLevel1); the seed deals the jewels.</summary>
-        public static GameHost NewGuestInLevel1(string root, int seed = 1)
+        public static GameHost NewGuest(string root, int seed = 1)
         {
             GameHost host = Start(root);
             host.Command("seed " + seed);
             host.Command("click UI_Intro/_guestButton");
+            return host;
+        }
+
+        /// <summary>A new guest in level 1, past its tutorial (the map's tutorialIndex: each step goes on at a touch on the background).</summary>
+        public static GameHost NewGuestInLevel1(string root, int seed = 1)
+        {
+            GameHost host = NewGuest(root, seed);
+            Assert.True(GameStart.StepUntil(() => GameHost.Find(Tutorial) != null, 900), "level 1's tutorial does not show");
+            for (int i = 0; i < 5 && TutorialManager.instance.control.isOngoing; i++) host.Command("click " + Tutorial + "/bg");
             LevelStarted(host);
             return host;
         }
@@ -89,7 +100,8 @@ namespace Game.Tests
         {
             UICamera.Click(LevelButton(level)._colliderButton.gameObject);
             Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelStartPopup>(), 120), "no level start popup");
-            host.Command("frames 10");
+            // the popup's appear animation, then what it starts (LevelStartPopup.ShowAni: the level's tutorial at the start popup)
+            host.Command("frames 30");
             onStartPopup?.Invoke(host);
             host.Command("click " + LevelStart + "/Popup/prot/play_button");
             LevelStarted(host);
@@ -130,6 +142,8 @@ namespace Game.Tests
         public static void LoadBoard(Action<Dictionary<string, object>> edit, params (int x, int y, Category c)[] cells)
         {
             Dictionary<string, object> map = LPCommon.instance.GetStage(0);
+            // a board of its own: without level 1's tutorial
+            map["tutorialIndex"] = -1L;
             var holds = (List<object>)map["baseHolds"];
             for (int x = 0; x < Stage.MAX_BASE_WIDTH; x++)
             {

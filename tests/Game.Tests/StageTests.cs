@@ -202,18 +202,66 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Job11_APlaySpendsAHeartShownInTheLobby()
+        public void Job11_APlaySpendsAHeartAndTheTimerRefillsIt()
         {
-            // the new player's hour of free hearts has run out
-            GameHost host = ReturningUser(GameStart.NewRoot(), 2, s => s.setHeartInfiniteTime(NetworkProxy.getUnixTimeStamp() - 1000));
+            // the new player's hour of free hearts has run out; whatever the file held, a login gives 999 (LocalStorage.LoadUserConfig)
+            GameHost host = ReturningUser(GameStart.NewRoot(), 2, s =>
+            {
+                s.setHeartInfiniteTime(NetworkProxy.getUnixTimeStamp() - 1000);
+                s.setAsset(CommonRewardType.CRT_HEART, 3);
+            });
             Assert.False(LPCommon.instance.isTimeBaseHeartEnabled);
-            int hearts = LPCommon.instance.heartCount;
-            Assert.True(LobbyUIControl.instance._heartCnt.gameObject.activeInHierarchy);
+            Assert.Equal(999, LPCommon.instance.heartCount);
+            Assert.False(LobbyUIControl.instance._heartTime.gameObject.activeInHierarchy);
 
+            // the timer runs below the full 5 (as after 994 plays): the lobby is given 5 by the asset answer
+            LocalStorage.instance.setAsset(CommonRewardType.CRT_HEART, 5);
+            NetworkController.instance.HttpAsyncCall(new REQ_V190_AssetSync());
+            Assert.True(GameStart.StepUntil(() => LobbyUIControl.instance._heartCnt.text == "5", 30));
+
+            // a play spends one; in the lobby the next one's half hour counts down
             PlayFromLobby(host, 2);
+            Assert.Equal(4, LocalStorage.instance.getAsset(CommonRewardType.CRT_HEART));
+            host.Command("click " + PauseButton);
+            host.Command("click " + Anchor + "PausePopup/Popup/exit_button");
+            Assert.True(GameStart.StepUntil(GameStart.LobbyShown, 600));
+            Assert.Equal("4", LobbyUIControl.instance._heartCnt.text);
+            int left = LPCommon.instance.remainingForHeart;
+            Assert.InRange(left, 1700, 1800);
+            host.Command("frames 60");
+            Assert.True(LPCommon.instance.remainingForHeart < left);
+            Assert.Equal(TimeSpan.FromSeconds(LPCommon.instance.remainingForHeart).ToString(@"mm\:ss"), LobbyUIControl.instance._heartTime.text);
 
-            Assert.Equal(hearts - 1, LocalStorage.instance.getAsset(CommonRewardType.CRT_HEART));
-            Assert.Equal(hearts - 1, LPCommon.instance.heartCount);
+            // its end refills one (half an hour of frames is too long here: the heart refresh answer with 2 s left)
+            NetworkController.instance.OnRelayLobby(new RENVIVIA.IMessage[] { new RES_RefreshHeart { heart = 4, heartRemainSecs = 2 } });
+            Assert.True(GameStart.StepUntil(() => LPCommon.instance.heartCount == 5, 90));
+            Assert.Equal("5", LobbyUIControl.instance._heartCnt.text);
+            Assert.False(LobbyUIControl.instance._heartTime.gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void Job12_TheFirstLevelsRunTheirTutorials()
+        {
+            // level 1: after the mission popup, its map's tutorial (tutorialIndex 1) shows the tutorial data's steps; the board waits
+            GameHost host = NewGuest(GameStart.NewRoot());
+            Assert.True(GameStart.StepUntil(() => GameHost.Find(Tutorial) != null, 900));
+            Assert.Equal("tt_1_1", Text(Tutorial + "/_tutorialDesc"));
+            host.Command("frames 30");
+            Assert.False(Playable());
+            host.Command("click " + Tutorial + "/bg");
+            Assert.Equal("tt_1_2", Text(Tutorial + "/_tutorialDesc"));
+            host.Command("click " + Tutorial + "/bg");
+            Assert.True(GameStart.StepUntil(Playable, 300));
+            Assert.True(TutorialManager.instance.IsStudyed((TutorialManager.TutorialStep)1));
+
+            // level 2: at the end of the start popup's appear animation (LevelStartPopup.ShowAni) its tutorial points at play
+            host = ReturningUser(GameStart.NewRoot(), 2);
+            UICamera.Click(LevelButton(2)._colliderButton.gameObject);
+            Assert.True(GameStart.StepUntil(() => TutorialManager.instance.currStep == TutorialManager.TutorialStep.Outside_2, 120));
+            Assert.Equal("lb_tutorial_stage2_1", Text(Tutorial + "/_tutorialDesc"));
+            host.Command("click " + LevelStart + "/Popup/prot/play_button");
+            Assert.Equal(TutorialManager.TutorialStep.None, TutorialManager.instance.currStep);
+            LevelStarted(host);
         }
 
         [Fact]
