@@ -115,11 +115,6 @@ public class AutoSpriteBase : SpriteBase
         PlayAnim(GetAnim(index));
     }
 
-    public void PlayAnim(string name)
-    {
-        PlayAnim(GetAnim(name));
-    }
-
     void PlayAnim(UVAnimation anim)
     {
         curAnim = anim;

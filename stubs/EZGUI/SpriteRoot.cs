@@ -74,11 +74,6 @@ public class SpriteRoot : MonoBehaviour
     {
         hidden = tf;
     }
-
-    public bool IsHidden()
-    {
-        return hidden;
-    }
 }
 
 public interface ISpriteMesh
@@ -101,11 +96,6 @@ public class SpriteMesh : ISpriteMesh
 public struct Rect3D
 {
     Vector3 tl, tr, bl, br;
-
-    public Vector3 topLeft { get { return tl; } }
-    public Vector3 topRight { get { return tr; } }
-    public Vector3 bottomLeft { get { return bl; } }
-    public Vector3 bottomRight { get { return br; } }
 
     /// <summary>Sets the rectangle from three corners; the fourth completes the parallelogram.</summary>
     public void FromPoints(Vector3 topLeft, Vector3 topRight, Vector3 bottomLeft)

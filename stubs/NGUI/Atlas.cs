@@ -35,8 +35,6 @@ public class UIAtlas : MonoBehaviour
         }
     }
 
-    internal List<UISpriteData> spriteList { get { return mSprites; } }
-
     internal Texture texture { get { return material != null ? material.mainTexture : null; } }
 
     /// <summary>The entry of that name; a blank atlas makes a blank one.</summary>

@@ -134,26 +134,6 @@ public class UICamera : MonoBehaviour
         return true;
     }
 
-    /// <summary>
-    /// Drags on the object by delta (UI units) as a touch would: OnPress(true), OnDragStart,
-    /// OnDrag(delta), OnDragEnd, OnPress(false); a UIDragScrollView hands it to its scroll view.
-    /// Refused as Click is; true when delivered.
-    /// </summary>
-    public static bool Drag(GameObject go, Vector2 delta)
-    {
-        UICamera cam;
-        if (!Reaches(go, out cam)) return false;
-        Touch(go, cam, () =>
-        {
-            Send(go, "OnPress", true);
-            Send(go, "OnDragStart", null);
-            Send(go, "OnDrag", delta);
-            Send(go, "OnDragEnd", null);
-            Send(go, "OnPress", false);
-        });
-        return true;
-    }
-
     static bool Reaches(GameObject go, out UICamera cam)
     {
         cam = null;

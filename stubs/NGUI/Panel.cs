@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UIDrawCall : MonoBehaviour
 {
-    public enum Clipping { None, TextureMask, AlphaClip, SoftClip, ConstrainButDontClip }
+    public enum Clipping { None, TextureMask, AlphaClip }
 }
 
 public class UIPanel : UIRect

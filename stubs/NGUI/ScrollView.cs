@@ -1,7 +1,7 @@
 // Stand-in for NGUI (Tasharen Entertainment), with the game's changes: UIScrollView (virtual Start
 // and OnDestroy, MoveRelative returning whether it moved, a virtual RestrictWithinBoundsHandler),
 // SpringPanel (Begin with a callback; moves the panel to its target on the frame clock, then calls
-// back), UIDragScrollView (hands the drags of its object to the scroll view) and UICenterOnChild.
+// back), UIDragScrollView (finds the scroll view its object belongs to) and UICenterOnChild.
 // The content's bounds come from the widgets' sizes and positions.
 using System;
 using System.Linq;
@@ -145,36 +145,6 @@ public class UIScrollView : MonoBehaviour
         if (sp != null) sp.enabled = false;
     }
 
-    /// <summary>A touch on the content begins (true) or ends (false).</summary>
-    internal void Press(bool pressed)
-    {
-        if (pressed)
-        {
-            mPressed = true;
-            mDragStarted = false;
-            mMomentum = Vector3.zero;
-            mScroll = 0f;
-            DisableSpring();
-            mShouldMove = ContentExceedsView();
-            return;
-        }
-        mPressed = false;
-        bool restricted = restrictWithinPanel && panel.clipping != UIDrawCall.Clipping.None && RestrictWithinBounds(dragEffect == DragEffect.None);
-        if (mDragStarted && onDragFinished != null) onDragFinished(false);
-        mDragStarted = false;
-        if (restricted) mMomentum = Vector3.zero;
-    }
-
-    /// <summary>The touch moved by delta (local units) while pressed.</summary>
-    internal void Drag(Vector2 delta)
-    {
-        if (!mPressed || !mShouldMove) return;
-        mDragStarted = true;
-        var offset = new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f);
-        if (dragEffect != DragEffect.None) mMomentum = Vector3.Lerp(mMomentum, offset * 0.35f, 0.67f);
-        MoveRelative(offset);
-    }
-
     void LateUpdate()
     {
         if (mPressed || mMomentum.sqrMagnitude < 0.0001f) return;
@@ -304,7 +274,7 @@ public class SpringPanel : MonoBehaviour
     }
 }
 
-/// <summary>Hands the touches on its object to a scroll view (the nearest above it unless set).</summary>
+/// <summary>Names the scroll view its object belongs to (the nearest above it unless set).</summary>
 public class UIDragScrollView : MonoBehaviour
 {
     UIScrollView mScroll;
@@ -318,16 +288,6 @@ public class UIDragScrollView : MonoBehaviour
         }
         set { mScroll = value; }
     }
-
-    void OnPress(bool pressed)
-    {
-        if (enabled && gameObject.activeInHierarchy && scrollView != null) scrollView.Press(pressed);
-    }
-
-    void OnDrag(Vector2 delta)
-    {
-        if (enabled && gameObject.activeInHierarchy && scrollView != null) scrollView.Drag(delta);
-    }
 }
 
 /// <summary>Springs its scroll view so that the child nearest the middle is centred.</summary>
@@ -338,8 +298,6 @@ public class UICenterOnChild : MonoBehaviour
     [NonSerialized] public SpringPanel.OnFinished onFinished;
 
     GameObject mCenteredObject;
-
-    public GameObject centeredObject { get { return mCenteredObject; } }
 
     /// <summary>The scroll view moved: the nearest one above.</summary>
     public virtual UIScrollView GetScrollView()

@@ -120,16 +120,6 @@ public class UIWidget : UIRect
         set { mTexture = value; }
     }
 
-    /// <summary>The panel the widget belongs to: the nearest UIPanel above it.</summary>
-    internal UIPanel panel
-    {
-        get
-        {
-            if (mPanel == null) mPanel = NGUITools.FindExistingInParents<UIPanel>(transform);
-            return mPanel;
-        }
-    }
-
     public void SetDimensions(int w, int h)
     {
         width = w;
@@ -349,7 +339,7 @@ public class UILabel : UIWidget
 /// <summary>Text settings and measuring.</summary>
 public static class NGUIText
 {
-    public enum Alignment { Automatic, Left, Center, Right, Justified }
+    public enum Alignment { Automatic, Left, Center }
 
     static readonly System.Text.RegularExpressions.Regex Markup = new System.Text.RegularExpressions.Regex(
         @"\[(?:[0-9a-fA-F]{6}|[0-9a-fA-F]{8}|-|/?[bisuc]|/?sub|/?sup|/url|url=[^\]]*)\]");

@@ -42,22 +42,12 @@ namespace Spine
     public class EventData
     {
         public string Name { get; private set; }
-
-        public EventData(string name)
-        {
-            Name = name;
-        }
     }
 
     /// <summary>A key of an animation's event timeline, fired when the animation passes it.</summary>
     public class Event
     {
         public EventData Data { get; private set; }
-
-        public Event(EventData data)
-        {
-            Data = data;
-        }
     }
 
     public class AnimationState

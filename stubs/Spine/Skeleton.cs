@@ -30,18 +30,6 @@ namespace Spine
         public T[] Items = new T[4];
         public int Count;
 
-        public void Add(T item)
-        {
-            if (Count == Items.Length) Array.Resize(ref Items, Items.Length * 2);
-            Items[Count++] = item;
-        }
-
-        public void Clear()
-        {
-            Array.Clear(Items, 0, Count);
-            Count = 0;
-        }
-
         public IEnumerator<T> GetEnumerator()
         {
             for (int i = 0; i < Count; i++) yield return Items[i];
@@ -56,8 +44,5 @@ namespace Spine
     /// <summary>A page (texture) of a texture atlas.</summary>
     public class AtlasPage
     {
-        public string name;
-        public object rendererObject;
-        public int width, height;
     }
 }

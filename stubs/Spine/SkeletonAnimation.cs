@@ -64,22 +64,6 @@ namespace Spine.Unity
             }
         }
 
-        /// <summary>The animation on track 0; setting it plays that animation (with `loop`).</summary>
-        public string AnimationName
-        {
-            get
-            {
-                TrackEntry entry = state.GetCurrent(0);
-                return entry == null ? null : entry.animation.name;
-            }
-            set
-            {
-                _animationName = value;
-                if (string.IsNullOrEmpty(value)) state.ClearTrack(0);
-                else state.SetAnimation(0, value, loop);
-            }
-        }
-
         /// <summary>Makes the skeleton and the animation state (again when overwrite), then starts
         /// the starting animation if one is named.</summary>
         public void Initialize(bool overwrite)

@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public sealed class AnimationClip : Object
     {
@@ -157,8 +157,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
-
         public void Stop()
         {
             foreach (AnimationState s in states) s.playing = false;
@@ -182,29 +180,9 @@ namespace UnityEngine
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
     }
 
-    /// <summary>The state an Animator last played: its name and how far it is on the frame clock.</summary>
-    public struct AnimatorStateInfo
-    {
-        internal string stateName;
-        internal float elapsed;
-        internal float stateLength;
-
-        public int shortNameHash { get { return Animator.StringToHash(stateName ?? string.Empty); } }
-        public float length { get { return stateLength; } }
-
-        /// <summary>Elapsed share of the state; a state of unknown length (blank content) is at its end.</summary>
-        public float normalizedTime { get { return stateLength > 0f ? elapsed / stateLength : 1f; } }
-
-        public bool IsName(string name)
-        {
-            return stateName != null && (name == stateName || name.EndsWith("." + stateName));
-        }
-    }
-
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        readonly HashSet<string> triggers = new HashSet<string>();
         string current;
         float playedAt, startTime;
 
@@ -212,16 +190,6 @@ namespace UnityEngine
 
         /// <summary>The controller; its clips give the states their lengths.</summary>
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-
-        public static int StringToHash(string name)
-        {
-            unchecked
-            {
-                int h = (int)2166136261;
-                foreach (char c in name) h = (h ^ c) * 16777619;
-                return h;
-            }
-        }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
 
@@ -238,29 +206,12 @@ namespace UnityEngine
             return c != null ? c.length : 0f;
         }
 
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo
-            {
-                stateName = current,
-                stateLength = current == null ? 0f : ClipLength(current),
-                elapsed = startTime + (Time.time - playedAt) * speed,
-            };
-        }
-
         // --- parameters
 
         T Get<T>(string name) { return parameters.TryGetValue(name, out object v) && v is T t ? t : default(T); }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return triggers.Contains(name) || Get<bool>(name); }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return Get<int>(name); }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return Get<float>(name); }
-
-        /// <summary>Sets a trigger; with no controller data to consume it, it stays set until ResetTrigger.</summary>
-        public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
     }
 }

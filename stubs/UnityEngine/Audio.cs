@@ -10,16 +10,10 @@ namespace UnityEngine
         AudioClip() {}
 
         public int samples { get; private set; }
-        public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
 
         /// <summary>The length in seconds; 0 when unknown (a blank clip).</summary>
         public float length { get { return frequency == 0 ? 0f : (float)samples / frequency; } }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-        }
     }
 
     public sealed class AudioSource : Behaviour

@@ -14,7 +14,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
 
         /// <summary>The part of the screen it draws to, in viewport units.</summary>
@@ -26,8 +25,6 @@ namespace UnityEngine
             get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); }
         }
 
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
-
         public Rect pixelRect
         {
             get
@@ -36,9 +33,6 @@ namespace UnityEngine
                 return new Rect(r.x * Screen.width, r.y * Screen.height, r.width * Screen.width, r.height * Screen.height);
             }
         }
-
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
 
         /// <summary>Width over height: the value set, else the pixel rect's.</summary>
         public float aspect

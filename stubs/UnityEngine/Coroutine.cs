@@ -12,16 +12,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float until;
-        public WaitForSecondsRealtime(float time) { until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < until; } }
-    }
-
     public sealed class WaitForEndOfFrame : YieldInstruction {}
-
-    public sealed class WaitForFixedUpdate : YieldInstruction {}
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -31,28 +22,11 @@ namespace UnityEngine
         public virtual void Reset() {}
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return !predicate(); } }
-    }
-
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting { get { return predicate(); } }
-    }
-
     /// <summary>Something a coroutine can wait on until it is done (loads, downloads).</summary>
     public class AsyncOperation : YieldInstruction
     {
         internal Func<bool> doneWhen;
         public bool isDone { get { return doneWhen == null || doneWhen(); } }
-        public virtual float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         public event Action<AsyncOperation> completed;
         internal void Complete() { completed?.Invoke(this); }
     }

@@ -6,9 +6,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
+    public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5 }
 
-    public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
+    public enum FontStyle { Normal = 0, Bold = 1 }
 
     [Serializable]
     public class RectOffset
@@ -30,18 +30,13 @@ namespace UnityEngine
             this.bottom = bottom;
         }
 
-        public Rect Add(Rect rect) { return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical); }
-        public Rect Remove(Rect rect) { return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical); }
         public override string ToString() { return string.Format("RectOffset (l:{0} r:{1} t:{2} b:{3})", left, right, top, bottom); }
     }
 
     [Serializable]
     public class GUIStyleState
     {
-        public Texture2D background { get; set; }
         public Color textColor { get; set; } = Color.black;
-
-        internal GUIStyleState Copy() { return new GUIStyleState { background = background, textColor = textColor }; }
     }
 
     [Serializable]
@@ -57,8 +52,6 @@ namespace UnityEngine
         public GUIContent(string text) : this(text, null, string.Empty) {}
         public GUIContent(Texture image) : this(string.Empty, image, string.Empty) {}
         public GUIContent(string text, Texture image) : this(text, image, string.Empty) {}
-        public GUIContent(string text, string tooltip) : this(text, null, tooltip) {}
-        public GUIContent(Texture image, string tooltip) : this(string.Empty, image, tooltip) {}
 
         public GUIContent(string text, Texture image, string tooltip)
         {
@@ -66,8 +59,6 @@ namespace UnityEngine
             this.image = image;
             this.tooltip = tooltip ?? string.Empty;
         }
-
-        public GUIContent(GUIContent src) : this(src.text, src.image, src.tooltip) {}
 
         internal static GUIContent Of(string text) { return new GUIContent(text); }
         internal static GUIContent Of(Texture image) { return new GUIContent(image); }
@@ -81,12 +72,6 @@ namespace UnityEngine
 
         public string name { get; set; } = string.Empty;
         public GUIStyleState normal { get; set; } = new GUIStyleState();
-        public GUIStyleState hover { get; set; } = new GUIStyleState();
-        public GUIStyleState active { get; set; } = new GUIStyleState();
-        public GUIStyleState onNormal { get; set; } = new GUIStyleState();
-        public GUIStyleState onHover { get; set; } = new GUIStyleState();
-        public GUIStyleState onActive { get; set; } = new GUIStyleState();
-        public RectOffset border { get; set; } = new RectOffset();
         public RectOffset margin { get; set; } = new RectOffset();
         public RectOffset padding { get; set; } = new RectOffset();
         public int fontSize { get; set; }
@@ -97,7 +82,6 @@ namespace UnityEngine
         public float fixedWidth { get; set; }
         public float fixedHeight { get; set; }
         public bool stretchWidth { get; set; } = true;
-        public bool stretchHeight { get; set; }
 
         public float lineHeight { get { return Mathf.Round(FontSize * 1.2f); } }
 
@@ -106,30 +90,6 @@ namespace UnityEngine
         public static GUIStyle none { get { return new GUIStyle { name = "none", stretchWidth = false }; } }
 
         public GUIStyle() {}
-
-        public GUIStyle(GUIStyle other)
-        {
-            if (other == null) return;
-            name = other.name;
-            normal = other.normal.Copy();
-            hover = other.hover.Copy();
-            active = other.active.Copy();
-            onNormal = other.onNormal.Copy();
-            onHover = other.onHover.Copy();
-            onActive = other.onActive.Copy();
-            border = new RectOffset(other.border.left, other.border.right, other.border.top, other.border.bottom);
-            margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
-            padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
-            fontSize = other.fontSize;
-            fontStyle = other.fontStyle;
-            alignment = other.alignment;
-            wordWrap = other.wordWrap;
-            richText = other.richText;
-            fixedWidth = other.fixedWidth;
-            fixedHeight = other.fixedHeight;
-            stretchWidth = other.stretchWidth;
-            stretchHeight = other.stretchHeight;
-        }
 
         /// <summary>The style of that name in the current skin.</summary>
         public static implicit operator GUIStyle(string str) { return GUI.skin.GetStyle(str); }

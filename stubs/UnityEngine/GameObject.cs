@@ -22,18 +22,12 @@ namespace UnityEngine
 
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-        public bool isStatic { get; set; }
 
         public GameObject() : this("New Game Object") {}
 
         public GameObject(string name) : this(name, false)
         {
             AddRoot(this);
-        }
-
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
         }
 
         /// <summary>An object outside the scenes (a prefab or a copy in the making).</summary>
@@ -48,8 +42,6 @@ namespace UnityEngine
         public Transform transform { get { return (Transform)components[0]; } }
 
         public bool activeSelf { get { return selfActive; } }
-
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
         /// <summary>Active here and in every parent, inside a loaded scene.</summary>
         public bool activeInHierarchy
@@ -66,8 +58,6 @@ namespace UnityEngine
             }
         }
 
-        public Scene scene { get { return new Scene(transform.root.gameObject.sceneName ?? SceneManager.GetActiveScene().name); } }
-
         public void SetActive(bool value)
         {
             if (selfActive == value) return;
@@ -83,13 +73,6 @@ namespace UnityEngine
                 selfActive = false;
             }
         }
-
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in transform.SelfAndDescendants().ToList()) t.gameObject.SetActive(state);
-        }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         // --- roots and scenes
 
@@ -126,7 +109,7 @@ namespace UnityEngine
             components.Add(c);
             foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
+                foreach (Type t in new[] { req.m_Type0 })
                 {
                     if (t != null && !t.IsAbstract && GetComponent(t) == null) AttachUnstarted(t);
                 }
@@ -147,11 +130,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type);
-        }
-
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
 
         public Component[] GetComponents(Type type)
@@ -159,17 +137,9 @@ namespace UnityEngine
             return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
 
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
@@ -179,16 +149,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray(); }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
@@ -204,33 +164,9 @@ namespace UnityEngine
             foreach (Transform child in t.children.ToList()) Collect(child, type, includeInactive, found);
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                Component c = t.gameObject.GetComponents(type).FirstOrDefault();
-                if (c != null) return c;
-            }
-            return null;
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents<T>());
-            }
-            return found.ToArray();
-        }
-
         // --- messages
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -240,17 +176,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
             }
         }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = transform; t != null; t = t.parent) received |= t.gameObject.Deliver(methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
-
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
@@ -297,16 +222,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return SceneRoots().SelectMany(r => r.transform.SelfAndDescendants())
-                .Select(t => t.gameObject).Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
 
         // --- life

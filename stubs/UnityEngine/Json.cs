@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.JsonUtility and ISerializationCallbackReceiver (Unity engine): JSON of
 // the fields Unity serializes (public or [SerializeField], not [NonSerialized]), through
-// System.Text.Json's reader and writer; enums as numbers, a null string as "", a null object of a
+// System.Text.Json's writer; enums as numbers, a null string as "", a null object of a
 // serializable class as its defaults, Unity objects as their instance id.
 using System;
 using System.Collections;
@@ -34,18 +34,6 @@ namespace UnityEngine
                 WriteObject(w, obj, 0);
             }
             return Encoding.UTF8.GetString(stream.ToArray());
-        }
-
-        public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-
-        public static object FromJson(string json, Type type)
-        {
-            if (string.IsNullOrEmpty(json)) return null;
-            object target = type.IsValueType ? Activator.CreateInstance(type) : Activator.CreateInstance(type, true);
-            using (JsonDocument doc = JsonDocument.Parse(json))
-            {
-                return ReadObject(doc.RootElement, target);
-            }
         }
 
         static IEnumerable<FieldInfo> Fields(Type type)
@@ -118,53 +106,6 @@ namespace UnityEngine
                 if (value == null) w.WriteNullValue();
                 else WriteObject(w, value, depth);
             }
-        }
-
-        // --- reading
-
-        static object ReadObject(JsonElement e, object target)
-        {
-            if (e.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON parse error: the document root must be an object.");
-            foreach (FieldInfo f in Fields(target.GetType()))
-            {
-                if (!Serializable(f.FieldType) || !e.TryGetProperty(f.Name, out JsonElement v)) continue;
-                f.SetValue(target, ReadValue(v, f.FieldType, f.GetValue(target)));
-            }
-            if (target is ISerializationCallbackReceiver receiver) receiver.OnAfterDeserialize();
-            return target;
-        }
-
-        static object ReadValue(JsonElement e, Type type, object existing)
-        {
-            if (type == typeof(string)) return e.ValueKind == JsonValueKind.String ? e.GetString() : e.ValueKind == JsonValueKind.Null ? null : e.GetRawText();
-            if (type == typeof(bool)) return e.ValueKind == JsonValueKind.True;
-            if (type.IsEnum) return Enum.ToObject(type, e.ValueKind == JsonValueKind.Number ? e.GetInt64() : 0L);
-            if (type.IsPrimitive)
-            {
-                if (e.ValueKind != JsonValueKind.Number) return Activator.CreateInstance(type);
-                if (type == typeof(float)) return (float)e.GetDouble();
-                if (type == typeof(double)) return e.GetDouble();
-                if (type == typeof(ulong)) return e.GetUInt64();
-                return Convert.ChangeType(e.TryGetInt64(out long l) ? l : (long)e.GetDouble(), type);
-            }
-            if (typeof(Object).IsAssignableFrom(type)) return existing;
-            if (IsList(type))
-            {
-                Type et = ElementType(type);
-                var items = e.ValueKind == JsonValueKind.Array ? e.EnumerateArray().Select(x => ReadValue(x, et, null)).ToList() : new List<object>();
-                if (type.IsArray)
-                {
-                    Array a = Array.CreateInstance(et, items.Count);
-                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-                    return a;
-                }
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (object item in items) list.Add(item);
-                return list;
-            }
-            if (e.ValueKind != JsonValueKind.Object) return existing;
-            object target = existing ?? Activator.CreateInstance(type, true);
-            return ReadObject(e, target);
         }
     }
 }

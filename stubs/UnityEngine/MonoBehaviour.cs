@@ -32,8 +32,6 @@ namespace UnityEngine
         internal bool awoken, live, started;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public static void print(object message) { Debug.Log(message); }
 
         // --- life, driven by the player loop
@@ -92,8 +90,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in coroutines.Where(c => c.routine == routine).ToList()) c.Stop();
@@ -123,8 +119,6 @@ namespace UnityEngine
         public void CancelInvoke() { PlayerLoop.CancelInvokes(this, null); }
 
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvokes(this, methodName); }
-
-        public bool IsInvoking() { return PlayerLoop.IsInvoking(this, null); }
 
         public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
     }

@@ -51,11 +51,6 @@ namespace UnityEngine
         float clearedAt;
 
         public bool emit { get; set; } = true;
-        public float minEmission { get; set; } = 50f;
-        public float maxEmission { get; set; } = 50f;
-
-        /// <summary>The particles emitted since the last clear, at the mean emission rate per second.</summary>
-        public int particleCount { get { return emit ? (int)((Time.time - clearedAt) * (minEmission + maxEmission) / 2f) : 0; } }
 
         public void ClearParticles() { clearedAt = Time.time; }
     }

@@ -93,40 +93,7 @@ namespace UnityEngine
             return asset;
         }
 
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            var found = new List<Object>();
-            foreach (string folder in folders)
-            {
-                string dir = Path.Combine(folder, path);
-                if (!Directory.Exists(dir)) continue;
-                foreach (string f in Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).OrderBy(f => f))
-                {
-                    if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset)))
-                        found.Add(new TextAsset(File.ReadAllBytes(f), Path.GetFileNameWithoutExtension(f)));
-                }
-            }
-            return found.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
-
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
-
-        public static void UnloadAsset(Object assetToUnload) {}
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public class AssetBundle : Object
@@ -169,68 +136,12 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { return new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) }; }
-
-        public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { return LoadFromMemoryAsync(binary); }
-
-        public static AssetBundle CreateFromMemoryImmediate(byte[] binary) { return LoadFromMemory(binary); }
-
-        public static AssetBundle CreateFromFile(string path) { return LoadFromFile(path); }
-
         public Object mainAsset { get { return prefab != null ? (Object)prefab : new TextAsset(data, name); } }
-
-        public bool isStreamedSceneAssetBundle { get { return false; } }
-
-        public bool Contains(string name) { return true; }
-
-        public string[] GetAllAssetNames() { return new[] { name }; }
-
-        public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
-
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
-
-        public Object LoadAsset(string name, Type type)
-        {
-            if (prefab != null && (type == typeof(TextAsset) || type == typeof(Object))) return prefab.textAssets.FirstOrDefault(t => t.name == name);
-            if (type == typeof(TextAsset) || type == typeof(Object)) return new TextAsset(data, name);
-            if (type == typeof(GameObject)) return prefab ?? Placeholders.Prefab(this.name + "/" + name);
-            return Placeholders.Asset(type, name);
-        }
-
-        public Object Load(string name) { return LoadAsset(name); }
-
-        public Object Load(string name, Type type) { return LoadAsset(name, type); }
-
-        public AssetBundleRequest LoadAssetAsync(string name, Type type) { return new AssetBundleRequest { asset = LoadAsset(name, type) }; }
-
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
-
-        public AssetBundleRequest LoadAsync(string name, Type type) { return LoadAssetAsync(name, type); }
-
-        public Object[] LoadAllAssets() { return new Object[] { mainAsset }; }
 
         public void Unload(bool unloadAllLoadedObjects)
         {
             open.Remove(this);
             destroyed = true;
         }
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (AssetBundle b in open.ToList()) b.Unload(unloadAllObjects);
-        }
-    }
-
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        public AssetBundle assetBundle { get; internal set; }
-    }
-
-    public class AssetBundleRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
-        public Object[] allAssets { get { return new[] { asset }; } }
     }
 }

@@ -18,17 +18,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(string name) { sceneName = name; }
 
         public string name { get { return sceneName; } }
-        public int buildIndex { get { return SceneManager.BuildIndex(sceneName); } }
-        public bool isLoaded { get { return SceneManager.loaded.Contains(sceneName); } }
-        public string path { get { return "Assets/Scenes/" + sceneName + ".unity"; } }
-        public bool IsValid() { return sceneName != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            string n = sceneName;
-            return GameObject.SceneRoots().Where(r => r.sceneName == n).ToArray();
-        }
     }
 
     public static class SceneManager
@@ -62,23 +51,12 @@ namespace UnityEngine.SceneManagement
             active = null;
         }
 
-        public static int sceneCount { get { return loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return registry.Count; } }
-
         public static Scene GetActiveScene() { return new Scene(active ?? string.Empty); }
-        public static bool SetActiveScene(Scene scene) { active = scene.name; return true; }
         public static Scene GetSceneByName(string name) { return new Scene(name); }
-        public static Scene GetSceneAt(int index) { return new Scene(loaded[index]); }
-        public static Scene GetSceneByBuildIndex(int index) { return new Scene(registry[index].Key); }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(registry[sceneBuildIndex].Key, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(registry[sceneBuildIndex].Key, mode); }
 
         public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync(registry[sceneBuildIndex].Key, mode); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
@@ -99,26 +77,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            Unload(sceneName);
-            return new AsyncOperation();
-        }
-
-        public static AsyncOperation UnloadSceneAsync(Scene scene) { return UnloadSceneAsync(scene.name); }
-
-        public static bool UnloadScene(string sceneName) { Unload(sceneName); return true; }
-
-        static void Unload(string sceneName)
-        {
-            foreach (GameObject root in GameObject.SceneRoots().Where(r => r.sceneName == sceneName && !r.dontDestroyOnLoad))
-            {
-                Object.DestroyImmediate(root);
-            }
-            loaded.Remove(sceneName);
-            sceneUnloaded?.Invoke(new Scene(sceneName));
-        }
-
         static void Load(string sceneName, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
@@ -130,7 +88,6 @@ namespace UnityEngine.SceneManagement
                 foreach (string s in loaded.ToList()) sceneUnloaded?.Invoke(new Scene(s));
                 loaded.Clear();
                 active = sceneName;
-                Time.LevelLoaded();
             }
             if (active == null) active = sceneName;
             loaded.Add(sceneName);

@@ -41,34 +41,6 @@ namespace UnityEngine
             return true;
         }
 
-        // --- pixels (row 0 at the bottom, as in Unity)
-
-        public Color GetPixel(int x, int y)
-        {
-            if (pixels.Length == 0) return Color.clear;
-            return pixels[Mathf.Clamp(y, 0, heightValue - 1) * widthValue + Mathf.Clamp(x, 0, widthValue - 1)];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (x < 0 || y < 0 || x >= widthValue || y >= heightValue) return;
-            pixels[y * widthValue + x] = color;
-            encoded = null;
-        }
-
-        public Color[] GetPixels() { return Array.ConvertAll(pixels, p => (Color)p); }
-
-        public void SetPixels(Color[] colors)
-        {
-            for (int i = 0; i < pixels.Length && i < colors.Length; i++) pixels[i] = colors[i];
-            encoded = null;
-        }
-
-        /// <summary>Nothing to upload: the pixels set are the texture's pixels.</summary>
-        public void Apply() {}
-        public void Apply(bool updateMipmaps) {}
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) {}
-
         // --- image files
 
         /// <summary>Reads a PNG or JPEG: its size always, its pixels for a plain 8-bit PNG; false for other bytes.</summary>
@@ -104,7 +76,7 @@ namespace UnityEngine
         RenderTexture() {}
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
+    public enum TextureFormat { RGBA32 = 4, ARGB32 = 5, RGB565 = 7 }
 
     /// <summary>The PNG and JPEG reading and writing that Texture2D needs.</summary>
     internal static class ImageFiles

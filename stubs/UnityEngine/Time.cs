@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        static float scaled, unscaled, levelLoad, fixedClock;
+        static float scaled, unscaled, fixedClock;
 
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -12,11 +12,7 @@ namespace UnityEngine
         public static float realtimeSinceStartup { get { return unscaled; } }
         public static float deltaTime { get { return frameCount == 0 ? 0f : PlayerLoop.FrameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return frameCount == 0 ? 0f : PlayerLoop.FrameTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
-        public static float timeSinceLevelLoad { get { return scaled - levelLoad; } }
-        public static int captureFramerate { get; set; }
         public static float fixedTime { get { return fixedClock; } }
 
         internal static void FixedStep() { fixedClock += fixedDeltaTime; }
@@ -28,11 +24,9 @@ namespace UnityEngine
             unscaled += PlayerLoop.FrameTime;
         }
 
-        internal static void LevelLoaded() { levelLoad = scaled; }
-
         internal static void Reset()
         {
-            scaled = unscaled = levelLoad = fixedClock = 0f;
+            scaled = unscaled = fixedClock = 0f;
             frameCount = 0;
             timeScale = 1f;
         }

@@ -148,10 +148,6 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers, null) {}
 
-        public WWW(string url, byte[] postData) : this(url, postData, null, null) {}
-
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null) {}
-
         WWW(string url, byte[] postData, Dictionary<string, string> headers, string cacheFile)
         {
             this.url = url;
@@ -168,7 +164,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !disposed && !transfer.isDone; } }
         public float progress { get { return transfer.downloadProgress; } }
         public float uploadProgress { get { return transfer.uploadProgress; } }
-        public Dictionary<string, string> responseHeaders { get { return transfer.isDone ? new Dictionary<string, string>(transfer.responseHeaders) : new Dictionary<string, string>(); } }
 
         /// <summary>Null while running or when it worked; else what went wrong.</summary>
         public string error
@@ -187,16 +182,6 @@ namespace UnityEngine
                 if (!transfer.isDone || disposed) return new byte[0];
                 StoreInCache();
                 return transfer.data;
-            }
-        }
-
-        public string text
-        {
-            get
-            {
-                byte[] b = bytes;
-                int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(b, skip, b.Length - skip);
             }
         }
 
@@ -251,20 +236,6 @@ namespace UnityEngine
             fields.Add(new KeyValuePair<string, byte[]>(fieldName, e.GetBytes(value ?? string.Empty)));
             fileNames.Add(null);
             mimeTypes.Add(null);
-        }
-
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-
-        public void AddBinaryData(string fieldName, byte[] contents) { AddBinaryData(fieldName, contents, null, null); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { AddBinaryData(fieldName, contents, fileName, null); }
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
-        {
-            multipart = true;
-            fields.Add(new KeyValuePair<string, byte[]>(fieldName, contents ?? new byte[0]));
-            fileNames.Add(fileName ?? fieldName + ".dat");
-            mimeTypes.Add(mimeType ?? "application/octet-stream");
         }
 
         public Dictionary<string, string> headers

@@ -26,7 +26,6 @@ namespace UnityEngine.Networking
     {
         internal byte[] received;
 
-        public bool isDone { get { return received != null; } }
         public byte[] data { get { return received ?? new byte[0]; } }
 
         public string text
@@ -51,9 +50,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
-        public const string kHttpVerbGET = "GET";
         public const string kHttpVerbPOST = "POST";
-        public const string kHttpVerbPUT = "PUT";
 
         readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         WebTransfer transfer;
@@ -64,42 +61,13 @@ namespace UnityEngine.Networking
             this.method = method;
         }
 
-        public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
-        {
-            this.downloadHandler = downloadHandler;
-            this.uploadHandler = uploadHandler;
-        }
-
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
-
-        /// <summary>A form post of that text, URL-escaped.</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(WWW.EscapeURL(postData ?? string.Empty))));
-            r.uploadHandler.contentType = "application/x-www-form-urlencoded";
-            return r;
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var r = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData.data));
-            foreach (var h in formData.headers) r.SetRequestHeader(h.Key, h.Value);
-            return r;
-        }
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData) { return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData)); }
-
         public string url { get; set; }
         public string method { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public DownloadHandler downloadHandler { get; set; }
 
         public bool isDone { get { return transfer != null && Finish(); } }
-        public bool isNetworkError { get { return isDone && transfer.networkError; } }
-        public bool isHttpError { get { return isDone && !transfer.networkError && transfer.responseCode >= 400; } }
-        public long responseCode { get { return isDone ? transfer.responseCode : 0; } }
         public float uploadProgress { get { return transfer == null ? -1f : transfer.uploadProgress; } }
-        public float downloadProgress { get { return transfer == null ? -1f : transfer.downloadProgress; } }
 
         /// <summary>Null while running or when it worked; the network failure or the HTTP status line otherwise.</summary>
         public string error
