@@ -104,6 +104,8 @@ public class GameHost
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Score/Score", typeof(SpriteText)),
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Score/Dest Score", typeof(SpriteText)),
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Choco", typeof(MissionChoco)),
+            // MissionPopup.startAnimation: the jelly mission's items fly to this image
+            ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Choco/Block/Image", typeof(PackedSprite)),
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Block", typeof(MissionBlock)),
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Thief", typeof(MissionThief)),
             ("Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Boss", typeof(MissionBoss)),

@@ -128,6 +128,13 @@ public static partial class SceneContent
         ("Common", typeof(PopupManager), "popupTrs", "UI_Popup/Camera_UI/UIControl/Anchor"),
     };
 
+    /// <summary>Objects of a script's fields that sit inside another of its objects: scene, script, field, the path of that object under the script's.</summary>
+    static readonly (string scene, Type script, string field, string parent)[] Nested =
+    {
+        // the chapter list's items are in the container that ChapterList.Hide / UpdateData hide and show
+        ("NewLobby", typeof(ChapterList), "_dragPanel", "_listContainer"),
+    };
+
     /// <summary>Inspector values: scene, script, field (a dotted path through its fields), value (a Func is called at load).</summary>
     static readonly (string scene, Type script, string field, object value)[] Values =
     {
@@ -159,6 +166,10 @@ public static partial class SceneContent
                 owner.GetType().GetField(names.Last(), Fields).SetValue(owner, value is Func<object> make ? make() : value);
             }
         }
+        foreach (var (sceneName, script, field, parent) in Nested.Where(n => n.scene == scene.name))
+        {
+            foreach (Component target in UnityEngine.Object.FindObjectsOfType(script).Cast<Component>()) Nest(target, field, parent);
+        }
         foreach (var (sceneName, script, button, method) in Buttons.Where(b => b.scene == scene.name))
         {
             foreach (MonoBehaviour target in UnityEngine.Object.FindObjectsOfType(script).Cast<MonoBehaviour>()) Wire(target, button, method);
@@ -166,6 +177,13 @@ public static partial class SceneContent
         StageLoaded(scene);
         LobbyPopupsLoaded(scene);
         ToolsLoaded(scene);
+    }
+
+    /// <summary>Puts the object of the script's field under the object at that path under the script's (made where there is none).</summary>
+    static void Nest(Component owner, string field, string parent)
+    {
+        object value = FieldValue(owner, field);
+        (value is Component c ? c.transform : ((GameObject)value).transform).SetParent(owner.transform.Find(parent), false);
     }
 
     /// <summary>The object of the script's field ("" its own object) clicks to that method of the script.</summary>
@@ -209,7 +227,10 @@ public static partial class SceneContent
             if (!lobbyPrefabs.TryGetValue(script, out GameObject prefab) || !prefab)
             {
                 string path = "Prefabs/Lobby/" + script.Name;
-                Resources.RegisterPrefab(path, (string.Empty, script));
+                (string, Type)[] objects = { (string.Empty, script) };
+                // the chapter's all-gold effect: HorizontalStageAllGoldEff.InitGoldEff walks the effects under its first child, and each one's first child
+                if (script == typeof(HorizontalStageAllGoldEff)) objects = objects.Append(("Effects/Effect/Sprite", null)).ToArray();
+                Resources.RegisterPrefab(path, objects);
                 prefab = Resources.Load<GameObject>(path);
                 // the level button: HorizontalLevel.OnButtonClickedLevel has no caller in code
                 if (prefab.GetComponent(script) is HorizontalLevel level) Wire(level, "_colliderButton", "OnButtonClickedLevel");

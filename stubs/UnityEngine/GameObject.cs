@@ -204,7 +204,10 @@ namespace UnityEngine
 
         // --- find
 
-        /// <summary>The active object of that name, or at that path ("Root/Child"), in the loaded scenes.</summary>
+        /// <summary>
+        /// The active object of that name, or at that path ("Root/Child") in the loaded scenes: as Unity does, the
+        /// path is walked from an active first object the way Transform.Find walks it, so what follows may be inactive.
+        /// </summary>
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;
@@ -218,7 +221,7 @@ namespace UnityEngine
                 {
                     if (t.name != parts[0] || !t.gameObject.activeInHierarchy) continue;
                     Transform found = parts.Length == 1 ? t : t.FindExisting(string.Join("/", parts.Skip(1)));
-                    if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+                    if (found != null) return found.gameObject;
                 }
             }
             return null;

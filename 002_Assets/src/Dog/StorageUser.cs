@@ -11,7 +11,7 @@ public class StorageUser : StorageBase
     string headiconUrl = "0";
     BaseValue currentStage = new BaseValue();
     BaseValue currentLevel = new BaseValue();
-    BaseValue lastUnlockStage = new BaseValue();
+    BaseValue lastUnlockStage = new BaseValue { key = 1 };
     Dictionary<CommonRewardType, UserAsset> mapAsset = new Dictionary<CommonRewardType, UserAsset>();
     Dictionary<CommonRewardType, UserAsset> mapInven = new Dictionary<CommonRewardType, UserAsset>();
     public Dictionary<int, UserStage> mapStage = new Dictionary<int, UserStage>();

@@ -262,6 +262,8 @@ public class LevelResultPopup : LPCommonPopup
 		bool gotoNextLevel = _isComplete && (_mode == GameMode.Normal || _mode == GameMode.BearPark);
 		if (gotoNextLevel)
 		{
+			// the level "next" opens, as a level button sets it (HorizontalLevel.OnButtonClickedLevel)
+			LPCommon.instance.clickedLevel = _levelId + 1;
 			TutorialManager.instance.NextStepByClickNextLevel(_levelId + 1);
 		}
 
