@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,10 +26,20 @@ namespace Game.Tests
 
         public const string Tutorial = "ToturialObject/Tutorial_Root/_anchor/Tutorial_0_Control";
 
-        /// <summary>A new guest: the login goes straight into level 1 (LPCommon.StartTutorialLevel1); the seed deals the jewels.</summary>
-        public static GameHost NewGuest(string root, int seed = 1)
+        /// <summary>
+        /// A new guest: the login goes straight into level 1 (LPCommon.StartTutorialLevel1); the seed deals the jewels. level1 changes
+        /// level 1's map ("stage") in the data root's map bundle before the login loads it.
+        /// </summary>
+        public static GameHost NewGuest(string root, int seed = 1, Action<Dictionary<string, object>> level1 = null)
         {
             GameHost host = Start(root);
+            if (level1 != null)
+            {
+                string file = Path.Combine(root, "StreamingAssets/AssetBundles/Android/lpmapfiles.unity3d/mapdata_1.txt");
+                var map = (Dictionary<string, object>)MiniJSON.Json.Deserialize(File.ReadAllText(file));
+                level1((Dictionary<string, object>)map["stage"]);
+                File.WriteAllText(file, MiniJSON.Json.Serialize(map));
+            }
             host.Command("seed " + seed);
             host.Command("click UI_Intro/_guestButton");
             return host;
@@ -123,6 +134,17 @@ namespace Game.Tests
             var (x1, y1, x2, y2) = HintMove();
             host.Command("swap " + x1 + " " + y1 + " " + x2 + " " + y2);
             GameStart.StepUntil(() => Playable() || PopupManager.instance.enabledPopupsCount > 0, 600);
+        }
+
+        /// <summary>The player plays the hints until the level's result shows.</summary>
+        public static void PlayToResult(GameHost host)
+        {
+            for (int i = 0; i < 40 && !PopupManager.instance.IsPopupShown<LevelResultPopup>(); i++)
+            {
+                if (Playable()) PlayHint(host);
+                else host.Command("frames 30");
+            }
+            Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelResultPopup>(), 1800), "no result");
         }
 
         /// <summary>

@@ -43,12 +43,7 @@ namespace Game.Tests
             Assert.True(GameStart.StepUntil(() => StageControl.instance.turn == moves - 1, 60));
             Assert.True(GameStart.StepUntil(() => Scoreboard.instance.score > 0, 60));
 
-            for (int i = 0; i < 40 && !PopupManager.instance.IsPopupShown<LevelResultPopup>(); i++)
-            {
-                if (Playable()) PlayHint(host);
-                else host.Command("frames 30");
-            }
-            Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelResultPopup>(), 1800));
+            PlayToResult(host);
             // cleared: the result (REQ_V200_PlayLevelResult, offline) is kept
             Assert.NotNull(GameHost.Find(Result + "/_levelClear"));
             Assert.Equal(Scoreboard.instance.score.ToString("N0"), Text(Result + "/_score"));
@@ -57,10 +52,12 @@ namespace Game.Tests
             host.Command("frames 120");
             host.Command("click " + Result + "/_nextButton");
             Assert.True(GameStart.StepUntil(GameStart.LobbyShown, 600));
-            // the lobby shows level 1's medal and opens the next level
+            // the lobby shows level 1's medal and opens the next level, with its start tutorial
             Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelStartPopup>(), 300));
             Assert.True(LevelButton(1).medal > 0);
             Assert.Equal(2, LPCommon.instance.lastLevel);
+            Assert.True(GameStart.StepUntil(() => TutorialManager.instance.currStep == TutorialManager.TutorialStep.Outside_2, 120));
+            Assert.Equal(Localization.Get("lb_tutorial_stage2_1"), Text(Tutorial + "/_tutorialDesc"));
         }
 
         [Fact]
@@ -199,6 +196,67 @@ namespace Game.Tests
             int left = Scoreboard.instance.GetMissionInfo((int)Category.Brown);
             Assert.True(left <= 3, "left " + left);
             Assert.True(GameStart.StepUntil(() => left.ToString() == BlockCount(UnityEngine.Object.FindObjectOfType<MissionBlock>()._block.Single()), 120));
+        }
+
+        /// <summary>Level 1's map with that mission ("clearCondition": the condition and its goal), without its tutorial, and these cells.</summary>
+        static Action<System.Collections.Generic.Dictionary<string, object>> Level1(string condition, object goal, params object[] cells)
+        {
+            return map =>
+            {
+                map["tutorialIndex"] = -1L;
+                map["clearCondition"] = new System.Collections.Generic.Dictionary<string, object>
+                {
+                    { "scores", new System.Collections.Generic.List<object> { 1000L, 2000L, 3000L } }, { "condition", condition }, { condition, goal },
+                };
+                ((System.Collections.Generic.List<object>)map["baseHolds"]).AddRange(cells);
+            };
+        }
+
+        [Fact]
+        public void Job10_BlockAndJellyMissionsOfTheLevelMapAreCountedDownOnTheHudAndCleared()
+        {
+            var exceptions = new System.Collections.Generic.List<string>();
+            Action<string, string, LogType> log = (text, stack, type) => { if (type == LogType.Exception) exceptions.Add(text + stack); };
+            Application.logMessageReceived += log;
+            try
+            {
+                // brown blocks to clear: after the mission popup the HUD counts them down as lines break them
+                var blocks = new System.Collections.Generic.Dictionary<string, object> { { "threshold", 12L }, { "category", "Brown" } };
+                GameHost host = NewGuest(GameStart.NewRoot(), 1, Level1("BlockClear", new System.Collections.Generic.List<object> { blocks }));
+                LevelStarted(host);
+                Func<string> hud = () => BlockCount(UnityEngine.Object.FindObjectOfType<MissionBlock>()._block.Single());
+                Assert.Equal("12", hud());
+                for (int i = 0; i < 5 && Scoreboard.instance.GetMissionInfo((int)Category.Brown) == 12; i++) PlayHint(host);
+                int left = Scoreboard.instance.GetMissionInfo((int)Category.Brown);
+                Assert.InRange(left, 1, 11);
+                Assert.True(GameStart.StepUntil(() => hud() == left.ToString(), 120));
+                PlayToResult(host);
+                Assert.NotNull(GameHost.Find(Result + "/_levelClear"));
+
+                // a row of jelly: the HUD counts it; pause, restart and play start the level again
+                string jelly = "Game/GameUIControl/Bg_2/MissionInfo/MissionTarget/Anchor For Mission/Mission Choco/_count";
+                object[] row = Enumerable.Range(0, 9).Select(x => (object)new System.Collections.Generic.Dictionary<string, object> { { "x", (long)x }, { "y", 2L }, { "jelly", 1L } }).ToArray();
+                host = NewGuest(GameStart.NewRoot(), 1, Level1("JellyClear", new System.Collections.Generic.Dictionary<string, object>(), row));
+                LevelStarted(host);
+                Assert.Equal("9", Text(jelly));
+                host.Command("click " + PauseButton);
+                host.Command("click " + Anchor + "PausePopup/Popup/restart_button");
+                Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelStartPopup>(), 120));
+                host.Command("frames 10");
+                host.Command("click " + LevelStart + "/Popup/prot/play_button");
+                LevelStarted(host);
+                Assert.Equal("9", Text(jelly));
+                PlayHint(host);
+                Assert.True(GameStart.StepUntil(() => Text(jelly) == (BaseHold.jellyCount > 0 ? BaseHold.jellyCount.ToString() : ""), 120));
+                Assert.True(BaseHold.jellyCount < 9);
+                PlayToResult(host);
+                Assert.NotNull(GameHost.Find(Result + "/_levelClear"));
+                Assert.Empty(exceptions);
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
         }
 
         [Fact]

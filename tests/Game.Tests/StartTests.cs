@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Jobs 1 and 3: the start to the lobby, and progress kept from one start to the next.</summary>
+    /// <summary>Jobs 1 to 3: the start to the lobby, the lobby map's chapters, and progress kept from one start to the next.</summary>
     public class StartTests : IDisposable
     {
         public void Dispose() { GameStart.Clean(); }
@@ -27,6 +27,32 @@ namespace Game.Tests
             // the lobby map: chapter 1 and 2 of the shipped lobby data, 15 levels each
             Assert.Equal(30, HorizontalStageController.instance.GetLevelCount());
             host.Quit();
+        }
+
+        [Fact]
+        public void TheChapterListShowsEachChaptersLockAndGoldWhenOpened()
+        {
+            // every level of chapter 1 at three medals, on the file a new player starts with: the lobby comes up with the chapter's gold
+            GameHost host = StagePlay.ReturningUser(GameStart.NewRoot(), 16);
+            Assert.NotNull(UnityEngine.Object.FindObjectOfType<HorizontalStageAllGoldEff>());
+            string list = "UI_HLobby/UIControl/Anchor/ChapterList/";
+            Assert.Null(GameHost.Find(list + "_listContainer"));
+
+            // the cash-out's offline notice that each login shows, then the list
+            host.Command("click UI_Popup/Camera_UI/UIControl/Anchor/LPCommonDialog/_okStyle/ok_button");
+            host.Command("click " + list + "_showBtn");
+            host.Command("frames 30");
+            ChapterListItem[] items = UnityEngine.Object.FindObjectsOfType<ChapterListItem>().Where(i => i.data != null && i.gameObject.activeInHierarchy).ToArray();
+            Func<int, string, GameObject> part = (chapter, name) => items.Single(i => i.data.index == chapter).transform.Find(name).gameObject;
+            Assert.Equal("guankadi", part(0, "_bg").GetComponent<UISprite>().spriteName);
+            Assert.True(part(0, "_checkmark").activeSelf);
+            Assert.Equal("guankadiweikaishi", part(1, "_bg").GetComponent<UISprite>().spriteName);
+
+            // hidden again: its items with it
+            host.Command("click " + list + "_showBtn");
+            host.Command("frames 30");
+            Assert.Null(GameHost.Find(list + "_listContainer"));
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<ChapterListItem>(), i => i.gameObject.activeInHierarchy);
         }
 
         [Fact]
