@@ -32,6 +32,8 @@ public static partial class SceneContent
             ("UI_HLobby/UIControl/Anchor/StageList", typeof(HorizontalStageController)),
             ("UI_HLobby/UIControl/Anchor/StageList/_scroll/TemplatePrefab", typeof(HorizontalStage)),
             ("UI_HLobby/Flyweights", typeof(Flyweights)),
+            // NewStageLevelTool.InitImageBox: the image box's template (UIDraggablePanel2 takes the Ingredient of it)
+            ("NewStageLevelTool/_panelImageBox/TemplatePrefab", typeof(Ingredient)),
             // HorizontalStageController.Read takes UnifiedMapInfo from LPDownload's map bundle
             ("LPDownload", typeof(LPDownload)));
         SceneManager.RegisterScene("TextTool",
@@ -54,6 +56,13 @@ public static partial class SceneContent
         ("NewStageLevelTool", "NewStageLevelTool/load_button", typeof(NewStageLevelTool), "OnButtonClickedLoad"),
         ("NewStageLevelTool", "NewStageLevelTool/save_button", typeof(NewStageLevelTool), "OnButtonClickedSave"),
         ("NewStageLevelTool", "NewStageLevelTool/add_button", typeof(NewStageLevelTool), "OnButtonClickedAddStage"),
+        // the image box of decorations, backgrounds, animations, balloons, effects; an image of it is placed on the chapter (Ingredient.OnButtonClickedCreate)
+        ("NewStageLevelTool", "NewStageLevelTool/deco_button", typeof(NewStageLevelTool), "OnButtonClickedDeco"),
+        ("NewStageLevelTool", "NewStageLevelTool/bg_button", typeof(NewStageLevelTool), "OnButtonClickedBG"),
+        ("NewStageLevelTool", "NewStageLevelTool/ani_button", typeof(NewStageLevelTool), "OnButtonClickedAni"),
+        ("NewStageLevelTool", "NewStageLevelTool/balloon_button", typeof(NewStageLevelTool), "OnButtonClickedBalloon"),
+        ("NewStageLevelTool", "NewStageLevelTool/effect_button", typeof(NewStageLevelTool), "OnButtonClickedEffect"),
+        ("NewStageLevelTool", "NewStageLevelTool/_panelImageBox/TemplatePrefab", typeof(Ingredient), "OnButtonClickedCreate"),
         // TextTool: a key of the list shows its text (KeyListItem.OnButtonPush)
         ("TextTool", "TextTool/_dragPanel/TemplatePrefab", typeof(KeyListItem), "OnButtonPush"),
     };
@@ -70,6 +79,19 @@ public static partial class SceneContent
         ("MapInfoTool", typeof(MapInfoTool), "_inputBoss", 8),
         // TextTool.UpdateContents: a text label per language (Korean, Japanese, English, Chinese, Thai)
         ("TextTool", typeof(TextTool), "_contents", 5),
+    };
+
+    /// <summary>
+    /// NewStageLevelTool.InitImageBox: the image lists that the image box shows (a placeholder array is empty): field,
+    /// the names of its blank textures, which Ingredient.OnButtonClickedCreate gives the placed object as its sprite name.
+    /// </summary>
+    static readonly (string field, string[] names)[] StageLevelToolTextures =
+    {
+        // numbered as the tool names its maps (HorizontalStageController.AddStage: "map001")
+        ("_textureDecoList", new[] { "deco001", "deco002", "deco003" }),
+        ("_textureBGList", new[] { "bg001", "bg002" }),
+        ("_textureAniList", new[] { "ani001" }),
+        ("_textureBalloonList", new[] { "balloon001" }),
     };
 
     // TextTool.OnChangeLanguage: the group-1 toggles "LanguageFor_<language>" of the languages it handles
@@ -117,6 +139,11 @@ public static partial class SceneContent
                 controller._scroll.LineCount = 1;
                 controller._scroll.CellHeight = 1136f;
                 typeof(Flyweights).GetField("_templates", Fields).SetValue(UnityEngine.Object.FindObjectOfType<Flyweights>(), LobbyFlyweights());
+                var stageTool = UnityEngine.Object.FindObjectOfType<NewStageLevelTool>();
+                foreach (var (field, names) in StageLevelToolTextures)
+                    typeof(NewStageLevelTool).GetField(field, Fields).SetValue(stageTool, names.Select(n => new Texture2D(0, 0) { name = n }).ToArray());
+                // the effect list: the prefabs that HorizontalEffect.Init loads by the name the list gives ("Prefabs/Effect/<name>")
+                typeof(NewStageLevelTool).GetField("_effectList", Fields).SetValue(stageTool, new[] { Resources.Load<GameObject>("Prefabs/Effect/effect001") });
                 // HorizontalStageController.Read / Write in the tool: the project's Assets/Resources/StageData/StageInfo.bytes,
                 // the lobby map that the game ships (here taken from its map bundle)
                 Directory.CreateDirectory("Assets/Resources/StageData");

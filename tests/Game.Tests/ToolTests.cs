@@ -135,6 +135,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NewStageLevelToolPlacesADecorationThatIsWrittenAndReadBack()
+        {
+            string root = GameStart.NewRoot();
+            GameHost host = GameStart.Run(root, "NewStageLevelTool");
+            host.Command("click NewStageLevelTool/load_button");
+            host.Command("click NewStageLevelTool/deco_button");
+            host.Command("click NewStageLevelTool/_panelImageBox/TemplatePrefab(Clone)");
+            host.Command("click NewStageLevelTool/save_button");
+            host.Command("click NewStageLevelTool/load_button");
+
+            // load reads the StageInfo.bytes that save wrote: chapter 1 holds the decoration and shows it
+            DecoData deco = Assert.Single(HorizontalStageController.instance.GetStageData(0).lstIntroDeco);
+            Assert.Equal("deco001", deco.spriteName);
+            var shown = HorizontalStageController.instance._scroll.mList.Cast<HorizontalStage>().Single(s => s.Index == 0);
+            Assert.Equal("deco001", shown.introDecoTrans.GetComponentInChildren<HorizontalDeco>().spriteName);
+        }
+
+        [Fact]
         public void TextToolLaysOutAKeysTextBySizeAndLanguage()
         {
             string root = GameStart.NewRoot();
