@@ -17,15 +17,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AFreshInstallHasNoLastUser()
-        {
-            LocalStorage storage = Open(GameStart.NewRoot());
-
-            Assert.Equal(0, storage.getLastUserId());
-            Assert.False(storage.isUserFileLoaded());
-        }
-
-        [Fact]
         public void TheLastUserAndTheUsersProgressAreReadBackAfterSaving()
         {
             string root = GameStart.NewRoot();

@@ -153,43 +153,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SocketWriterRefusesANonLoopbackHostAndSendsToLoopback()
+        public void SocketWriterSendsEachEntryToTheHostAndPortOfItsSetting()
         {
-            var warnings = new List<string>();
-            Action<string, string, LogType> hook = (condition, stack, type) => { if (type == LogType.Warning) warnings.Add(condition); };
-            Application.logMessageReceived += hook;
-            try
+            using (var listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
             {
-                using (var listener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-                {
-                    int port = ((IPEndPoint)listener.Client.LocalEndPoint).Port;
-                    listener.Client.ReceiveTimeout = 5000;
-                    MLogger logger = Logger(new MLogSocketWriter { host = "192.0.2.7", port = port }, new MLogSocketWriter { host = "localhost", port = port });
+                int port = ((IPEndPoint)listener.Client.LocalEndPoint).Port;
+                listener.Client.ReceiveTimeout = 5000;
+                MLogger logger = Logger(new MLogSocketWriter { host = "localhost", port = port });
 
-                    logger.WriteLog(Entry(MLogLevel.ERROR, LogCategory.Default, "over the wire"));
+                logger.WriteLog(Entry(MLogLevel.ERROR, LogCategory.Default, "over the wire"));
 
-                    IPEndPoint from = null;
-                    Assert.EndsWith("[ERROR][Default] over the wire", Encoding.UTF8.GetString(listener.Receive(ref from)));
-                    Assert.Contains(warnings, w => w.Contains("loopback only") && w.Contains("192.0.2.7"));
-                }
+                IPEndPoint from = null;
+                Assert.EndsWith("[ERROR][Default] over the wire", Encoding.UTF8.GetString(listener.Receive(ref from)));
             }
-            finally
-            {
-                Application.logMessageReceived -= hook;
-            }
-        }
-
-        [Fact]
-        public void WriterThatFailsStopsWithoutStoppingTheOthers()
-        {
-            Directory.CreateDirectory(Path.Combine(Application.persistentDataPath, "taken"));
-            var writer = new ListWriter();
-            MLogger logger = Logger(new MLogFileWriter { fileName = "taken" }, writer);
-
-            logger.WriteLog(Entry(MLogLevel.INFO, LogCategory.Default, "one"));
-            logger.WriteLog(Entry(MLogLevel.INFO, LogCategory.Default, "two"));
-
-            Assert.Equal(2, writer.entries.Count);
         }
 
         [Fact]

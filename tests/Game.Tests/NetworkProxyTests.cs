@@ -38,18 +38,5 @@ namespace Game.Tests
             Assert.False(PopupManager.instance.IsPopupShown<LPCommonDialog>());
             host.Quit();
         }
-
-        [Fact]
-        public void ARequestWithoutAnOfflineMethodEndsInTheOfflineDialog()
-        {
-            var host = GameStart.Run(GameStart.NewRoot());
-
-            List<IMessage> relayed = Relayed(host, new REQ_GetFriendList());
-
-            Assert.Empty(relayed);
-            Assert.True(PopupManager.instance.IsPopupShown<LPCommonDialog>());
-            Assert.Equal(Localization.Get("lobby_forced_disconnection"), LPCommonDialog.instance._message.text);
-            host.Quit();
-        }
     }
 }

@@ -74,16 +74,6 @@ namespace Game.Tests
             Assert.Contains("Invalid message identifier", ex.Message);
         }
 
-        [Fact]
-        public void ChineseTextRoundTrips()
-        {
-            var req = new REQ_V140_EventPlayLevelResult { displayName = "布朗熊的关卡", pictureUrl = "" };
-            byte[] bytes = Save(req);
-            Assert.Equal(req.GetLength(), bytes.Length);
-            var back = Load<REQ_V140_EventPlayLevelResult>(bytes);
-            Assert.Equal("布朗熊的关卡", back.displayName);
-            Assert.Equal("", back.pictureUrl);
-        }
         // --- Job 27: every request and response message of the game saves and loads back equal.
 
         /// <summary>

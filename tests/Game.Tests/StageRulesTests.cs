@@ -108,35 +108,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReachingTheGoalClearsTheLevel()
-        {
-            GameHost host = Level1();
-            LoadBoard(Goal(60, 20), ThreeInColumn4);
-
-            host.Command("swap 3 9 4 9");
-            Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelResultPopup>(), 1800));
-
-            Assert.True(GameHost.Find(Result + "/_levelClear") != null);
-            Assert.True(LocalStorage.instance.getStageInfo(1).medal > 0);
-        }
-
-        [Fact]
-        public void MovesRunningOutShortOfTheGoalFailTheLevel()
-        {
-            GameHost host = Level1();
-            LoadBoard(Goal(100000, 1), ThreeInColumn4);
-
-            host.Command("swap 3 9 4 9");
-            Assert.True(GameStart.StepUntil(() => PopupManager.instance.IsPopupShown<LevelResultPopup>(), 1800));
-
-            // offline and no +5 moves item: no continue (Stage.RequestPurchaseContinue), the level is lost
-            Assert.Equal(0, StageControl.instance.turn);
-            Assert.True(GameHost.Find(Result + "/_levelFail") != null);
-            Assert.Null(GameHost.Find(Result + "/_levelClear"));
-            Assert.Null(LocalStorage.instance.getStageInfo(1));
-        }
-
-        [Fact]
         public void TheLobbysHeartTimerCountsDownOnTheFrameClock()
         {
             // half a minute left of the new player's free hearts

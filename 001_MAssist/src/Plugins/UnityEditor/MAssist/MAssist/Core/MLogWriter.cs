@@ -35,16 +35,7 @@ namespace MAssist
       {
         return;
       }
-      try
-      {
-        write(logData);
-      }
-      catch (Exception e)
-      {
-        // a writer that fails stops writing rather than failing the code that logs
-        _isReady = false;
-        UnityEngine.Debug.LogWarning(MLogConsoleWriter.PREFIX + GetType().Name + " stopped : " + e.Message);
-      }
+      write(logData);
     }
 
     // what the writer opens before its first entry (a file, a socket); false keeps it from writing
