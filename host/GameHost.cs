@@ -70,8 +70,6 @@ public class GameHost
             ("LPDownload", typeof(LPDownload)),
             ("LPDownload", typeof(LPSimpleDownload)),
             ("LPLoading", typeof(LPLoading)),
-            // LPPopupController.CheckLoadScene waits for Speaker.instance.started
-            ("Speaker", typeof(Speaker)),
             // LPLocalization.instance takes the scene's Localization as an LPLocalization (without it: null, asked again and again)
             ("LPLocalization", typeof(LPLocalization)),
             // the tutorials' root (Tutorial_Root.instance.anchor in TutorialControl), kept across scenes

@@ -133,7 +133,7 @@ public static partial class SceneContent
                 }
                 // LPLocalization.LoadText (the language switch) reads "./<language>.txt" of the project folder: the game's Chinese text
                 if (!File.Exists("Chinese.txt"))
-                    File.Copy(Path.Combine(Application.streamingAssetsPath, "AssetBundles/Android/chinese.unity3d"), "Chinese.txt");
+                    File.Copy(Path.Combine(Application.streamingAssetsPath, "AssetBundles/Android/chinese.unity3d/Chinese.txt"), "Chinese.txt");
                 break;
         }
     }

@@ -20,6 +20,24 @@ public static partial class SceneContent
         Resources.RegisterPrefab("Prefabs/Popup/LPCommonDialog", ("Popup/bg", null));
         // Speaker.instance instantiates this prefab when no Speaker is up and takes the Speaker it holds
         Resources.RegisterPrefab("Prefabs/Stage/Speaker", (string.Empty, typeof(Speaker)));
+        // Speaker.TagClips: the prefab's _audioClips (inspector content), a blank clip for each AddClip call, by the name it looks up
+        typeof(Speaker).GetField("_audioClips", Fields).SetValue(Resources.Load<GameObject>("Prefabs/Stage/Speaker").GetComponent<Speaker>(), (
+            "linepop_2_bgm_lobby LinePOP2_BGM01 Pop2_fx_blockreturn Pop2_fx_blockdrop Pop2_fx_star Pop2_fx_selectbuild Pop2_fx_selectlevel Pop2_fx_startpopup " +
+            "Pop2_fx_play Pop2_fx_button1 Pop2_fx_button2 Pop2_fx_button3 Pop2_fx_avatamove Pop2_fx_itemselect Pop2_fx_itemcancel Pop2_fx_openladder Pop2_fx_fail " +
+            "Pop2_fx_levelclear Pang_fx_popup Pop2_fx_blockparty Pop2_fx_c_stripe Pop2_fx_c_tfs Pop2_fx_c_rainbow Pop2_fx_stripe Pop2_fx_triangle Pop2_fx_flower " +
+            "Pop2_fx_snowflake Pop2_fx_specialblock1 Pop2_fx_specialblock2 Pop2_fx_rainbow Pop2_fx_rainbowblock1 Pop2_fx_stripe2 Pop2_fx_flower2 Pop2_fx_snowflake2 " +
+            "Pop2_fx_triangle2 Pop2_fx_rainbow_stfs Pop2_fx_rainbowblock2 Pop2_fx_rainbowblock3 Pop2_fx_rainbow_rainbow Pop2_fx_stripe_stripe Pop2_fx_stripe_tfs " +
+            "Pop2_fx_triangle_tfs Pop2_fx_specialblock3 Pop2_fx_bar Pop2_fx_bomb_alert Pop2_fx_bomb Pop2_fx_wafer1_re Pop2_fx_wafer3_re Pop2_fx_wafer5_re " +
+            "Pop2_fx_fortune Pop2_fx_honey Pop2_fx_honeyfill Pop2_fx_ice Pop2_fx_jelly Pop2_fx_pinwheel_re Pop2_fx_egg1 Pop2_fx_egg2 Pop2_fx_egg3 Pop2_fx_egg4 " +
+            "Pop2_fx_cake Pop2_fx_jar Pang_fx_hint Pop2_vo_nice3_g Pop2_vo_good4_b Pop2_vo_great3_g Pop2_vo_excellent2_b Pop2_vo_awesome3_g Pop2_vo_partytime " +
+            "Pop2_fx_in_levelclear Pop2_fx_in_fail Pop2_fx_refresh Pop2_fx_movealert_re Pop2_fx_hammer Pop2_fx_magicstick Pop2_fx_item_move Pop2_fx_mission " +
+            "Pop2_fx_friends_appear Pop2_fx_combo1 Pop2_fx_combo2 Pop2_fx_combo3 Pop2_fx_combo4 Pop2_fx_combo5 Pop2_fx_combo6 Pop2_fx_combo7 Pop2_fx_combo8 " +
+            "Pop2_fx_combo9 Pop2_fx_combo10 Pop2_fx_combo11 Pop2_fx_selectlevel Pop2_fx_result_rank Pop2_fx_levelover Pop2_fx_riffle Pop2_fx_lvcmedal Pop2_fx_oven " +
+            "Pop2_fx_ovenopen Pop2_fx_presentwin Pop2_fx_openbuild Pang_fx_btn Pop2_fx_bonusmedal Pop2_fx_bonusopen Pop2_fx_bonusstage2 Pop2_fx_bonusstage1 " +
+            "Pop2_fx_heartcharge Pop2_fx_cart Pop2_fx_chameleon Pop2_fx_chain1 Pop2_fx_chain2 Pop2_fx_bombswitch1 Pop2_fx_bombswitch2 Pop2_fx_bombswitch3 " +
+            "Pop2_fx_chief1 Pop2_fx_chief2 Pop2_fx_iceflower1 Pop2_fx_iceflower2 Pop2_fx_iceflower3 Pop2_fx_hammer_1 Pop2_fx_hammer_2 Pop2_fx_hammer_3_v2 " +
+            "Pop2_fx_hammer_4 Pop2_fx_cloud Pop2_fx_rain Pop2_fx_lightning Pop2_fx_sun1 Pop2_fx_sun2 Pop2_bg_park Pop2_vo_park_lastreward Pop2_vo_park_levelreward " +
+            "Pop2_vo_sign_reward Pop2_vo_unlockarea Pop2_vo_mysteryaward").Split(' ').Select(name => Resources.Load<AudioClip>(name)).ToList());
 
         foreach (var (prefab, script, field, count) in PrefabArrays) SetArray(prefab, script, field, count);
         foreach (var (prefab, script, button, method) in PrefabButtons)
@@ -67,6 +85,8 @@ public static partial class SceneContent
         ("Prefabs/Popup/LevelStartPopup", typeof(LevelStartPopup), "_actors", 3),
         ("Prefabs/Popup/LevelStartPopup", typeof(LevelStartPopup), "_normalBlock", 4),
         ("Prefabs/Popup/LevelStartPopup", typeof(LevelStartPopup), "_friends", 3),
+        // LPCommonFriendInfo.SetSendBtnState / SetIniviteBtnState: the send and invite buttons' two titles each
+        ("Prefabs/Popup/LPCommonFriendInfo", typeof(LPCommonFriendInfo), "_buttonTitles", 4),
     };
 
     /// <summary>Gives the prefab's script an array of count objects of the prefab, "field[0]" ...</summary>

@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources, TextAsset and AssetBundle (Unity engine). A TextAsset is read
 // from a real file of the project's Resources folders when there is one; a prefab is a placeholder
 // named after its path; art is blank. An asset bundle file's bytes stand for its main asset; a
-// bundle that is a folder stands for a prefab whose text assets are the folder's files.
+// bundle that is a folder holds its assets as files: the one named as the bundle is its main asset,
+// else it stands for a prefab whose text assets are the folder's files.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -101,21 +102,24 @@ namespace UnityEngine
         static readonly List<AssetBundle> open = new List<AssetBundle>();
         byte[] data;
         string file;
-        GameObject prefab;
+        Object main;
 
         /// <summary>
         /// A bundle file: its bytes stand for its main asset, a TextAsset named after the file.
-        /// A bundle folder stands for a prefab: its main asset is a placeholder prefab whose
-        /// components get the folder's files as the text assets of their serialized lists.
+        /// A bundle folder holds the bundle's assets, its files: the one named as the bundle is (a
+        /// bundle is its main asset's name lower-cased) is the main asset, with its own name; else
+        /// the main asset is a placeholder prefab whose components get the folder's files as the
+        /// text assets of their serialized lists.
         /// </summary>
         public static AssetBundle LoadFromFile(string path)
         {
             var bundle = new AssetBundle { file = path, name = Path.GetFileNameWithoutExtension(path) };
             if (Directory.Exists(path))
             {
-                bundle.prefab = new GameObject(bundle.name, true) { placeholder = true, fromPrefab = true };
-                bundle.prefab.textAssets = Directory.GetFiles(path).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
+                List<TextAsset> assets = Directory.GetFiles(path).Where(f => !f.EndsWith(".meta")).OrderBy(f => f)
                     .Select(f => new TextAsset(File.ReadAllBytes(f), Path.GetFileNameWithoutExtension(f))).ToList();
+                bundle.main = assets.Find(a => a.name.ToLowerInvariant() == bundle.name)
+                    ?? (Object)new GameObject(bundle.name, true) { placeholder = true, fromPrefab = true, textAssets = assets };
             }
             else if (File.Exists(path))
             {
@@ -136,7 +140,7 @@ namespace UnityEngine
             return bundle;
         }
 
-        public Object mainAsset { get { return prefab != null ? (Object)prefab : new TextAsset(data, name); } }
+        public Object mainAsset { get { return main ?? new TextAsset(data, name); } }
 
         public void Unload(bool unloadAllLoadedObjects)
         {

@@ -398,6 +398,10 @@ namespace Game.Tests
             answer(help);
             Shown<AskForHelpPopup>();
 
+            // a player without a name: the language file's lb_default_name
+            answer(new RES_ShowUserInfo());
+            Assert.Equal("游客", GameHost.Find(Anchor + "LPCommonFriendInfo/_nameLabel").GetComponent<UILabel>().text);
+
             answer(new RES_UseCoupon());
             Assert.StartsWith(Localization.Get("lobby_coupon_success").Split('\n')[0], Dialog());
             host.Quit();
