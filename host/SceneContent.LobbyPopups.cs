@@ -42,7 +42,7 @@ public static partial class SceneContent
     };
 
     /// <summary>
-    /// The popups' recycling lists (UIDraggablePanel2) and the item script their template carries (the
+    /// The popups' lists (UIDraggablePanel2, LPPageView) and the item script their TemplatePrefab carries (the
     /// list's callback casts each item to it): prefab, popup script, the list's field, the item script.
     /// </summary>
     static readonly (string prefab, Type script, string list, Type item)[] PopupLists =
@@ -53,6 +53,27 @@ public static partial class SceneContent
         ("Prefabs/Popup/DayTaskPop", typeof(DayTaskPop), "_dragPanel", typeof(DayTaskListItem)),
         // AchievementPopup.SetInfoView: an achievement
         ("Prefabs/Popup/AchievementPopup", typeof(AchievementPopup), "_dragPanel", typeof(AchievementListItem)),
+        // MessagePopup.SetFriendInfo / SetMailInfo / SetGiftInfo: a mail
+        ("Prefabs/Popup/MessagePopup", typeof(MessagePopup), "_dragPanel", typeof(MessageListItem)),
+        // ActivityPopup.SetInfo: a page an activity (the LPPageView scrollView), a tip a page (_pageviewList)
+        ("Prefabs/Popup/ActivityPopup", typeof(ActivityPopup), "scrollView", typeof(ActivityItem)),
+        ("Prefabs/Popup/ActivityPopup", typeof(ActivityPopup), "_pageviewList", typeof(PageViewTips)),
+    };
+
+    /// <summary>
+    /// Labels whose parent the code shows and hides: the badge or background they sit on, not the popup.
+    /// Prefab, popup script, the label's field, the path of its parent under the popup (made as a placeholder).
+    /// </summary>
+    static readonly (string prefab, Type script, string field, string parent)[] PopupNested =
+    {
+        // MessagePopup.UpdateCount: each tab's count badge, in the _countAnchor that it shows first
+        ("Prefabs/Popup/MessagePopup", typeof(MessagePopup), "_friendCount", "_countAnchor/friendCountBg"),
+        ("Prefabs/Popup/MessagePopup", typeof(MessagePopup), "_messageCount", "_countAnchor/messageCountBg"),
+        ("Prefabs/Popup/MessagePopup", typeof(MessagePopup), "_giftCount", "_countAnchor/giftCountBg"),
+        // VipPopup.SetInfo: the month card's remaining time background
+        ("Prefabs/Popup/VipPopup", typeof(VipPopup), "residueTimeLabel", "residueTimeBg"),
+        // PartnerPopup.UpdateCount: the friend requests' count badge
+        ("Prefabs/Popup/PartnerPopup", typeof(PartnerPopup), "_messageCount", "Popup/requestCountBg"),
     };
 
     /// <summary>Scene objects carrying a project script that the jobs reach: scene, path, script, the method its click calls.</summary>
@@ -104,6 +125,8 @@ public static partial class SceneContent
         ("Prefabs/Popup/CashBagPopup", typeof(CashBagPopup), "Popup/cash_button", "OnEventCashButtonClicked"),
         // ColorBlindnessPopup.OnOkay keeps the selected toggle
         ("Prefabs/Popup/ColorBlindnessPopup", typeof(ColorBlindnessPopup), "Popup/ok_button", "OnOkay"),
+        // PurchaseItemPopup: the single item's buy button (OnPurchaseItemClicked buys it with rubies through PurchaseManager)
+        ("Prefabs/Popup/PurchaseItemPopup", typeof(PurchaseItemPopup), "_buttonSingle", "OnPurchaseItemClicked"),
     };
 
     static partial void RegisterLobbyPopups()
@@ -121,12 +144,17 @@ public static partial class SceneContent
         }
         foreach (var (prefab, script, list, item) in PopupLists)
         {
-            var panel = (UIDraggablePanel2)FieldValue(Resources.Load<GameObject>(prefab).GetComponent(script), list);
-            panel.TemplatePrefab.GetComponent(item);
+            object panel = FieldValue(Resources.Load<GameObject>(prefab).GetComponent(script), list);
+            ((GameObject)FieldValue(panel, "TemplatePrefab")).GetComponent(item);
         }
+        foreach (var (prefab, script, field, parent) in PopupNested) Nest(Resources.Load<GameObject>(prefab).GetComponent(script), field, parent);
         // InventoryPopup's page: InventoryListGridItem.SetInfo fills its 16 cells (ItemDataManage's PAGECOUNT), each cell clicking OnItemClick
         GameObject page = ((UIDraggablePanel2)FieldValue(Resources.Load<GameObject>("Prefabs/Popup/InventoryPopup").GetComponent<InventoryPopup>(), "_scrollview")).TemplatePrefab;
         SetList<InventoryListItem>(page.GetComponent<InventoryListGridItem>(), "_inventoryItemList", 16, cell => Wire(cell, cell.gameObject, "OnItemClick"));
+        // RubySalePopup.SetInfo: a ruby pack a RubyListItem made from _rubyListItem, whose click buys it with money
+        // (RubyListItem.RubyItemButtonClickedSound, private, named only by the prefab)
+        GameObject rubyPack = (GameObject)FieldValue(Resources.Load<GameObject>("Prefabs/Popup/RubySalePopup").GetComponent<RubySalePopup>(), "_rubyListItem");
+        Wire(rubyPack.GetComponent<RubyListItem>(), rubyPack, "RubyItemButtonClickedSound");
         // ColorBlindnessPopup: the group-1 toggles "...For<type>" (ColorBlindnessFilter's types), each calling OnSelectToggle
         GameObject colorBlindness = Resources.Load<GameObject>("Prefabs/Popup/ColorBlindnessPopup");
         foreach (string type in new[] { "Normal", "Red", "Green", "Blue" })

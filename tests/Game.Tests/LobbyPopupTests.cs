@@ -53,10 +53,13 @@ namespace Game.Tests
             return PopupManager.instance.IsPopupShown<LPCommonDialog>() ? LPCommonDialog.instance._message.text : null;
         }
 
+        /// <summary>The popup, listed as shown by PopupManager and up on the screen.</summary>
         static T Shown<T>() where T : LPCommonPopup
         {
             Assert.True(PopupManager.instance.IsPopupShown<T>(), typeof(T).Name + " is not shown");
-            return PopupManager.instance.GetPopup<T>();
+            T popup = PopupManager.instance.GetPopup<T>();
+            Assert.True(popup.gameObject.activeInHierarchy, typeof(T).Name + " is hidden");
+            return popup;
         }
 
         /// <summary>The responses relayed to the lobby while the action runs (and some frames after).</summary>
@@ -172,6 +175,20 @@ namespace Game.Tests
             Assert.True(mail._noMessage.activeSelf);
             Assert.True(mail._checkFriend.activeSelf);
             Assert.Null(Dialog());
+
+            // the server's answer with two hearts sent by friends: the friend tab lists them, its badge counts them
+            var mails = new RES_V220_MessageList();
+            mails.friendMessageList.Add(new MAILINFO_V220 { nMailID = 1, nMailType = 1, playerName = "Brown" });
+            mails.friendMessageList.Add(new MAILINFO_V220 { nMailID = 2, nMailType = 1, playerName = "Cony" });
+            NetworkController.instance.OnRelayLobby(new IMessage[] { mails });
+            host.Command("frames 10");
+
+            Shown<MessagePopup>();
+            MessageListItem[] items = mail._dragPanel.mList.Cast<MessageListItem>().OrderBy(i => i.Index).ToArray();
+            Assert.Equal(new[] { "Brown", "Cony" }, items.Select(i => i._nick.text));
+            Assert.All(items, i => Assert.Equal(Localization.Get("lb_msg_desc_rec_heart"), i._message.text));
+            Assert.Equal("2", mail._friendCount.text);
+            Assert.True(mail._friendCount.transform.parent.gameObject.activeInHierarchy);
             host.Quit();
         }
 
@@ -262,10 +279,15 @@ namespace Game.Tests
         {
             var host = Lobby();
             int ruby = LPCommon.instance.ruby;
+            // the server's ruby sale (Sally's) with a 60-ruby pack, bought with money (PurchaseType.Diamond)
+            var sale = new RES_RubyPromotionPopup { promotionPopupType = 1 };
+            sale.rubyGoods.Add(new RUBYGOODS { nGoodsNo = 1, nGoodsAmount = 60 });
+            NetworkController.instance.OnRelayLobby(new IMessage[] { sale });
+            host.Command("frames 30");
+            Shown<RubySalePopup>();
+            Assert.Equal("60", GameHost.Find(Anchor + "RubySalePopup/_scroll/rubyListItem/_curCount").GetComponent<UILabel>().text);
 
-            // the ruby shop's 60-ruby pack, as ShopPopup asks for it (bought with money: PurchaseType.Diamond)
-            List<IMessage> relayed = Relayed(host, () => Singleton<PurchaseManager>.Instance.Purchase(
-                PurchaseInfo.Reset(PurchaseType.Diamond, PayType.Diamond, 60, null, null, 60u)));
+            List<IMessage> relayed = Relayed(host, () => Click(host, Anchor + "RubySalePopup/_scroll/rubyListItem"));
 
             // the billing needs the server for its order: no order, nothing credited
             Assert.Empty(relayed);
@@ -280,11 +302,14 @@ namespace Game.Tests
         {
             var host = Lobby();
             Assert.True(LPCommon.instance.ruby < 10);
-            PurchaseItemPopup goods = PopupManager.instance.GetPopup<PurchaseItemPopup>();
+            // the server's goods for the hammer (as the stage's item button asks for them): one for 10 rubies
+            var goods = new RES_V130_GetGameGoodsListByItemType { itemType = CommonRewardType.CRT_HAMMER, discountEventId = string.Empty, bonusEventId = string.Empty };
+            goods.goods.Add(new GAMEGOODS_V120 { no = 7, count = 1, price = 10 });
+            NetworkController.instance.OnRelayLobby(new IMessage[] { goods });
+            host.Command("frames 10");
+            Shown<PurchaseItemPopup>();
 
-            // a hammer for 10 rubies, as PurchaseItemPopup.OnPurchaseItemClicked asks for it
-            List<IMessage> relayed = Relayed(host, () => Singleton<PurchaseManager>.Instance.Purchase(
-                PurchaseInfo.Reset(PurchaseType.Item, PayType.Diamond, 10, string.Empty, null, (ushort)0, 1u, "hammer", 7u, goods, 1u, CommonRewardType.CRT_HAMMER, 1)));
+            List<IMessage> relayed = Relayed(host, () => Click(host, Anchor + "PurchaseItemPopup/_buttonSingle"));
 
             Assert.Empty(relayed);
             Assert.Equal(Localization.Get("lobby_shortage_of_ruby"), Dialog());
@@ -369,10 +394,39 @@ namespace Game.Tests
             answer(new RES_FriendInvitationOpen());
             Shown<InviteFriendpopup>();
 
+            // an unpaid month card: no time left, its time's background hidden; a paid one shows the days left
             var vip = new RES_VipGiftInfo { hasPay = false, everyRewardData = new Reward { rewardType = CommonRewardType.CRT_FRIEND_COIN, rewardAmount = 100 } };
             answer(vip);
-            Shown<VipPopup>();
-            Assert.Equal("100", PopupManager.instance.GetPopup<VipPopup>().everyRewardObj.GetComponent<RewardItem>().amountLabel.text);
+            VipPopup vipPopup = Shown<VipPopup>();
+            Assert.Equal("100", vipPopup.everyRewardObj.GetComponent<RewardItem>().amountLabel.text);
+            Assert.False(vipPopup.residueTimeLabel.transform.parent.gameObject.activeSelf);
+            vip.hasPay = true;
+            vip.residueTime = 3 * 24 * 3600 * 1000L;
+            answer(vip);
+            Assert.Equal(string.Format(Localization.Get("lb_msg_date_d"), 4), Shown<VipPopup>().residueTimeLabel.text);
+            Assert.True(vipPopup.residueTimeLabel.transform.parent.gameObject.activeSelf);
+
+            // the activities (the first answer is kept for the lobby map, the next one shows them): a page an activity, a tip a page
+            var activities = new RES_V236_ActivityInfo();
+            foreach (string name in new[] { "spring sale", "login stamp" })
+            {
+                var activity = new ActivityInfo();
+                activity.setName(name);
+                activities.activityList.Add(activity);
+            }
+            answer(activities);
+            answer(activities);
+            ActivityPopup activityPopup = Shown<ActivityPopup>();
+            ActivityItem page = activityPopup.scrollView.GetComponentsInChildren<ActivityItem>().Single(i => i.Index == activityPopup.scrollView.curPage);
+            Assert.Equal("spring sale", page._ActivityTitle.text);
+            Assert.Equal(new[] { true, false }, activityPopup._pageviewList.mList.Cast<PageViewTips>().Select(t => t._selected.gameObject.activeSelf));
+
+            // the friend popup on its request tab (past the friend button's network check): an empty request list hides the tab's count badge
+            PopupManager.instance.ShowPopup<PartnerPopup>().InitPopup(false);
+            answer(new RES_FriendRequestList());
+            PartnerPopup friends = Shown<PartnerPopup>();
+            Assert.False(friends._messageCount.transform.parent.gameObject.activeSelf);
+            Assert.Equal(Localization.Get("lb_meiyouxinqingqiu"), GameHost.Find(Anchor + "PartnerPopup/Popup/requestContainer/noDataDesc").GetComponent<UILabel>().text);
 
             var achievement = new RES_AchievementListData { id = 1, name = "first clear", desc = "clear level 1" };
             achievement.packsDatalst.Add(new Reward { rewardType = CommonRewardType.CRT_RUBY, rewardAmount = 5 });
