@@ -141,7 +141,7 @@ public static partial class SceneContent
                 typeof(Flyweights).GetField("_templates", Fields).SetValue(UnityEngine.Object.FindObjectOfType<Flyweights>(), LobbyFlyweights());
                 var stageTool = UnityEngine.Object.FindObjectOfType<NewStageLevelTool>();
                 foreach (var (field, names) in StageLevelToolTextures)
-                    typeof(NewStageLevelTool).GetField(field, Fields).SetValue(stageTool, names.Select(n => new Texture2D(0, 0) { name = n }).ToArray());
+                    typeof(NewStageLevelTool).GetField(field, Fields).SetValue(stageTool, names.Select(n => Resources.Load<Texture2D>(n)).ToArray());
                 // the effect list: the prefabs that HorizontalEffect.Init loads by the name the list gives ("Prefabs/Effect/<name>")
                 typeof(NewStageLevelTool).GetField("_effectList", Fields).SetValue(stageTool, new[] { Resources.Load<GameObject>("Prefabs/Effect/effect001") });
                 // HorizontalStageController.Read / Write in the tool: the project's Assets/Resources/StageData/StageInfo.bytes,

@@ -20,9 +20,7 @@ namespace UnityEngine
         Color32[] pixels = new Color32[0];
         byte[] encoded;
 
-        Texture2D() : this(0, 0) {}
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) {}
+        Texture2D() : this(0, 0, TextureFormat.RGBA32, true) {}
 
         public Texture2D(int width, int height, TextureFormat format, bool mipmap)
         {

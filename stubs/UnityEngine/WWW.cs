@@ -192,7 +192,7 @@ namespace UnityEngine
             {
                 if (tex == null)
                 {
-                    tex = new Texture2D(8, 8);
+                    tex = new Texture2D(8, 8, TextureFormat.RGBA32, true);
                     tex.LoadImage(bytes);
                 }
                 return tex;
