@@ -10,7 +10,7 @@ namespace MAssist
         public static bool staticWatchWindowReady = false;
 
         public static bool isBasicType(this Type type) {
-            return _basicType.Contains(type);
+            return _basicType.Contains(type) || type.IsEnum;
         }
 
         private static List<Type> _basicType = new List<Type>() {
