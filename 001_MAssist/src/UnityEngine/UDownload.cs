@@ -34,7 +34,7 @@ public static class UDownloadExtra {
                 if(node._caches.ContainsKey(item._cachePath)) {
                     int[] cache = node._caches[item._cachePath];
                     item._cachePath = item._cachePath + "/" + cache[1] + '.' + cache[0];
-                    node.Loader(item.md5Str, job);
+                    node.Loader(item._path, job);
                     RemoveDownloaded(list, item);
                     continue;
                 }
@@ -255,7 +255,9 @@ public class UDownload {
         foreach(var node in _queue) {
             if(node == null || node._list == null || node._list._items == null) continue;
             foreach (var item in node._list._items) {
-                string filepath = node._path + Path.GetFileName(item._cachePath) + UDownloadList.ZipExtension + UDownloadList.BundleExtension;
+                string filepath = (item._bundle == UDownloadList.Bundle.ZippedBundle || item._bundle == UDownloadList.Bundle.ZippedRaw)
+                    ? node._path + Path.GetFileName(item._cachePath) + UDownloadList.ZipExtension + UDownloadList.BundleExtension
+                    : item._cachePath;
                 var req = WebRequest.Create(filepath);
                 req.Method = "HEAD";
                 using (var res = req.GetResponse()) {
@@ -428,8 +430,8 @@ public class UDownload {
                 }
                 
                 list = ((GameObject)asset).GetComponent<UDownloadList>();
+                node._caches = new Dictionary<string, int[]>();
                 if(list._immediate) {
-                    node._caches = new Dictionary<string, int[]>();
                     Directory.CreateDirectory(localdir);
                     List<string> caches = ListCaches(localdir);
                     foreach(string cache in caches) {
