@@ -64,7 +64,7 @@ public class ChapterRewardPopup : LPCommonPopup
 			rewardsInfo.Sort(RewardsSort);
 			
 			_condition_progressBar.foregroundWidget = _condition_progressForeground;
-			if(currMedal == rewardsInfo[2].Key)
+			if(currMedal >= rewardsInfo[2].Key)
 			{
 				_condition_progressBar.value = 1.0f;
 			}
@@ -209,10 +209,10 @@ public class ChapterRewardPopup : LPCommonPopup
 			{
 				medalList = new List<byte>();
 				LPCommon.instance.chapterRewardReceiveStatusMap.Add(nPlayLevel, medalList);
-				NetworkProxy.instance.storage.saveBonusLevelRewardStatusMap(LPCommon.instance.chapterRewardReceiveStatusMap);
 			}
 			medalList.Add(medal);
 			medalList.Sort();
+			NetworkProxy.instance.storage.saveBonusLevelRewardStatusMap(LPCommon.instance.chapterRewardReceiveStatusMap);
 
 			foreach(HorizontalStage stageData in HorizontalStageController.instance._scroll.mList)
 			{
