@@ -36,7 +36,7 @@ public partial class Stage : MonoBehaviour
                 else // 좌측으로 이동.
                 {
                     var p = _baseholds[i].Length - 1;
-                    if (p - bangIndex < _baseholds[i].Length)
+                    if (p - bangIndex >= 0)
                     {
                         var thisIndex = p - bangIndex;
                         var basehold = _baseholds[i][thisIndex];
