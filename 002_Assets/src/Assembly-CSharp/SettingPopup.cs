@@ -331,7 +331,7 @@ public class SettingPopup : LPCommonPopup {
     }
 
     public void InitLanguage() {
-        string language = "Chinese";
+        string language = PlayerPrefs.GetString("LPLanguage", "Chinese");
         selectLang = (LPLanguage)System.Enum.Parse(typeof(LPLanguage), language);
         SelectLanguage();
     }
