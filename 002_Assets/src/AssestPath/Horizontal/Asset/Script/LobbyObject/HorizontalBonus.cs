@@ -391,7 +391,7 @@ public class HorizontalBonus : HorizontalButton
             if (NewStageLevelTool.instance == false)
             {
                 List<HorizontalStageData> list = HorizontalStageController.instance._listItems;
-                for (int i = list.Count - 1, j = 0; j < i; j++)
+                for (int i = list.Count, j = 0; j < i; j++)
                 {
                     if (list[j].bonus != null && list[j].bonus.level == bd.level)
                     {
