@@ -531,6 +531,7 @@ public partial class LPPopupController : MonoBehaviour {
 	{
 		if (msg.nErrCode != (int)LINEPOP2_ERROR_CODE.ERR_SUCCESS) {
 			LPCommonDialog.ShowOkay (Localization.Get ("lobby_request_fail"));
+			return;
 		}
 
 		_lobbyUIControl.ShowEveryDayLevelMainPopup (msg);
