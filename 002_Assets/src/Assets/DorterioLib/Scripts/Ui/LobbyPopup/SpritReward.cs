@@ -95,7 +95,7 @@ public class SpritReward : LPCommonPopup
             }
             else
             {
-                return 1;
+                return data1.levelid > data2.levelid ? 1 : 0;
             }
 
         }
@@ -111,7 +111,7 @@ public class SpritReward : LPCommonPopup
         }
         else
         {
-            return 1;
+            return data1.levelid > data2.levelid ? 1 : 0;
         }
     }
 
