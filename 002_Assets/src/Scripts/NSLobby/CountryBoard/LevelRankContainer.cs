@@ -161,7 +161,7 @@ public class LevelRankContainer : BasePanel
         {
             if (msg.curPage >= maxPage && _localRank != -1)
             {
-                if (msg.rankList[msg.rankList.Count - 3].rank == 98)
+                if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == 98)
                 {
                     msg.rankList[msg.rankList.Count - 2] = new RankData();
                     var data_ = new RankData();
@@ -171,7 +171,7 @@ public class LevelRankContainer : BasePanel
                     data_.rankValue = _myRankValue;
                     msg.rankList[msg.rankList.Count - 1] = data_;
                 }
-                else if (msg.rankList[msg.rankList.Count - 2].rank == 98)
+                else if (msg.rankList.Count >= 2 && msg.rankList[msg.rankList.Count - 2].rank == 98)
                 {
                     msg.rankList[msg.rankList.Count - 1] = new RankData();
                     var data_ = new RankData();

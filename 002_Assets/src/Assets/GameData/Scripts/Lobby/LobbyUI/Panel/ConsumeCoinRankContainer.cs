@@ -205,7 +205,7 @@ public class ConsumeCoinRankContainer : BasePanel
             {
                 if (msg.curPage >= maxPage && _localRank != -1)
                 {
-                    if (msg.rankList[msg.rankList.Count - 3].rank == (int)RankType.RT_RANDOM_RANK)
+                    if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == (int)RankType.RT_RANDOM_RANK)
                     {
                         msg.rankList[msg.rankList.Count - 2] = new RankData();
                         RankData rankData = new RankData();
@@ -215,7 +215,7 @@ public class ConsumeCoinRankContainer : BasePanel
                         rankData.rankValue = _myRankValue;
                         msg.rankList[msg.rankList.Count - 1] = rankData;
                     }
-                    else if (msg.rankList[msg.rankList.Count - 2].rank == (int)RankType.RT_RANDOM_RANK)
+                    else if (msg.rankList.Count >= 2 && msg.rankList[msg.rankList.Count - 2].rank == (int)RankType.RT_RANDOM_RANK)
                     {
                         msg.rankList[msg.rankList.Count - 1] = new RankData();
                         RankData rankData = new RankData();
@@ -415,7 +415,7 @@ public class ConsumeCoinRankContainer : BasePanel
         maxPage = msg.maxPage;
         LPCommon.instance.consumeCoin = msg.myRankValue;
         _myRankValue = LPCommon.instance.consumeCoin;
-        _lastRankValue = dataLst[0].rankValue == 0 ? 1 : dataLst[0].rankValue;
+        _lastRankValue = dataLst.Count == 0 || dataLst[0].rankValue == 0 ? 1 : dataLst[0].rankValue;
 
         if (msg.myRank < 1)
         {
@@ -435,35 +435,35 @@ public class ConsumeCoinRankContainer : BasePanel
                 }
                 if (currPage == maxPage)
                 {
-                    if (msg.rankList[msg.rankList.Count - 3].rank == (int)RankType.RT_RANDOM_RANK)
+                    if (dataLst.Count >= 3 && dataLst[dataLst.Count - 3].rank == (int)RankType.RT_RANDOM_RANK)
                     {
-                        msg.rankList[msg.rankList.Count - 2] = new RankData();
+                        dataLst[dataLst.Count - 2] = new RankData();
                         RankData rankData = new RankData();
                         rankData.headUrl = LPCommon.headUrl;
                         rankData.userNum = LPCommon.instance.user._number;
                         rankData.rank = _localRank;
                         rankData.rankValue = _myRankValue;
-                        msg.rankList[msg.rankList.Count - 1] = rankData;
+                        dataLst[dataLst.Count - 1] = rankData;
                     }
-                    else if (msg.rankList[msg.rankList.Count - 2].rank == (int)RankType.RT_RANDOM_RANK)
+                    else if (dataLst.Count >= 2 && dataLst[dataLst.Count - 2].rank == (int)RankType.RT_RANDOM_RANK)
                     {
-                        msg.rankList[msg.rankList.Count - 1] = new RankData();
+                        dataLst[dataLst.Count - 1] = new RankData();
                         RankData rankData = new RankData();
                         rankData.headUrl = LPCommon.headUrl;
                         rankData.userNum = LPCommon.instance.user._number;
                         rankData.rank = _localRank;
                         rankData.rankValue = _myRankValue;
-                        msg.rankList.Add(rankData);
+                        dataLst.Add(rankData);
                     }
                     else
                     {
-                        msg.rankList.Add(new RankData());
+                        dataLst.Add(new RankData());
                         RankData rankData = new RankData();
                         rankData.headUrl = LPCommon.headUrl;
                         rankData.userNum = LPCommon.instance.user._number;
                         rankData.rank = _localRank;
                         rankData.rankValue = _myRankValue;
-                        msg.rankList.Add(rankData);
+                        dataLst.Add(rankData);
                     }
                 }
             }
