@@ -40,6 +40,7 @@ namespace RENVIVIA
                 length += RENVIVIA.Translator.Serializer.GetShortLength(pet_id);
                 length += RENVIVIA.Translator.Serializer.GetIntLength(last_feed_wait_time);
                 length += RENVIVIA.Translator.Serializer.GetIntLength(last_feed_max_wait_time);
+                length += RENVIVIA.Translator.Serializer.GetBooleanLength(reward != null);
                 if (reward != null)
                 {
                     length += RENVIVIA.Translator.Serializer.GetIntLength((Int32)reward.rewardType);
@@ -64,6 +65,7 @@ namespace RENVIVIA
                 Translator.Serializer.SaveShort(stream, pet_id);
                 Translator.Serializer.SaveInt(stream, last_feed_wait_time);
                 Translator.Serializer.SaveInt(stream, last_feed_max_wait_time);
+                Translator.Serializer.SaveBoolean(stream, reward != null);
                 if (reward != null)
                 {
                     Translator.Serializer.SaveInt(stream, (Int32)reward.rewardType);
