@@ -304,7 +304,7 @@ public class PartnerReqPanel : BasePanel
 				dataLst.RemoveAt(i);
 				
 				int pageNum = (int)Mathf.Ceil((i+1)/(float)PageCount);
-				Onpage(false, pageNum);
+				Onpage(false, pageNum - 1);
 			}
 		}    
 			break;
