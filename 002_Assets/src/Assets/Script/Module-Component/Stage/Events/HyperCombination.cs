@@ -371,7 +371,8 @@ public partial class Stage : MonoBehaviour
 
                     yield return new WaitForSeconds(0.2f);
 
-                    iter.jewel.hyperCombiSound = true;
+                    if (iter.HasJewel())
+                        iter.jewel.hyperCombiSound = true;
                     switch (hyperCategory)
                     {
                         case HyperCategory.Four:
