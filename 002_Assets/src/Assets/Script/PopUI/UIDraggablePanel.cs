@@ -264,7 +264,7 @@ public class UIDraggablePanel : UIScrollView
             {
                 float maxIndex = Mathf.Max(ItemCount - count,0);
 
-                if (NewStageLevelTool.instance == null)
+                if (NewStageLevelTool.instance == null && LPCommon.instance.maxOpenChapter != -1)
                 {
                     maxIndex = Mathf.Min(ItemCount - 1, LPCommon.instance.maxOpenChapter - 1);
                 }
@@ -442,6 +442,11 @@ public class UIDraggablePanel : UIScrollView
                     break;
                 }
             }
+        }
+        if (Head != null && Head.Index + mList.Count > ItemCount)
+        {
+            for (int i = 0; i < mList.Count; i++)
+                mList[i].SetIndex(Mathf.Max(ItemCount - mList.Count, 0) + i);
         }
         foreach (var item in mList)
         {
