@@ -39,6 +39,7 @@ public class UIDraggablePanel2 : UIScrollView
     Transform mFirstRect;
     Transform mLastRect;
     HashSet<LPUIListItem> mRemoving = new HashSet<LPUIListItem>();
+    List<int[]> mPending = new List<int[]>();
 
     const float RemoveTime = 0.3f;
 
@@ -193,6 +194,7 @@ public class UIDraggablePanel2 : UIScrollView
     {
         StopAllCoroutines();
         mRemoving.Clear();
+        mPending.Clear();
         foreach (LPUIListItem item in mList)
         {
             if (item)
@@ -229,11 +231,14 @@ public class UIDraggablePanel2 : UIScrollView
             Vector3 slide = offset_x == 0f && offset_y == 0f ? new Vector3(-panel.GetViewSize().x, 0f, 0f) : new Vector3(offset_x, offset_y, 0f);
             iTween.MoveTo(item.gameObject, iTween.Hash("position", item.transform.localPosition + slide, "islocal", true,
                 "time", RemoveTime, "easetype", iTween.EaseType.linear));
+            int[] pending = { index };
+            mPending.Add(pending);
             yield return new WaitForSeconds(RemoveTime);
             iTween.Stop(item.gameObject);
             mRemoving.Remove(item);
+            mPending.Remove(pending);
             // entries removed meanwhile moved it up
-            index = item.Index;
+            index = pending[0];
         }
         else
         {
@@ -243,6 +248,13 @@ public class UIDraggablePanel2 : UIScrollView
             yield break;
 
         mItemCount--;
+        foreach (int[] p in mPending)
+        {
+            if (p[0] == index)
+                p[0] = -1;
+            else if (p[0] > index)
+                p[0]--;
+        }
         foreach (LPUIListItem it in mList)
         {
             if (it.Index == index)
