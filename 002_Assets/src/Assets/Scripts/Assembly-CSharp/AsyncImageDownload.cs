@@ -44,6 +44,7 @@ public class AsyncImageDownload : MonoBehaviour
 		_success = success;
 		if (index > 20)
 		{
+			index = 0;
 			return;
 		}
 		
@@ -74,6 +75,7 @@ public class AsyncImageDownload : MonoBehaviour
 			
 			www.Dispose();
 
+			index = 0;
 			success();
 			success = null;
 		}
@@ -97,11 +99,13 @@ public class AsyncImageDownload : MonoBehaviour
 		{
 			image.mainTexture = tex;
 			image.MakePixelPerfect();
+			index = 0;
 			success();
 			success = null;
 		}
 		else
 		{
+			File.Delete(filePath);
 			index++;
 			SetAsyncImage(url, image, _success);
 		}
