@@ -34,6 +34,9 @@ public class DownLoadUrl : MonoBehaviour
 	// the download running for each texture
 	private Dictionary<UITexture, Job> _jobs = new Dictionary<UITexture, Job>();
 
+	// the textures made here from downloaded photos
+	private HashSet<Texture> _created = new HashSet<Texture>();
+
 	public string path
 	{
 		get { return Application.temporaryCachePath + "/HeadPhoto/"; }
@@ -105,6 +108,16 @@ public class DownLoadUrl : MonoBehaviour
 			yield break;
 		Texture2D tex = new Texture2D(1, 1, TextureFormat.ARGB32, false);
 		if (tex.LoadImage(bytes))
+		{
+			Texture old = texture.mainTexture;
 			texture.mainTexture = tex;
+			_created.Add(tex);
+			if (old != null && _created.Remove(old))
+				Destroy(old);
+		}
+		else
+		{
+			Destroy(tex);
+		}
 	}
 }
