@@ -85,7 +85,7 @@ public class GanEnYaoQingpopup : LPCommonPopup {
 			for(int i = 0; i < 4; i++)
 			{
 				temp = NGUITools.AddChild(itemBG_1, item.gameObject);
-				temp.transform.localPosition = new Vector3(-114 + (i - 4)*76,0,0);
+				temp.transform.localPosition = new Vector3(-114 + i*76,0,0);
 				gii = temp.GetComponent<GanEnItem>();
 				gii.setInfo(_data.rewardList[i].rewardType, _data.rewardList[i].rewardAmount);
 			}
