@@ -64,12 +64,24 @@ public class HttpUtils : MonoBehaviour
         Debug.Log(strJson);
         byte[] bs=Encoding.ASCII.GetBytes(strJson);
         request.ContentLength = bs.Length;
-        Stream reqstream=request.GetRequestStream();
+        float deadline = Time.realtimeSinceStartup + request.Timeout / 1000f;
+        IAsyncResult reqAsync = request.BeginGetRequestStream(null, null);
+        while (!reqAsync.IsCompleted && Time.realtimeSinceStartup < deadline)
+            yield return null;
+        if (!reqAsync.IsCompleted)
+            request.Abort();
+        Stream reqstream=request.EndGetRequestStream(reqAsync);
         reqstream.Write(bs,0,bs.Length);
         reqstream.Close();
         request.Timeout = 10000;
         request.Headers.Set("paramaters", "no-cache");
-        HttpWebResponse response=(HttpWebResponse)request.GetResponse();
+        deadline = Time.realtimeSinceStartup + request.Timeout / 1000f;
+        IAsyncResult respAsync = request.BeginGetResponse(null, null);
+        while (!respAsync.IsCompleted && Time.realtimeSinceStartup < deadline)
+            yield return null;
+        if (!respAsync.IsCompleted)
+            request.Abort();
+        HttpWebResponse response=(HttpWebResponse)request.EndGetResponse(respAsync);
         Stream streamReceive=response.GetResponseStream();
         Encoding encoding=Encoding.UTF8;
         StreamReader streamReader=new StreamReader(streamReceive,encoding);
