@@ -24,7 +24,7 @@ public class LPLocalization : Localization
                 if (GameObject.Find("LPLocalization") == null)
                 {
                     Logger.Log("LPLocalization is null");
-                    GameObject go = Resources.Load("Prefabs/LPLocalization") as GameObject;
+                    GameObject go = GameObject.Instantiate(Resources.Load("Prefabs/LPLocalization")) as GameObject;
                     go.name = "LPLocalization";
                 }
 
