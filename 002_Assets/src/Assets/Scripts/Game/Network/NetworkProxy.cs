@@ -437,7 +437,7 @@ public RENVIVIA.IMessage[] OfflineREQ_V180_LevelStart(REQ_V180_LevelStart req) {
 
 	RES_V180_LevelStart result = new RES_V180_LevelStart ();
 	// 1. 하트 체크
-	if (this.storage.getAsset (CommonRewardType.CRT_HEART) <= 0) {
+	if (!this.isTimeBaseHeartEnabled && this.storage.getAsset (CommonRewardType.CRT_HEART) <= 0) {
 		// 시간제 하트 확인
 		int heartItemCount = this.storage.getItemCount (CommonRewardType.CRT_HEART);
 		if (heartItemCount <= 0) {
