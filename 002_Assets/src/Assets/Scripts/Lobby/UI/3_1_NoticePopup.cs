@@ -30,6 +30,8 @@ public class NoticePopup : LPCommonPopup
 
 	private string _linkUrl = string.Empty;
 
+	private Coroutine _downloadRoutine;
+
 	public override void OnDestroy()
 	{
 		base.OnDestroy();
@@ -361,7 +363,7 @@ public class NoticePopup : LPCommonPopup
 			Logger.LogWarning(ex.Message);
 			Logger.LogError(ex.StackTrace);
 		}
-		StartCoroutine(_DownloadNoticeImg(url, llNoticeSeq, localPath, delegate(WWW www)
+		_downloadRoutine = StartCoroutine(_DownloadNoticeImg(url, llNoticeSeq, localPath, delegate(WWW www)
 		{
 			Logger.Log("PutImage www.progress = " + www.progress + " www.error = " + www.error);
 			if ((www.error == null || www.error == string.Empty) && www.progress == 1f)
@@ -485,7 +487,11 @@ public class NoticePopup : LPCommonPopup
 				}
 				return;
 			}
-			StopCoroutine("_DownloadNoticeImg");
+			if (_downloadRoutine != null)
+			{
+				StopCoroutine(_downloadRoutine);
+				_downloadRoutine = null;
+			}
 			Speaker.instance.Play(SoundTags.LB_FX_COMMON_CLOSE);
 			_popup.SetActive(false);
 			if (_info != null)
