@@ -691,7 +691,7 @@ public class NetworkController : MonoBehaviour
                 else
                 {
                     Logger.Log("HttpRequest error");
-                    LPCommonDialog.ShowYesNo(Localization.Get("lb_data_sync_err"), retryHttpAsyncCall, null, "msg_btn_yes", "msg_btn_no");
+                    LPCommonDialog.ShowYesNo(Localization.Get("lb_data_sync_err"), retryHttpAsyncCall, onNo, "msg_btn_yes", "msg_btn_no");
                 }
             }
         }
@@ -1074,7 +1074,7 @@ public class NetworkController : MonoBehaviour
                 ignore = LPDownload.instance.DiskFull();
             }
         }
-        if (_reportWWW != null)
+        if (ignore || _reportWWW != null)
         {
             return;
         }
