@@ -189,6 +189,10 @@ public class EveryDayLevelPopup : LPCommonPopup
         }
 
         _progressBar.gameObject.SetActive(_progressValue > 0f);
+
+        StopCoroutine("UpdateWeeklyPbr");
+        if (isActiveAndEnabled)
+            StartCoroutine("UpdateWeeklyPbr", Time.deltaTime);
     }
 
     public void OnReceiveKingTodayRankList(RES_GetDailyLevelRankList msg)
@@ -384,7 +388,7 @@ public class EveryDayLevelPopup : LPCommonPopup
         {
             timeOnPause = DateTime.UtcNow;
         }
-        else
+        else if (timeOnPause != DateTime.MinValue)
         {                        
             TimeSpan diff = DateTime.UtcNow - timeOnPause;
             time -= Convert.ToInt32(diff.TotalSeconds);                                                
