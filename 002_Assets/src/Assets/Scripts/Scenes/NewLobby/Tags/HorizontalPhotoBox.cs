@@ -38,7 +38,11 @@ public class HorizontalPhotoBox : MonoBehaviour
 			}
 
 			if (gObject != null)
+			{
 				NewLobbyControl.instance.flyweights.Release(gObject);
+				gObject = null;
+				panel = null;
+			}
 
 			if (_lstPhotoInfo != null && _lstPhotoInfo.Count > 0)
 			{
