@@ -287,7 +287,7 @@ public class Scoreboard : MonoBehaviour
                     vector.z = -200f;
                     position = baseHold.transform.position;
                     position.z = -200f;
-                    gameObject = (GameObject)StageObject.flyweights.Acquire(63);
+                    gameObject = StageObject.flyweights.Acquire(63).go;
                     if (gameObject != null)
                     {
                         Jelly component = gameObject.GetComponent<Jelly>();
@@ -439,7 +439,10 @@ public class Scoreboard : MonoBehaviour
         }
         else if (_missionType != MissionType.HyperClear || count > 0)
         {
-            mission.UpdateCount(category, count);
+            if (_missionType != MissionType.JellyClear && _missionType != MissionType.BlockClear && _missionType != MissionType.CakeMove && _missionType != MissionType.HyperClear)
+            {
+                mission.UpdateCount(category, count);
+            }
             mission.UpdateCountForDisplay(category, count);
         }
     }
