@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using UnityEngine;
@@ -19,6 +20,7 @@ public class SyncUserDataHandler : MonoBehaviour
     private Stream reqstream;
     private HttpWebResponse response;
     private Stream streamReceive;
+    private readonly object sendLock = new object();
 
 
     private string Url = "https://sync-api.example/release/login_wx";
@@ -194,12 +196,21 @@ public class SyncUserDataHandler : MonoBehaviour
                 {
                     handler(retValue);
                 }
-            }));
+            }, true));
     }
 
     // 发送信息到服务器
-    private IEnumerator sendMsgToServer(BaseData baseData, Action<string> handler)
+    private IEnumerator sendMsgToServer(BaseData baseData, Action<string> handler, bool background = false)
     {
+        var callback = handler;
+        string result = null;
+        var called = false;
+        var done = false;
+        handler = (r) => { result = r; called = true; };
+        WaitCallback send = _ =>
+        {
+        lock (this.sendLock)
+        {
         try
         {
             this.request = (HttpWebRequest) WebRequest.Create(this.Url);
@@ -267,6 +278,28 @@ public class SyncUserDataHandler : MonoBehaviour
             {
                 this.request.Abort();
             }
+
+            done = true;
+        }
+        }
+        };
+        if (background)
+        {
+            ThreadPool.QueueUserWorkItem(send);
+        }
+        else
+        {
+            send(null);
+        }
+
+        while (!done)
+        {
+            yield return null;
+        }
+
+        if (called && callback != null)
+        {
+            callback(result);
         }
 
         yield return null;
