@@ -1,7 +1,7 @@
 // Stand-in for the Spine runtime (Esoteric Software, spine-csharp): AnimationState plays named
 // animations on tracks on the frame clock. An animation lasts the time its SkeletonDataAsset gives
 // it; with no skeleton data (the usual case here) every animation lasts
-// SkeletonDataAsset.DefaultAnimationDuration, 1 s. Complete fires each time an animation reaches
+// SkeletonDataAsset.DefaultAnimationDuration, 1 s. Complete (the entry's, then the state's) fires each time an animation reaches
 // its end (again on every loop of a looping one); a non-looping animation then ends: End fires
 // while it is still the track's current entry, and the track is cleared. End also fires for an
 // entry replaced by SetAnimation or removed by ClearTrack(s). Without event data no Event fires.
@@ -31,11 +31,18 @@ namespace Spine
         public readonly Animation animation;
         public bool loop;
 
+        public event AnimationState.CompleteDelegate Complete;
+
         internal TrackEntry(int trackIndex, Animation animation, bool loop)
         {
             this.trackIndex = trackIndex;
             this.animation = animation;
             this.loop = loop;
+        }
+
+        internal void OnComplete(AnimationState state, int loopCount)
+        {
+            if (Complete != null) Complete(state, trackIndex, loopCount);
         }
     }
 
@@ -119,11 +126,13 @@ namespace Spine
                 {
                     for (int n = lastCount + 1; n <= count && GetCurrent(i) == entry; n++)
                     {
+                        entry.OnComplete(this, n);
                         if (Complete != null) Complete(this, i, n);
                     }
                 }
                 else if (last < duration && entry.time >= duration)
                 {
+                    entry.OnComplete(this, 1);
                     if (Complete != null) Complete(this, i, 1);
                     if (GetCurrent(i) == entry && !entry.loop) ClearTrack(i);
                 }

@@ -44,8 +44,7 @@ public class ChapterList : MonoBehaviour {
         var fbAni = _bearAni.state;
         fbAni.ClearTracks();
         _getEffect.SetActive(true);
-        fbAni.SetAnimation(0, _BearGetMedelAniName, false);
-        fbAni.Complete += delegate (Spine.AnimationState state1, int trackIndex1, int loopCount1) {
+        fbAni.SetAnimation(0, _BearGetMedelAniName, false).Complete += delegate (Spine.AnimationState state1, int trackIndex1, int loopCount1) {
             _getEffect.SetActive(false);
             StopBearAnimation();
         };

@@ -48,8 +48,7 @@ public class SpritReward : LPCommonPopup
         _topAni.skeleton.SetToSetupPose();
         var state = _topAni.state;
         state.ClearTracks();
-        state.SetAnimation(0, _topAniName, false);
-        state.Complete += delegate(Spine.AnimationState state1, int trackIndex1, int loopCount1)
+        state.SetAnimation(0, _topAniName, false).Complete += delegate(Spine.AnimationState state1, int trackIndex1, int loopCount1)
         {
             ShowSpineLoopAni();
         };

@@ -165,8 +165,7 @@ public partial class ShopPopup : LPCommonPopup
 		_topAni.skeleton.SetToSetupPose();
 		Spine.AnimationState state = _topAni.state;
 		state.ClearTracks();
-		state.SetAnimation(0, _topAniName, false);
-		state.Complete += delegate(Spine.AnimationState state1, int trackIndex1, int loopCount1)
+		state.SetAnimation(0, _topAniName, false).Complete += delegate(Spine.AnimationState state1, int trackIndex1, int loopCount1)
 		{
 			ShowSpineLoopAni();
 		};
