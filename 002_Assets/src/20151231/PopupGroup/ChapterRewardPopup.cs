@@ -208,7 +208,7 @@ public class ChapterRewardPopup : LPCommonPopup
 			if(null == medalList)
 			{
 				medalList = new List<byte>();
-				LPCommon.instance.chapterRewardReceiveStatusMap.Add(nPlayLevel, medalList);
+				LPCommon.instance.chapterRewardReceiveStatusMap[nPlayLevel] = medalList;
 			}
 			medalList.Add(medal);
 			medalList.Sort();

@@ -206,7 +206,7 @@ public class ChapterList : MonoBehaviour {
                 if (goldCountList != null) {
                     if (rewardReceiveStatus == null) {
                         rewardReceiveStatus= new List<byte>();
-                        LPCommon.instance.chapterRewardReceiveStatusMap.Add((short)stageData.bonus.level, rewardReceiveStatus);
+                        LPCommon.instance.chapterRewardReceiveStatusMap[(short)stageData.bonus.level] = rewardReceiveStatus;
                         NetworkProxy.instance.storage.saveBonusLevelRewardStatusMap(LPCommon.instance.chapterRewardReceiveStatusMap);
                     }
                     int goldLeft = goldCountList.Count;

@@ -205,7 +205,7 @@ public partial class LPPopupController : MonoBehaviour
 				if (list == null)
 				{
 					list = new List<byte>();
-					LPCommon.instance.chapterRewardReceiveStatusMap.Add(msg.nPlayLevel, list);
+					LPCommon.instance.chapterRewardReceiveStatusMap[msg.nPlayLevel] = list;
 				}
 				if (!list.Contains(msg.medal))
 				{
