@@ -56,7 +56,7 @@ public class LPScrollListItem : MonoBehaviour
 	[HideInInspector]
 	public int _index;
 
-	public float min = 500f;
+	public float min = -500f;
 
-	public float max = -500f;
+	public float max = 500f;
 }
