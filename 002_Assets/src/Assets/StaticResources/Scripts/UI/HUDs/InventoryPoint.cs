@@ -38,6 +38,8 @@ public class InventoryPoint : MonoBehaviour
         if (!isShow)
         {
         DestryItem();
+        _itemLightList.Clear();
+        _itemChildList.Clear();
         }
         _grid.gameObject.SetActive(isShow);
         _grid.Reposition();
