@@ -623,7 +623,8 @@ public class HorizontalRoad : MonoBehaviour
                 {
                     prefix = _prefix,
                     category = (int)category,
-                    pos = this.transform.localPosition
+                    pos = this.transform.localPosition,
+                    angle = this.transform.localEulerAngles
                 };
     }
 
