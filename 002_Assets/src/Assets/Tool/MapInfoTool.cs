@@ -395,7 +395,6 @@ public class MapInfoTool : MonoBehaviour {
         Logger.Log("MapToolInfo : index = " + index + " dest = " + dest);
         GameMapInfo info = _lstGameMap[index];
         _lstGameMap.RemoveAt(index);
-        dest = (index > dest) ? dest : dest - 1;
         _lstGameMap.Insert(dest, info);
 
         UpdateMapList();
@@ -966,7 +965,7 @@ public class MapInfoTool : MonoBehaviour {
                 }
                 else
                 {
-                    readString = string.Empty;
+                    readString = ",,,,";
                 }
 
                 if (csvList.Count > j + 1)
@@ -975,7 +974,7 @@ public class MapInfoTool : MonoBehaviour {
                 }
                 else
                 {
-                    csvList.Add((j + 1) + "," + readString);
+                    csvList.Add((j + 1) + new string(',', 5 * (i - 1)) + "," + readString);
                 }
             }
         }
@@ -1876,7 +1875,7 @@ public class MapInfoTool : MonoBehaviour {
         _viewSelectBackground.SetActive(false);
         _viewSetGameProperties.SetActive(true);
 
-        _controls.backgroundPath = "Prefab/Background/" + back;
+        _controls.backgroundPath = "Prefabs/Background/" + back;
         _backgroundLabel.text = _controls.backgroundPath;
     }
 
@@ -2279,7 +2278,7 @@ public class MapInfoTool : MonoBehaviour {
         if (_bossCategory == BossCategory.Ninja)
             OnSubmitBossClear(7);
         else if (_bossCategory == BossCategory.Roboot)
-            OnSubmitBossClear(8);
+            OnSubmitBossClear(7);
     }
 
     void OnSubmitBossClear(int index)
@@ -2329,7 +2328,7 @@ public class MapInfoTool : MonoBehaviour {
                                 dic["category"] = Enum.GetName(typeof(BossCategory), BossCategory.Star);
                                 break;
                             case 7:
-                                dic["category"] = Enum.GetName(typeof(BossCategory), BossCategory.Ninja); break;
+                                dic["category"] = Enum.GetName(typeof(BossCategory), (_bossCategory == BossCategory.Roboot) ? BossCategory.Roboot : BossCategory.Ninja); break;
                             case 8:
                                 dic["category"] = Enum.GetName(typeof(BossCategory), BossCategory.Roboot);
                                 break;
