@@ -223,7 +223,7 @@ public class ChapterPopup : LPCommonPopup
         foreach (BalloonData data in _stageData.lstIntroBalloon)
         {
             if (_isLoadHorizontalBalloon)
-                return;
+                break;
 
             GameObject obj = (GameObject)NewLobbyControl.instance.flyweights.Acquire(9);
             if (obj == null)
