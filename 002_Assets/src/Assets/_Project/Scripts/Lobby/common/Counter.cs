@@ -99,5 +99,6 @@ public class Counter : UILabel
     {
         base.OnDisable();
         StopCoroutine("_Animate");
+        _latch = false;
     }
 }
