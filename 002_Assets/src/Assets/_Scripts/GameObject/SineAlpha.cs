@@ -106,7 +106,16 @@ public class SineAlpha : MonoBehaviour
 			SineGenerator.instance.RemoveSlow(UpdateAlpha);
 			break;
 		}
-		transform.localScale = _def * Vector2.one;
+		if (_isForEZGUI && _packedSprite)
+		{
+			Color color = _packedSprite.Color;
+			color.a = _def;
+			_packedSprite.Color = color;
+		}
+		else if (_uiSprite)
+		{
+			_uiSprite.alpha = _def;
+		}
 		_playing = false;
 	}
 
