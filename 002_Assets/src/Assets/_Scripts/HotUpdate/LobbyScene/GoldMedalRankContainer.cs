@@ -181,7 +181,7 @@ public class GoldMedalRankContainer : BasePanel
             {
                 if (_localRank != -1)
                 {
-                    if (msg.rankList[msg.rankList.Count - 3].rank == 98)
+                    if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == 98)
                     {
                         msg.rankList[msg.rankList.Count - 2] = new RankData();
                         RankData rankData = new RankData();
@@ -191,7 +191,7 @@ public class GoldMedalRankContainer : BasePanel
                         rankData.rankValue = _myRankValue;
                         msg.rankList[msg.rankList.Count - 1] = rankData;
                     }
-                    else if (msg.rankList[msg.rankList.Count - 2].rank == 98)
+                    else if (msg.rankList.Count >= 2 && msg.rankList[msg.rankList.Count - 2].rank == 98)
                     {
                         msg.rankList[msg.rankList.Count - 1] = new RankData();
                         RankData rankData = new RankData();
@@ -367,7 +367,7 @@ public class GoldMedalRankContainer : BasePanel
             _localRank = 100 + ((int)(LPCommon.instance._key_registered_user_count / _lastRankValue) * ((_lastRankValue - _myRankValue - 1) < 0 ? 0 : (_lastRankValue - _myRankValue - 1))) + LPCommon.RANK_RANDOM;//排名算法
             if (currPage == maxPage)
             {
-                if (msg.rankList[msg.rankList.Count - 3].rank == 98)
+                if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == 98)
                 {
                     msg.rankList[msg.rankList.Count - 2] = new RankData();
                     RankData rankData = new RankData();
@@ -377,7 +377,7 @@ public class GoldMedalRankContainer : BasePanel
                     rankData.rankValue = _myRankValue;
                     msg.rankList[msg.rankList.Count - 1] = rankData;
                 }
-                else if (msg.rankList[msg.rankList.Count - 2].rank == 98)
+                else if (msg.rankList.Count >= 2 && msg.rankList[msg.rankList.Count - 2].rank == 98)
                 {
                     msg.rankList[msg.rankList.Count - 1] = new RankData();
                     RankData rankData = new RankData();
