@@ -744,7 +744,7 @@ public class MessageListItem : LPUIListItem
         }
         else if (_nMailType == 24)
         {
-            if (_msgContains.StartsWith("http"))
+            if (!string.IsNullOrEmpty(_msgContains) && _msgContains.StartsWith("http"))
             {
                 Application.OpenURL(_msgContains);
                 return;
