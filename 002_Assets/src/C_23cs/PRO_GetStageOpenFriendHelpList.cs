@@ -87,9 +87,9 @@ public byte maxHelpTimes;
 		int length = 0;
 
 		if (!bSubMessageFlag) {length += Translator.Serializer.GetIntLength(RES_GetStageOpenFriendHelpList.nMsgID);}
+length += 1;
 if (this.levelRankList != null)
 {
-	length += 1;
 	int nListLoopCount = this.levelRankList.Count;
 	for (int i=0; i<nListLoopCount; i+=1)
 	 {
@@ -98,18 +98,18 @@ if (this.levelRankList != null)
 	 length += Translator.Serializer.GetStringLength(this.levelRankList[i].iconUrl);
 	 }
 }
+length += 1;
 if (this.markList != null)
 {
-	length += 1;
 	int nListLoopCount = this.markList.Count;
 	for (int i=0; i<nListLoopCount; i+=1)
 	 {
 	 length += Translator.Serializer.GetLongLength(this.markList[i]);
 	 }
 }
+length += 1;
 if (this.sendList != null)
 {
-	length += 1;
 	int nListLoopCount = this.sendList.Count;
 	for (int i=0; i<nListLoopCount; i+=1)
 	 {
@@ -135,6 +135,10 @@ if (this.levelRankList != null)
 	 Translator.Serializer.SaveString(stream, this.levelRankList[i].iconUrl, "utf-8");
 	 }
 }
+else
+{
+	Translator.Serializer.SaveByte(stream, (byte)0);
+}
 if (this.markList != null)
 {
 	int nListLoopCount = this.markList.Count;
@@ -144,6 +148,10 @@ if (this.markList != null)
 	 Translator.Serializer.SaveLong(stream, this.markList[i]);
 	 }
 }
+else
+{
+	Translator.Serializer.SaveByte(stream, (byte)0);
+}
 if (this.sendList != null)
 {
 	int nListLoopCount = this.sendList.Count;
@@ -152,6 +160,10 @@ if (this.sendList != null)
 	 {
 	 Translator.Serializer.SaveLong(stream, this.sendList[i]);
 	 }
+}
+else
+{
+	Translator.Serializer.SaveByte(stream, (byte)0);
 }
 Translator.Serializer.SaveByte(stream, this.maxHelpTimes);
 	}
