@@ -145,7 +145,7 @@ public class TutorialManager : MonoBehaviour
 			return false;
 		if (type == TutorialControl.TutorialType.LevelStart)
 		{
-			if(IsStudyed(step+50000))
+			if(IsStudyed(step+50000) || PlayerPrefs.GetInt(LPCommon.instance.user._number.ToString() + $"{Prefix}{(int)(step+50000)}") == 1)
 				return false;
 		}
 		else
@@ -172,7 +172,7 @@ public class TutorialManager : MonoBehaviour
 			map.Add(value, true);
 		}
 		string userNumber = LPCommon.instance.user._number.ToString();
-		var str = userNumber + $"{Prefix}{(int)currStep}";
+		var str = userNumber + $"{Prefix}{(int)value}";
 		PlayerPrefs.SetInt(str, 1);
 		return true;
 	}
