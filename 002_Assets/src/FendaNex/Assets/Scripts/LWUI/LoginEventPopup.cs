@@ -52,6 +52,13 @@ public class LoginEventPopup : LPCommonPopup
                     }
                 );
             }
+            else
+            {
+                // Close action
+                gameObject.SetActive(false);
+                PopupManager.instance.RemoveEnablePopup(this);
+                DoDelegate();            // delegate
+            }
 
         }
         else
