@@ -588,7 +588,8 @@ public class BaseHold : StageObject
 			}
 			else //curve일 경우
 			{			
-				neighbor = GetDirection (LPDirection.North).baseState;
+				BaseHold northHold = GetDirection (LPDirection.North);
+				neighbor = northHold ? northHold.baseState : BaseHoldState.None;
 
 				if((neighbor & BaseHoldState.EntranceFilter) != 0 || neighbor == BaseHoldState.Passage)
 				{
