@@ -235,6 +235,10 @@ public class TurntableRecodePanel : BasePanel
         {
             dataLst.Clear();
         }
+        if (_dataList != null)
+        {
+            _dataList.Clear();
+        }
         currPage = -1;
         maxPage = 1;
         _curMaxPage = 0;
