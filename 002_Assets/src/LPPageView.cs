@@ -40,6 +40,7 @@ public class LPPageView : MonoBehaviour
 	private int[] _itemIdxes;			// _items的索引
 	
     private int _direct = 0;	// 每次移動的方向(-1為沿X軸負方向排列,1反之,0為PageView初始化時)
+    private int _tweenDirect = 0;	// 翻頁Tween進行中的方向(0為無)
     public bool isMoving { get; private set; }
     public int curPage { get; private set; }
 
@@ -121,6 +122,7 @@ public class LPPageView : MonoBehaviour
                 else
                 {
                     isMoving = true;
+                    _tweenDirect = _direct;
                     iTween.MoveTo(_items[0].gameObject, iTween.Hash("x", _items[0].transform.localPosition.x + pageItemSize.x * _direct,
                         "time", 0.5f, "islocal", true, "oncomplete", "OnTweenComplete", "oncompletetarget", gameObject, "oncompleteparams", _direct));
                     iTween.MoveTo(_items[1].gameObject, iTween.Hash("x", _items[1].transform.localPosition.x + pageItemSize.x * _direct,
@@ -189,9 +191,17 @@ public class LPPageView : MonoBehaviour
 
     void OnTweenComplete(int direct)
     {
+        _tweenDirect = 0;
         if(_itemCount == 1)
         {
+            _items[0].SetIndex(0);
+            for (int idx = 0; idx < _items[0].subItems.Count; ++idx)
+            {
+                _items[0].subItems[idx].SetIndex(idx);
+            }
             _changeIdxCallback(_items[0], 0);
+            if (_curPageChangedCallback != null)
+                _curPageChangedCallback(curPage);
             return;
         }
         UpdateItemIdxes(direct);
@@ -287,6 +297,10 @@ public class LPPageView : MonoBehaviour
     
     public void StartDrag()
     {
+        if (isMoving && _tweenDirect != 0)
+        {
+            OnTweenComplete(_tweenDirect);
+        }
         for (int i = 0; i < 3; ++i)
         {
             _draggingPos[i] = _items[i].transform.localPosition;
@@ -356,7 +370,7 @@ public class LPPageView : MonoBehaviour
                     _draggingPos[j].x += dist * direction;
                 }
                 float time = dist / pageItemSize.x * 0.5f;
-                float moveDirection = Mathf.Abs(_dragDist) >= pageItemSize.x / 2f ? direction : 0;
+                int moveDirection = Mathf.Abs(_dragDist) >= pageItemSize.x / 2f ? (int)direction : 0;
                 iTween.MoveTo(_items[0].gameObject, iTween.Hash("x", _items[0].transform.localPosition.x + dist * direction,
                     "time", time, "islocal", true, "oncomplete", "OnDragTweenComplete", "oncompletetarget", gameObject,
                     "oncompleteparams", moveDirection));
