@@ -823,6 +823,7 @@ public partial class LPPopupController : MonoBehaviour {
 					LPCommonDialog.ShowOkay(Localization.Get("lobby_request_fail"));
 					break;
 			}
+			return;
 		}
 		GameUIControl.instance.background.GetCollectPack().Initialize();
 		GameUIControl.instance.ShowEveryDayLevelResultPopup (msg);
