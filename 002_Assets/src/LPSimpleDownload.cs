@@ -122,6 +122,7 @@ public class LPSimpleDownload : MonoBehaviour
 				UDownloadList._history[_item._path] = _item;
 			}
 
+			www.assetBundle.Unload(false);
 			www.Dispose();
 		}
 	}
@@ -133,6 +134,7 @@ public class LPSimpleDownload : MonoBehaviour
 
 	public void StartDownload(int minPriority = int.MaxValue)
 	{
+		totalItems.Sort(_ItemSorter);
 		int jobCount = totalItems.Count;
 		int count = 0;
 
@@ -148,11 +150,13 @@ public class LPSimpleDownload : MonoBehaviour
 			}
 			else
 			{
-				totalItems.RemoveRange(0, count);
+				break;
 			}
 
 			count++;
 		}
+
+		totalItems.RemoveRange(0, count);
 
 		_jobs.Sort(_JobSorter);
 		_downloadingJobs.Clear();
