@@ -100,31 +100,37 @@ public class Tick : MonoBehaviour {
 	void Update () 
 	{
 		float dt = Time.deltaTime;
-		for(int i = 0;i < fnList.Count;i++)
+		TickTask[] tasks = fnList.ToArray();
+		for(int i = 0;i < tasks.Length;i++)
 		{
-			if(fnList[i].immediate)
+			TickTask task = tasks[i];
+			if(!fnList.Contains(task))
 			{
-				if(fnList[i].action != null)
+				continue;
+			}
+			if(task.immediate)
+			{
+				if(task.action != null)
 				{
-					fnList[i].checkCount += 1;
+					task.checkCount += 1;
 
-					fnList[i].action(fnList[i]);
+					task.action(task);
 				}
-				fnList[i].immediate = false;
+				task.immediate = false;
 			}
 			else
 			{
-				fnList[i].timer += dt;
-				if(fnList[i].timer >= fnList[i].delay)
+				task.timer += dt;
+				if(task.timer >= task.delay)
 				{
-					if(fnList[i].action != null)
+					if(task.action != null)
 					{
-						fnList[i].checkCount += 1;
+						task.checkCount += 1;
 						
-						fnList[i].action(fnList[i]);
+						task.action(task);
 					}
 
-					fnList[i].timer = 0;
+					task.timer = 0;
 				}
 			}
 		}
