@@ -50,11 +50,13 @@ public class LocalStorage
             _userFile.SaveToFile(_userFilePath);
         }
         _userFilePath = Application.persistentDataPath + "/" + _userNo + "_conf_xxaxc.bin";
+        bool newUser = !System.IO.File.Exists(_userFilePath);
         _userFile.LoadFromFile(_userFilePath);
         _logsFilePath = Application.persistentDataPath + "/" + _userNo + "_cache_xxaxc.bin";
         _logsFile.LoadFromFile(_logsFilePath);
 
-        _userFile.setAsset(CommonRewardType.CRT_HEART, 999);
+        if (newUser)
+            _userFile.setAsset(CommonRewardType.CRT_HEART, 999);
     }
 
     /// <summary>

@@ -48,7 +48,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LoadingAUserGivesFullHeartsAndSavesTheUserBefore()
+        public void LoadingANewUserGivesFullHeartsAndSavesTheUserBefore()
         {
             string root = GameStart.NewRoot();
             LocalStorage storage = Open(root);
@@ -63,7 +63,7 @@ namespace Game.Tests
             LocalStorage again = Open(root);
             again.LoadUserConfig(1);
             Assert.Equal(2, again.getStageInfo(1).medal);
-            Assert.Equal(999, again.getAsset(CommonRewardType.CRT_HEART));
+            Assert.Equal(2, again.getAsset(CommonRewardType.CRT_HEART));
         }
 
         [Fact]

@@ -262,17 +262,17 @@ namespace Game.Tests
         [Fact]
         public void Job11_APlaySpendsAHeartAndTheTimerRefillsIt()
         {
-            // the new player's hour of free hearts has run out; whatever the file held, a login gives 999 (LocalStorage.LoadUserConfig)
+            // the new player's hour of free hearts has run out; a login keeps the hearts the file holds (LocalStorage.LoadUserConfig)
             GameHost host = ReturningUser(GameStart.NewRoot(), 2, s =>
             {
                 s.setHeartInfiniteTime(NetworkProxy.getUnixTimeStamp() - 1000);
-                s.setAsset(CommonRewardType.CRT_HEART, 3);
+                s.setAsset(CommonRewardType.CRT_HEART, 5);
             });
             Assert.False(LPCommon.instance.isTimeBaseHeartEnabled);
-            Assert.Equal(999, LPCommon.instance.heartCount);
+            Assert.Equal(5, LPCommon.instance.heartCount);
             Assert.False(LobbyUIControl.instance._heartTime.gameObject.activeInHierarchy);
 
-            // the timer runs below the full 5 (as after 994 plays): the lobby is given 5 by the asset answer
+            // the timer runs below the full 5: the lobby is given 5 by the asset answer
             LocalStorage.instance.setAsset(CommonRewardType.CRT_HEART, 5);
             NetworkController.instance.HttpAsyncCall(new REQ_V190_AssetSync());
             Assert.True(GameStart.StepUntil(() => LobbyUIControl.instance._heartCnt.text == "5", 30));
