@@ -84,7 +84,7 @@ public class InviteFriendReward : LPUIListItem {
         }
         _progressBar.foregroundWidget = _progressBG;
         _progressBar.value = _progress[process];
-        _icon.transform.position = new Vector3(_giftList[process - 1].transform.position.x, _icon.transform.position.y, 0f);
+        _icon.transform.position = new Vector3(_giftList[Mathf.Max(process - 1, 0)].transform.position.x, _icon.transform.position.y, 0f);
         _photo.SetPhoto(friend_no.ToString(), data.avataUrl);
     }
     public void onClick()
