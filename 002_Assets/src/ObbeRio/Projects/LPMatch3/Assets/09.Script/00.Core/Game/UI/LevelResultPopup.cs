@@ -263,7 +263,14 @@ public class LevelResultPopup : LPCommonPopup
 		if (gotoNextLevel)
 		{
 			// the level "next" opens, as a level button sets it (HorizontalLevel.OnButtonClickedLevel)
-			LPCommon.instance.clickedLevel = _levelId + 1;
+			if (_mode == GameMode.BearPark)
+			{
+				LPCommon.instance.beerClickedLevel++;
+			}
+			else
+			{
+				LPCommon.instance.clickedLevel = _levelId + 1;
+			}
 			TutorialManager.instance.NextStepByClickNextLevel(_levelId + 1);
 		}
 
