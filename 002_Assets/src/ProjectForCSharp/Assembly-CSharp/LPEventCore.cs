@@ -38,6 +38,7 @@ public class LPEventCore
 		mCallbacks.TryGetValue(type, out value);
 		if (value != null)
 		{
+			value = new List<Action>(value);
 			int count = value.Count;
 			for (int i = 0; i < count; i++)
 			{
