@@ -32,9 +32,9 @@ public class LowPassFilter : MonoBehaviour
         _sum.x += newV.x;
         _sum.y += newV.y;
         _sum.z += newV.z;
-        var x = _sum.x * _latencyFactor;
-        var y = _sum.y * _latencyFactor;
-        var z = _sum.z * _latencyFactor;
+        var x = _go.transform.position.x + newV.x * _latencyFactor;
+        var y = _go.transform.position.y + newV.y * _latencyFactor;
+        var z = _go.transform.position.z + newV.z * _latencyFactor;
         _go.transform.position = new Vector3(x, y, z);
 
         ///When the object is near the target position, Mark as finished
