@@ -893,7 +893,7 @@ public class MessagePopup : LPCommonPopup
         {
             _listGiftInfo.RemoveAt(mailIndex);
             ChangeGiftCount();
-            if (giftCount == 0) // 전부파일/선물수락후실행
+            if (_listGiftInfo.Count == 0) // 전부파일/선물수락후실행
             {
                 _noMessage.SetActive(true);
                 _messageBox.SetActive(false);
