@@ -449,7 +449,7 @@ public class WeeklyMissionPopup : LPCommonPopup
                 switch (targetLevelCondition)
                 {
                     case "dayletter":
-                        result = string.Format(Localization.Get("lb_weekly_mission_level_clear_number"), missionLevelRangeBegin.ToString(), GetToday().ToString());
+                        result = string.Format(Localization.Get("lb_weekly_mission_level_clear_number"), missionLevelRangeBegin.ToString(), (TimeManager.instance.GetLocalDateTime().Day % 10).ToString());
                         break;
                     case "ice":
                         result = string.Format(Localization.Get("lb_weekly_mission_level_clear_ice"), missionLevelRangeBegin.ToString());
