@@ -48,6 +48,8 @@ public class LevelRankContainer : BasePanel
     private short beforeCurrentIndex;
     UIPanel _panel;
     private int _dir;
+    private int _firstPage;
+    private int _lastPage;
 
 	public int _myRankValue;//my rankValue
 	
@@ -78,7 +80,7 @@ public class LevelRankContainer : BasePanel
 
         if (index == dataLst.Count - 1)
         {
-            if (currPage < maxPage)
+            if (_lastPage < maxPage)
             {
                 _dir = 1;
                 return true;
@@ -86,7 +88,7 @@ public class LevelRankContainer : BasePanel
         }
         else if (index == 0)
         {
-            if (currPage > 1)
+            if (_firstPage > 1)
             {
                 _dir = -1;
                 return true;
@@ -101,11 +103,11 @@ public class LevelRankContainer : BasePanel
         req.rankType = 1;
         if (_dir == 1)
         {
-            req.curPage = (short)(currPage + 1);
+            req.curPage = (short)(_lastPage + 1);
         }
         else if (_dir == -1)
         {
-            req.curPage = (short)(currPage - 1);
+            req.curPage = (short)(_firstPage - 1);
         }
         else if (_dir == 0)
         {
@@ -152,13 +154,16 @@ public class LevelRankContainer : BasePanel
         if (beforeCurrentIndex == msg.curPage)
         {
             dataLst = msg.rankList;
+            _firstPage = _lastPage = msg.curPage;
         }
         else if (beforeCurrentIndex > msg.curPage)
         {
             dataLst.InsertRange(0, msg.rankList);
+            _firstPage = msg.curPage;
         }
         else
         {
+            _lastPage = msg.curPage;
             if (msg.curPage >= maxPage && _localRank != -1)
             {
                 if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == 98)
@@ -305,6 +310,7 @@ public class LevelRankContainer : BasePanel
             dataLst.AddRange(msg.rankList);
         }
         currPage = msg.curPage;
+        _firstPage = _lastPage = msg.curPage;
         maxPage = msg.maxPage;
         _myRankValue = LPCommon.instance.rankLevel;
         if (dataLst.Count > 0)
@@ -325,35 +331,35 @@ public class LevelRankContainer : BasePanel
             _localRank = 100 + LPCommon.instance._key_registered_user_count / _lastRankValue * ((_lastRankValue - _myRankValue - 1) < 0 ? 0 : (_lastRankValue - _myRankValue - 1)) + LPCommon.RANK_RANDOM;
             if (currPage == maxPage)
             {
-                if (msg.rankList[msg.rankList.Count - 3].rank == 98)
+                if (dataLst.Count >= 3 && dataLst[dataLst.Count - 3].rank == 98)
                 {
-                    msg.rankList[msg.rankList.Count - 2] = new RankData();
+                    dataLst[dataLst.Count - 2] = new RankData();
                     var data_ = new RankData();
                     data_.headUrl = LPCommon.headUrl;
                     data_.userNum = LPCommon.instance.user._number;
                     data_.rank = _localRank;
                     data_.rankValue = _myRankValue;
-                    msg.rankList[msg.rankList.Count - 1] = data_;
+                    dataLst[dataLst.Count - 1] = data_;
                 }
-                else if (msg.rankList[msg.rankList.Count - 2].rank == 98)
+                else if (dataLst.Count >= 2 && dataLst[dataLst.Count - 2].rank == 98)
                 {
-                    msg.rankList[msg.rankList.Count - 1] = new RankData();
+                    dataLst[dataLst.Count - 1] = new RankData();
                     var data_ = new RankData();
                     data_.headUrl = LPCommon.headUrl;
                     data_.userNum = LPCommon.instance.user._number;
                     data_.rank = _localRank;
                     data_.rankValue = _myRankValue;
-                    msg.rankList.Add(data_);
+                    dataLst.Add(data_);
                 }
                 else
                 {
-                    msg.rankList.Add(new RankData());
+                    dataLst.Add(new RankData());
                     var data_ = new RankData();
                     data_.headUrl = LPCommon.headUrl;
                     data_.userNum = LPCommon.instance.user._number;
                     data_.rank = _localRank;
                     data_.rankValue = _myRankValue;
-                    msg.rankList.Add(data_);
+                    dataLst.Add(data_);
                 }                
             }
         }

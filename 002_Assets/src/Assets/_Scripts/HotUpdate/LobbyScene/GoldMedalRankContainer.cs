@@ -60,6 +60,8 @@ public class GoldMedalRankContainer : BasePanel
     private short beforeCurrentIndex;
     private UIPanel _panel;
     private int _dir;
+    private int _firstPage;
+    private int _lastPage;
     private float _cellHeight = 84f;
     private int _lastRankValue = -1;//第一名的排名分数
     private int _myRankValue = 0;//自己的排名分数
@@ -91,7 +93,7 @@ public class GoldMedalRankContainer : BasePanel
         }
         if (index == dataLst.Count - 1)
         {
-            if (currPage < maxPage)
+            if (_lastPage < maxPage)
             {
                 _dir = 1;
                 return true;
@@ -99,7 +101,7 @@ public class GoldMedalRankContainer : BasePanel
         }
         else if (index == 0)
         {
-            if (currPage > 1)
+            if (_firstPage > 1)
             {
                 _dir = -1;
                 return true;
@@ -122,11 +124,11 @@ public class GoldMedalRankContainer : BasePanel
         nMsg.rankType = 2;
         if (_dir == 1)
         {
-            nMsg.curPage = (short)(currPage + 1);
+            nMsg.curPage = (short)(_lastPage + 1);
         }
         else if (_dir == -1)
         {
-            nMsg.curPage = (short)(currPage - 1);
+            nMsg.curPage = (short)(_firstPage - 1);
         }
         else if (_dir == 0)
         {
@@ -169,14 +171,17 @@ public class GoldMedalRankContainer : BasePanel
         if (this.beforeCurrentIndex == msg.curPage)
         {
             this.dataLst = msg.rankList;
+            _firstPage = _lastPage = msg.curPage;
         }
         else
         if (this.beforeCurrentIndex > msg.curPage)
         {
             this.dataLst.InsertRange(0, msg.rankList);
+            _firstPage = msg.curPage;
         }
         else
         {
+            _lastPage = msg.curPage;
             if (msg.curPage >= maxPage)
             {
                 if (_localRank != -1)
@@ -346,6 +351,7 @@ public class GoldMedalRankContainer : BasePanel
             this.dataLst.AddRange(msg.rankList);
         }
         currPage = msg.curPage;
+        _firstPage = _lastPage = msg.curPage;
         maxPage = msg.maxPage;
 
         _myRankValue = LPCommon.instance.goldMedal;
@@ -367,35 +373,35 @@ public class GoldMedalRankContainer : BasePanel
             _localRank = 100 + ((int)(LPCommon.instance._key_registered_user_count / _lastRankValue) * ((_lastRankValue - _myRankValue - 1) < 0 ? 0 : (_lastRankValue - _myRankValue - 1))) + LPCommon.RANK_RANDOM;//排名算法
             if (currPage == maxPage)
             {
-                if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == 98)
+                if (dataLst.Count >= 3 && dataLst[dataLst.Count - 3].rank == 98)
                 {
-                    msg.rankList[msg.rankList.Count - 2] = new RankData();
+                    dataLst[dataLst.Count - 2] = new RankData();
                     RankData rankData = new RankData();
                     rankData.headUrl = LPCommon.headUrl;
                     rankData.userNum = LPCommon.instance.user._number;
                     rankData.rank = _localRank;
                     rankData.rankValue = _myRankValue;
-                    msg.rankList[msg.rankList.Count - 1] = rankData;
+                    dataLst[dataLst.Count - 1] = rankData;
                 }
-                else if (msg.rankList.Count >= 2 && msg.rankList[msg.rankList.Count - 2].rank == 98)
+                else if (dataLst.Count >= 2 && dataLst[dataLst.Count - 2].rank == 98)
                 {
-                    msg.rankList[msg.rankList.Count - 1] = new RankData();
+                    dataLst[dataLst.Count - 1] = new RankData();
                     RankData rankData = new RankData();
                     rankData.headUrl = LPCommon.headUrl;
                     rankData.userNum = LPCommon.instance.user._number;
                     rankData.rank = _localRank;
                     rankData.rankValue = _myRankValue;
-                    msg.rankList.Add(rankData);
+                    dataLst.Add(rankData);
                 }
                 else
                 {
-                    msg.rankList.Add(new RankData());
+                    dataLst.Add(new RankData());
                     RankData rankData = new RankData();
                     rankData.headUrl = LPCommon.headUrl;
                     rankData.userNum = LPCommon.instance.user._number;
                     rankData.rank = _localRank;
                     rankData.rankValue = _myRankValue;
-                    msg.rankList.Add(rankData);
+                    dataLst.Add(rankData);
                 }
                 
             }

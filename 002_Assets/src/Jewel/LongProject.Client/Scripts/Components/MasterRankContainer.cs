@@ -60,6 +60,8 @@ public class MasterRankContainer : BasePanel
 	private short beforeCurrentIndex;
 	private UIPanel _panel;
 	private int _dir;
+	private int _firstPage;
+	private int _lastPage;
 	private int _pageCount = 7;
 	private float _cellHeight = 84;
 	#endregion
@@ -90,12 +92,12 @@ public class MasterRankContainer : BasePanel
 			index = scrollView.mList[0].Index;
 		}
 		if(index == dataLst.Count - 1) {
-			if(currPage < maxPage) {
+			if(_lastPage < maxPage) {
 				_dir = 1;
 				return true;
 			}
 		}else if(index == 0){
-			if(currPage > 1) {
+			if(_firstPage > 1) {
 				_dir = -1;
 				return true;
 			}
@@ -118,9 +120,9 @@ public class MasterRankContainer : BasePanel
 		REQ_GetRankList msg = new REQ_GetRankList();
 		msg.rankType = 3;
 		if(_dir == 1) {//往下翻页
-			msg.curPage = ((short)(currPage + 1));
+			msg.curPage = ((short)(_lastPage + 1));
 		} else if(_dir == -1) {
-			msg.curPage = ((short)(currPage - 1));
+			msg.curPage = ((short)(_firstPage - 1));
 		} else if(_dir == 0) {
 			msg.curPage = 0;
 		}
@@ -134,11 +136,14 @@ public class MasterRankContainer : BasePanel
 	{
 		if(beforeCurrentIndex == msg.curPage) {
 			dataLst = msg.rankList;
+			_firstPage = _lastPage = msg.curPage;
 		}else {
 			if(beforeCurrentIndex > msg.curPage) {//往上翻页
 				dataLst.InsertRange(0, msg.rankList);
+				_firstPage = msg.curPage;
 			} else {//往下翻页
 				dataLst.AddRange(msg.rankList);
+				_lastPage = msg.curPage;
 			}
 		}
 		beforeCurrentIndex = msg.curPage;
@@ -315,6 +320,7 @@ public class MasterRankContainer : BasePanel
 		}
 		myRankLabel.gameObject.SetActive(true);
 		currPage = msg.curPage;
+		_firstPage = _lastPage = msg.curPage;
 		maxPage =msg.maxPage;
 		
 	}

@@ -98,6 +98,8 @@ public class ConsumeCoinRankContainer : BasePanel
 
     UIPanel _panel;
     int _dir;
+    int _firstPage;
+    int _lastPage;
 
     int maxPage = 1;
 
@@ -142,7 +144,7 @@ public class ConsumeCoinRankContainer : BasePanel
 
         if (lastIndex == dataLst.Count - 1)
         {
-            if (currPage < maxPage)
+            if (_lastPage < maxPage)
             {
                 _dir = 1;
                 return true;
@@ -150,7 +152,7 @@ public class ConsumeCoinRankContainer : BasePanel
         }
         else if (lastIndex == 0)
         {
-            if (currPage > 1)
+            if (_firstPage > 1)
             {
                 _dir = -1;
                 return true;
@@ -167,11 +169,11 @@ public class ConsumeCoinRankContainer : BasePanel
         //현재 페이지 설정
         if (_dir == 1)
         {
-            req.curPage = (short)(currPage + 1);
+            req.curPage = (short)(_lastPage + 1);
         }
         else if (_dir == -1)
         {
-            req.curPage = (short)(currPage - 1);
+            req.curPage = (short)(_firstPage - 1);
         }
         else if (_dir == 0)
         {
@@ -193,6 +195,7 @@ public class ConsumeCoinRankContainer : BasePanel
         if (beforeCurrentIndex == msg.curPage)
         {
             dataLst = msg.rankList;
+            _firstPage = _lastPage = msg.curPage;
         }
         else
         {
@@ -200,9 +203,11 @@ public class ConsumeCoinRankContainer : BasePanel
             if (beforeCurrentIndex > msg.curPage)
             {
                 dataLst.InsertRange(0, msg.rankList);
+                _firstPage = msg.curPage;
             }
             else//이전 페이지 이전이면 역방향 추가
             {
+                _lastPage = msg.curPage;
                 if (msg.curPage >= maxPage && _localRank != -1)
                 {
                     if (msg.rankList.Count >= 3 && msg.rankList[msg.rankList.Count - 3].rank == (int)RankType.RT_RANDOM_RANK)
@@ -411,6 +416,7 @@ public class ConsumeCoinRankContainer : BasePanel
         }
 
         currPage = msg.curPage;
+        _firstPage = _lastPage = msg.curPage;
 
         maxPage = msg.maxPage;
         LPCommon.instance.consumeCoin = msg.myRankValue;
