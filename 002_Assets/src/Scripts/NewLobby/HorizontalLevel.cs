@@ -267,6 +267,9 @@ public class HorizontalLevel : HorizontalButton
 
         if (btn.isEnabled == true && medal > 0)
         {
+            if (_currentLabel1 != null)
+                _currentLabel1.gameObject.SetActive(false);
+
             switch (medal)
             {
                 case 1: 
