@@ -260,6 +260,7 @@ public class InventoryPopup : LPCommonPopup
                 LPCommonDialog.ShowYesNo(Localization.Get("lb_love_1hour_tips"), () => {
                     UseItem();
                 }, () => {}, "msg_btn_yes", "msg_btn_no", 0);
+                return;
             }
             else
             {
