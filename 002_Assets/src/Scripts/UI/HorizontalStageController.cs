@@ -53,7 +53,7 @@ public class HorizontalStageController : MonoBehaviour
     public void OnDragFinished(bool isAutoScroll)
     {
         var index = GetCurrentIndex();
-        if (_listItems.Count < index + 1)
+        if (index < 0 || _listItems.Count < index + 1)
             return;
 
         var data = _listItems[GetCurrentIndex()];
