@@ -37,7 +37,7 @@ public class TimeBaseItem : MonoBehaviour
                 if (_time)
                 {
                     TimeSpan t1 = TimeSpan.FromMilliseconds(value);
-                    _time.text = string.Format("{0}:{1:D2}:{2:D2}", t1.Hours, t1.Minutes, t1.Seconds);
+                    _time.text = string.Format("{0}:{1:D2}:{2:D2}", (int)t1.TotalHours, t1.Minutes, t1.Seconds);
                 }
             }
             else
@@ -64,6 +64,10 @@ public class TimeBaseItem : MonoBehaviour
         StopCoroutine("_updateRemainTime");
         if (total > 0)
         {
+            if (!gameObject.activeSelf)
+            {
+                gameObject.SetActive(true);
+            }
             StartCoroutine("_updateRemainTime", total);
         }
         else
