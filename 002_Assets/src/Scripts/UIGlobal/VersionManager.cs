@@ -82,7 +82,7 @@ public class Versioning {
 		try
 		{
 			if (File.Exists( Versioning._path)) {
-				Versioning._dictionary = ReadXml(Versioning._path);
+				Versioning._dictionary = ReadXml(Versioning._path) ?? new SortedList<string, Picture>();
 			}
 		} catch (Exception ex) {
 			Logger.LogWarning(ex.Message);
