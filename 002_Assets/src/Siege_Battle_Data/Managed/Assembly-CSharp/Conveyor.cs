@@ -455,6 +455,7 @@ public class Conveyor:MonoBehaviour
         if (bh == null || (bh.baseState != BaseState.Valid && !bh.ContainObject(Indexer.Conveyor)))
         {
             Logger.Log("Can't place conveyor there.");
+            _next = LPDirection.None;
             return;
         }
         //Link first
