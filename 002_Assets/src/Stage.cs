@@ -98,6 +98,9 @@ public partial class Stage : MonoBehaviour {
                     LocalStorage.instance._userFile.setAsset(CommonRewardType.CRT_RUBY, LPCommon.instance.ruby - usingRubyCost);
                     LPCommon.instance.ruby = LPCommon.instance.ruby - usingRubyCost;
                     LocalStorage.instance._userFile.setInvenItemCount(rewardType, 1);
+                    if (LPCommon.instance._dicInventory.ContainsKey(rewardType)) {
+                        LPCommon.instance._dicInventory[rewardType].nRemainCount = 1;
+                    }
                 }
                 else {
                     AddRubyPopup.Show("4");
@@ -106,7 +109,6 @@ public partial class Stage : MonoBehaviour {
             }
 
 
-            LPCommon.instance._dicInventory[rewardType].nRemainCount = 1;
             StageControl.instance._stage.UpdateItemCount();
             Speaker.instance.Play(SoundTags.LB_FX_COMMON_OK);
 
