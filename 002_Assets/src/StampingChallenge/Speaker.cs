@@ -487,7 +487,7 @@ public class Speaker : MonoBehaviour
 
 		if(_effect.clip != clip)
 		{
-			Logger.LogWarning("playing different audio clip. : " + _effect.clip.name);
+			Logger.LogWarning("playing different audio clip. : " + (_effect.clip != null ? _effect.clip.name : "none"));
 			return false;
 		}
 
