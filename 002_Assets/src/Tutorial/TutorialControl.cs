@@ -2446,7 +2446,10 @@ public class TutorialControl : MonoBehaviour
                 case 807:
 
                     if (!NetworkProxy.isNetWorkReachable())
+                    {
+                        GameTutorialEnd(true);
                         break;
+                    }
 
                     PlayTutorial807();
                     break;
@@ -2481,7 +2484,7 @@ public class TutorialControl : MonoBehaviour
                     PlayTutorial820();
                     break;
                 case 821:
-                    PlayTutorial810();
+                    PlayTutorial821();
                     break;
                 case 822:
                     PlayTutorial822();
