@@ -1237,7 +1237,10 @@ public class LevelStartPopup : LPCommonPopup
 			}
 		}
 		
-		LPCommon.instance._dicInventory[CommonRewardType.CRT_MIX_BALL].nRemainCount = 1;
+		if(_itemToggle[index].value && LPCommon.instance._dicInventory.ContainsKey(CommonRewardType.CRT_MIX_BALL))
+		{
+			LPCommon.instance._dicInventory[CommonRewardType.CRT_MIX_BALL].nRemainCount = 1;
+		}
 		
 		SelectItem(CommonRewardType.CRT_MIX_BALL, false);
 	}
