@@ -234,6 +234,8 @@ public class LPDownload : MonoBehaviour
         {
             GameObject assetbundle = null;
             assetbundle = LoadCreateBundleFromFile(GetPath(type, strObjectName), true) as GameObject;
+            if (assetbundle == null)
+                return null;
             GameObject obj = Instantiate(assetbundle) as GameObject;
             return obj;
         }

@@ -36,6 +36,9 @@ public class HorizontalMap : HorizontalObject
             go2 = UnityEngine.Object.Instantiate(Resources.Load(string.Format("Prefabs/Map/{0}", strPrefabName))) as GameObject;
         }
 
+        if (go2 == null)
+            return;
+
         if (NewStageLevelTool.instance != null)
         {
             UITexture[] arrayMapTexture = go2.GetComponentsInChildren<UITexture>();
