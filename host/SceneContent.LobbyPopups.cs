@@ -145,7 +145,7 @@ public static partial class SceneContent
         foreach (var (prefab, script, list, item) in PopupLists)
         {
             object panel = FieldValue(Resources.Load<GameObject>(prefab).GetComponent(script), list);
-            ((GameObject)FieldValue(panel, "TemplatePrefab")).GetComponent(item);
+            ((GameObject)FieldValue(panel, "TemplatePrefab")).AddComponent(item);
         }
         foreach (var (prefab, script, field, parent) in PopupNested) Nest(Resources.Load<GameObject>(prefab).GetComponent(script), field, parent);
         // InventoryPopup's page: InventoryListGridItem.SetInfo fills its 16 cells (ItemDataManage's PAGECOUNT), each cell clicking OnItemClick
