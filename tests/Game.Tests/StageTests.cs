@@ -109,6 +109,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Job7_AHeldHammerIsUsedWithoutLosingTheOthers()
+        {
+            GameHost host = ReturningUser(GameStart.NewRoot(), 2, s => s.saveInventoryItem(CommonRewardType.CRT_HAMMER, 3));
+            PlayFromLobby(host, 2);
+
+            host.Command("click Game/GameUIControl/Button For ItemA");
+            host.Command("frames 5");
+            Assert.Equal(3u, LPCommon.instance._dicInventory[CommonRewardType.CRT_HAMMER].nRemainCount);
+            host.Command("tap 4 4");
+            Assert.True(GameStart.StepUntil(Playable, 300));
+            Assert.Equal(2, LocalStorage.instance.getItemCount(CommonRewardType.CRT_HAMMER));
+        }
+
+        [Fact]
         public void Job8_OutOfMovesAPlusFiveItemContinuesTheLevelThenStopFailsIt()
         {
             GameHost host = ReturningUser(GameStart.NewRoot(), 2, s => s.saveInventoryItem(CommonRewardType.CRT_ADDMOVE_FIVE, 1));
