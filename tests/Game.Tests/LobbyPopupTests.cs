@@ -102,6 +102,10 @@ namespace Game.Tests
             Assert.Equal("text_changelanguage_jp", Shown<LanguageChangePopup>()._message.spriteName);
             Click(host, Anchor + "LanguageChangePopup/Popup/ok_button");
             Assert.Equal("Japanese", PlayerPrefs.GetString("LPLanguage"));
+            // the language page opened again shows the language chosen
+            Click(host, Anchor + "SettingPopup/Popup/close_button");
+            Click(host, Anchor + "SettingPopup/_settingMain/language_button");
+            Assert.Equal("Japanese", PlayerPrefs.GetString("LPLanguage"));
             host.Quit();
         }
 
