@@ -312,6 +312,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Job11_InTheFirstHoursFreeHeartsALevelStartsWithNoHeartLeft()
+        {
+            GameHost host = ReturningUser(GameStart.NewRoot(), 2, s => s.setAsset(CommonRewardType.CRT_HEART, 0));
+            Assert.True(LPCommon.instance.isTimeBaseHeartEnabled);
+            PlayFromLobby(host, 2);
+        }
+
+        [Fact]
         public void Job12_TheFirstLevelsRunTheirTutorials()
         {
             // level 1: after the mission popup, its map's tutorial (tutorialIndex 1) shows the tutorial data's steps; the board waits
