@@ -92,14 +92,14 @@ public class BombTrigger : MonoBehaviour
 	{
 		_animEffect.gameObject.SetActive(false);
 		PackedSprite[] oddStars = _oddStars;
-		foreach (PackedSprite obj in oddStars)
+		foreach (PackedSprite star in oddStars)
 		{
-			obj.color.a = 0f;
+			star.color.a = 0f;
 		}
 		PackedSprite[] evenStars = _evenStars;
-		foreach (PackedSprite obj2 in evenStars)
+		foreach (PackedSprite star in evenStars)
 		{
-			obj2.color.a = 0f;
+			star.color.a = 0f;
 		}
 		float alphaTime = 0f;
 		float oddAlpha = 0f;
@@ -110,9 +110,9 @@ public class BombTrigger : MonoBehaviour
 			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
 			evenAlpha = 1f - oddAlpha;
 			PackedSprite[] oddStars2 = _oddStars;
-			foreach (PackedSprite obj3 in oddStars2)
+			foreach (PackedSprite star in oddStars2)
 			{
-				obj3.color.a = oddAlpha;
+				star.color.a = oddAlpha;
 			}
 			alphaTime += Time.deltaTime;
 			if (alphaTime > 0.25f || _isPushed)
@@ -126,14 +126,14 @@ public class BombTrigger : MonoBehaviour
 			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
 			evenAlpha = 1f - oddAlpha;
 			PackedSprite[] oddStars3 = _oddStars;
-			foreach (PackedSprite obj4 in oddStars3)
+			foreach (PackedSprite star in oddStars3)
 			{
-				obj4.color.a = oddAlpha;
+				star.color.a = oddAlpha;
 			}
 			PackedSprite[] evenStars2 = _evenStars;
-			foreach (PackedSprite obj5 in evenStars2)
+			foreach (PackedSprite star in evenStars2)
 			{
-				obj5.color.a = evenAlpha;
+				star.color.a = evenAlpha;
 			}
 			alphaTime += Time.deltaTime;
 			if (alphaTime > 1f)
@@ -155,14 +155,14 @@ public class BombTrigger : MonoBehaviour
 				evenAlpha = Mathf.Min(evenAlpha, 1f);
 			}
 			PackedSprite[] oddStars4 = _oddStars;
-			foreach (PackedSprite obj6 in oddStars4)
+			foreach (PackedSprite star in oddStars4)
 			{
-				obj6.color.a = oddAlpha;
+				star.color.a = oddAlpha;
 			}
 			PackedSprite[] evenStars3 = _evenStars;
-			foreach (PackedSprite obj7 in evenStars3)
+			foreach (PackedSprite star in evenStars3)
 			{
-				obj7.color.a = evenAlpha;
+				star.color.a = evenAlpha;
 			}
 			if (oddAlpha == 1f && evenAlpha == 1f)
 			{

@@ -34,14 +34,14 @@ public class ChapterListGoldFly : MonoBehaviour
 
         Vector3 extraPos = new Vector3(xx, yy, 0.0f);
 
-        Vector3[] vector3 = new Vector3[]
+        Vector3[] path = new Vector3[]
         {
             targetFromGlobalPos,
             extraPos,
             _targetTo.transform.position
         };
 
-        iTween.MoveTo(_fly, iTween.Hash("path", vector3,
+        iTween.MoveTo(_fly, iTween.Hash("path", path,
                                         "movetopath", true,
                                         "time", _flyTime,
                                         "delay", _flyDelay, 

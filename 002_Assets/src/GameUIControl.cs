@@ -1134,9 +1134,9 @@ public class GameUIControl : MonoBehaviour
 			this.background.isHowToClearActive = false;
 		}
 
-        Vector3 vector3 = this._itemHammerButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemHammerButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemHammerButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemHammerButton.gameObject.transform.localPosition = position;
 	}
 
 	public void DiableAllButtonsExceptMagic()
@@ -1155,9 +1155,9 @@ public class GameUIControl : MonoBehaviour
 		{
 			this.background.isHowToClearActive = false;
         }
-        Vector3 vector3 = this._itemRainbowButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemRainbowButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemRainbowButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemRainbowButton.gameObject.transform.localPosition = position;
 	}
 
 	public void DiableAllButtonsExceptSwap()
@@ -1176,9 +1176,9 @@ public class GameUIControl : MonoBehaviour
 		{
 			this.background.isHowToClearActive = false;
         }
-        Vector3 vector3 = this._itemMagicSwapButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemMagicSwapButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemMagicSwapButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemMagicSwapButton.gameObject.transform.localPosition = position;
 	}
 
 	public void DiableAllButtonsExceptBombTrigger()
@@ -1197,9 +1197,9 @@ public class GameUIControl : MonoBehaviour
 		{
 			this.background.isHowToClearActive = false;
         }
-        Vector3 vector3 = this._itemBombTriggerButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemBombTriggerButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemBombTriggerButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemBombTriggerButton.gameObject.transform.localPosition = position;
 	}
 
 	public void DiableAllButtonsExceptShoes()
@@ -1218,9 +1218,9 @@ public class GameUIControl : MonoBehaviour
 		{
 			this.background.isHowToClearActive = false;
         }
-        Vector3 vector3 = this._itemMovePlusButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemMovePlusButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemMovePlusButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemMovePlusButton.gameObject.transform.localPosition = position;
 	}
 
 	public void DiableAllButtonsExceptRefresh()
@@ -1239,9 +1239,9 @@ public class GameUIControl : MonoBehaviour
 		{
 			this.background.isHowToClearActive = false;
         }
-        Vector3 vector3 = this._itemRefreshButton.gameObject.transform.localPosition;
-        vector3.z = -300;
-        this._itemRefreshButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemRefreshButton.gameObject.transform.localPosition;
+        position.z = -300;
+        this._itemRefreshButton.gameObject.transform.localPosition = position;
 
 	}
 
@@ -1274,29 +1274,29 @@ public class GameUIControl : MonoBehaviour
 			this.background.isHowToClearActive = true;
         }
 
-        Vector3 vector3 = this._itemHammerButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemHammerButton.gameObject.transform.localPosition = vector3;
+        Vector3 position = this._itemHammerButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemHammerButton.gameObject.transform.localPosition = position;
 
-        vector3 = this._itemRainbowButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemRainbowButton.gameObject.transform.localPosition = vector3;
+        position = this._itemRainbowButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemRainbowButton.gameObject.transform.localPosition = position;
 
-        vector3 = this._itemMovePlusButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemMovePlusButton.gameObject.transform.localPosition = vector3;
+        position = this._itemMovePlusButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemMovePlusButton.gameObject.transform.localPosition = position;
 
-        vector3 = this._itemRefreshButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemRefreshButton.gameObject.transform.localPosition = vector3;
+        position = this._itemRefreshButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemRefreshButton.gameObject.transform.localPosition = position;
 
-        vector3 = this._itemMagicSwapButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemMagicSwapButton.gameObject.transform.localPosition = vector3;
+        position = this._itemMagicSwapButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemMagicSwapButton.gameObject.transform.localPosition = position;
 
-        vector3 = this._itemBombTriggerButton.gameObject.transform.localPosition;
-        vector3.z = -10;
-        this._itemBombTriggerButton.gameObject.transform.localPosition = vector3;
+        position = this._itemBombTriggerButton.gameObject.transform.localPosition;
+        position.z = -10;
+        this._itemBombTriggerButton.gameObject.transform.localPosition = position;
     }
 	
 	public void UpdateEvent()

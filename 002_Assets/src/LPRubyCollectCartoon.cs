@@ -9,38 +9,38 @@ public class LPRubyCollectCartoon : MonoBehaviour
 
 	private void Start()
 	{
-		int num = this.rubys.Length;
-		for (int i = 0; i < num; i++)
+		int count = this.rubys.Length;
+		for (int i = 0; i < count; i++)
 		{
 			this.rubys[i].SetActive(false);
 		}
-		this.mBusyIdxArr = new int[num];
+		this.mBusyIdxArr = new int[count];
 		base.gameObject.SetActive(false);
 	}
 
 	public int Play(int coin, Vector3 targetGlobalPos)
 	{
-		float num = 0f;
-		int num2 = this.rubys.Length;
+		float delay = 0f;
+		int count = this.rubys.Length;
 		if (coin > 0)
 		{
 			base.gameObject.SetActive(true);
-			for (int i = 0; i < num2; i++)
+			for (int i = 0; i < count; i++)
 			{
 				if (this.mBusyIdxArr[i] == 0)
 				{
-					GameObject gameObject = this.rubys[i];
-					gameObject.SetActive(true);
-					Vector3 lhs = targetGlobalPos - gameObject.transform.position;
-					float sqrMagnitude = lhs.sqrMagnitude;
-					Vector3 vector = lhs.normalized * sqrMagnitude * 0.5f;
+					GameObject ruby = this.rubys[i];
+					ruby.SetActive(true);
+					Vector3 toTarget = targetGlobalPos - ruby.transform.position;
+					float sqrMagnitude = toTarget.sqrMagnitude;
+					Vector3 midPoint = toTarget.normalized * sqrMagnitude * 0.5f;
 					float angle = 90f;
-					Vector3 b = Quaternion.AngleAxis(angle, Vector3.forward) * lhs.normalized;
-					vector += b * sqrMagnitude * 0.04f;
+					Vector3 side = Quaternion.AngleAxis(angle, Vector3.forward) * toTarget.normalized;
+					midPoint += side * sqrMagnitude * 0.04f;
 					Vector3[] path = new Vector3[]
 					{
-						gameObject.transform.position,
-						vector,
+						ruby.transform.position,
+						midPoint,
 						targetGlobalPos
 					};
 					iTween.MoveTo(this.rubys[i], iTween.Hash(new object[]
@@ -52,7 +52,7 @@ public class LPRubyCollectCartoon : MonoBehaviour
 						"time",
 						0.4f,
 						"delay",
-						num,
+						delay,
 						"onstart",
 						"OnPlayStart",
 						"onstarttarget",
@@ -69,7 +69,7 @@ public class LPRubyCollectCartoon : MonoBehaviour
 						iTween.EaseType.linear
 					}));
 					this.mBusyIdxArr[i] = 1;
-					num += 0.1f;
+					delay += 0.1f;
 					this.mBusyCount++;
 					if (this.mBusyCount == 5)
 					{
@@ -87,10 +87,10 @@ public class LPRubyCollectCartoon : MonoBehaviour
 
 	private void OnPlayFinish(int idx)
 	{
-		GameObject gameObject = this.rubys[idx];
-		gameObject.GetComponent<ParticleEmitter>().ClearParticles();
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.SetActive(false);
+		GameObject ruby = this.rubys[idx];
+		ruby.GetComponent<ParticleEmitter>().ClearParticles();
+		ruby.transform.localPosition = Vector3.zero;
+		ruby.SetActive(false);
 		this.mBusyIdxArr[idx] = 0;
 		this.mBusyCount--;
 		if (this.mBusyCount <= 0)

@@ -345,11 +345,11 @@ public class NoticePopup : LPCommonPopup
 			Logger.Log("NoticePopup.PutImage : Image URL is null.");
 			return;
 		}
-		string text = url.Substring(url.LastIndexOf("/") + 1);
-		Logger.Log("fileName =  " + text);
-		string text2 = Application.temporaryCachePath + "/notice_imgs/" + llNoticeSeq;
-		DirectoryInfo directoryInfo = new DirectoryInfo(text2);
-		string localPath = text2 + "/" + text;
+		string fileName = url.Substring(url.LastIndexOf("/") + 1);
+		Logger.Log("fileName =  " + fileName);
+		string folderPath = Application.temporaryCachePath + "/notice_imgs/" + llNoticeSeq;
+		DirectoryInfo directoryInfo = new DirectoryInfo(folderPath);
+		string localPath = folderPath + "/" + fileName;
 		Logger.Log("localPath =  " + localPath);
 		try
 		{

@@ -270,133 +270,133 @@ public class Scoreboard : MonoBehaviour
 
     public void Capture(BaseHold baseHold, int category, int count = 0, int hyperCategory = 0, int comboHyperCategory = 0)
     {
-        GameObject gameObject = null;
+        GameObject flyObject = null;
         Vector3 position = Vector3.zero;
-        Vector3 vector = Vector3.zero;
+        Vector3 goalPosition = Vector3.zero;
         int missionInfo = mission.GetMissionInfo(category);
         MissionType missionType = _missionType;
 
-        int category2 = 0;
+        int missionCategory = 0;
         switch (_missionType)
         {
             case MissionType.JellyClear:
-                category2 = 0;
-                vector = GameUIControl.instance.background.GetGoalPosition(MissionType.JellyClear, 0);
-                if (vector != Vector3.zero && BaseHold.jellyCount > 0)
+                missionCategory = 0;
+                goalPosition = GameUIControl.instance.background.GetGoalPosition(MissionType.JellyClear, 0);
+                if (goalPosition != Vector3.zero && BaseHold.jellyCount > 0)
                 {
-                    vector.z = -200f;
+                    goalPosition.z = -200f;
                     position = baseHold.transform.position;
                     position.z = -200f;
-                    gameObject = StageObject.flyweights.Acquire(63).go;
-                    if (gameObject != null)
+                    flyObject = StageObject.flyweights.Acquire(63).go;
+                    if (flyObject != null)
                     {
-                        Jelly component = gameObject.GetComponent<Jelly>();
-                        if (component != null)
+                        Jelly jelly = flyObject.GetComponent<Jelly>();
+                        if (jelly != null)
                         {
-                            component.durability = 2;
+                            jelly.durability = 2;
                         }
                     }
                 }
-                mission.UpdateCount(category2, count);
+                mission.UpdateCount(missionCategory, count);
                 break;
             case MissionType.BlockClear:
-                category2 = category;
-                vector = GameUIControl.instance.background.GetGoalPosition(MissionType.BlockClear, category);
-                if (vector != Vector3.zero && missionInfo > 0)
+                missionCategory = category;
+                goalPosition = GameUIControl.instance.background.GetGoalPosition(MissionType.BlockClear, category);
+                if (goalPosition != Vector3.zero && missionInfo > 0)
                 {
-                    vector.z = -200f;
+                    goalPosition.z = -200f;
                     position = baseHold.transform.position;
                     position.z = -200f;
-                    gameObject = StageObject.flyweights.Acquire(0).go;
-                    if (gameObject != null)
+                    flyObject = StageObject.flyweights.Acquire(0).go;
+                    if (flyObject != null)
                     {
-                        Jewel component2 = gameObject.GetComponent<Jewel>();
-                        if (component2 != null)
+                        Jewel jewel = flyObject.GetComponent<Jewel>();
+                        if (jewel != null)
                         {
-                            component2.category = (Category)category;
+                            jewel.category = (Category)category;
                         }
                     }
                 }
-                mission.UpdateCount(category2, count);
+                mission.UpdateCount(missionCategory, count);
                 break;
             case MissionType.CakeMove:
-                category2 = category;
-                vector = GameUIControl.instance.background.GetGoalPosition(MissionType.CakeMove, category);
-                if (vector != Vector3.zero && missionInfo > 0)
+                missionCategory = category;
+                goalPosition = GameUIControl.instance.background.GetGoalPosition(MissionType.CakeMove, category);
+                if (goalPosition != Vector3.zero && missionInfo > 0)
                 {
-                    vector.z = -200f;
+                    goalPosition.z = -200f;
                     position = baseHold.transform.position;
                     position.z = -200f;
-                    gameObject = StageObject.flyweights.Acquire(0).go;
-                    if (gameObject != null)
+                    flyObject = StageObject.flyweights.Acquire(0).go;
+                    if (flyObject != null)
                     {
-                        Jewel component3 = gameObject.GetComponent<Jewel>();
-                        if (component3 != null)
+                        Jewel jewel = flyObject.GetComponent<Jewel>();
+                        if (jewel != null)
                         {
-                            component3.EquipCupCake((Equipment)category, false);
+                            jewel.EquipCupCake((Equipment)category, false);
                         }
                     }
                 }
-                mission.UpdateCount(category2, count);
+                mission.UpdateCount(missionCategory, count);
                 break;
             case MissionType.HyperClear:
                 if (comboHyperCategory == 0)
                 {
-                    category2 = (int)HyperClear.GetCategory((HyperCategory)hyperCategory);
+                    missionCategory = (int)HyperClear.GetCategory((HyperCategory)hyperCategory);
                 }
                 else
                 {
-                    category2 = (int)HyperClear.GetCategory((HyperCategory)comboHyperCategory);
+                    missionCategory = (int)HyperClear.GetCategory((HyperCategory)comboHyperCategory);
                 }
-                vector = GameUIControl.instance.background.GetGoalPosition(MissionType.HyperClear, category2);
-                missionInfo = mission.GetMissionInfo(category2);
-                if (vector != Vector3.zero && missionInfo > 0)
+                goalPosition = GameUIControl.instance.background.GetGoalPosition(MissionType.HyperClear, missionCategory);
+                missionInfo = mission.GetMissionInfo(missionCategory);
+                if (goalPosition != Vector3.zero && missionInfo > 0)
                 {
-                    vector.z = -200f;
+                    goalPosition.z = -200f;
                     position = baseHold.transform.position;
                     position.z = -200f;
-                    gameObject = StageObject.flyweights.Acquire(0).go;
-                    if (gameObject != null)
+                    flyObject = StageObject.flyweights.Acquire(0).go;
+                    if (flyObject != null)
                     {
-                        Jewel component4 = gameObject.GetComponent<Jewel>();
-                        if (component4 != null)
+                        Jewel jewel = flyObject.GetComponent<Jewel>();
+                        if (jewel != null)
                         {
-                            component4.category = (Category)category;
-                            component4.DisplayHyper((Category)category, (HyperCategory)hyperCategory);
+                            jewel.category = (Category)category;
+                            jewel.DisplayHyper((Category)category, (HyperCategory)hyperCategory);
                         }
                     }
                 }
                 if (count > 0)
                 {
-                    mission.UpdateCount(category2, count);
+                    mission.UpdateCount(missionCategory, count);
                 }
                 break;
         }
-        if (gameObject != null)
+        if (flyObject != null)
         {
-            gameObject.transform.position = position;
-            Vector3 position2 = position;
-            Vector3 position3 = vector - position;
-            position3.y = position.y;
-            position3.Normalize();
-            position2.x += position3.x * 50f;
-            float num = Vector3.Distance(position, position2) + Vector3.Distance(position2, vector);
-            Vector3[] path = new Vector3[] { position, position2, vector };
-            float time = 0.2f * (num / 120f);
-            float num2 = Mathf.Clamp(0.1f * (float)(_captureCountOneFrame % 3), 0f, 0.3f);
-            time = (Mathf.Clamp(time, 0.6f, 1f) + num2);
+            flyObject.transform.position = position;
+            Vector3 midPoint = position;
+            Vector3 direction = goalPosition - position;
+            direction.y = position.y;
+            direction.Normalize();
+            midPoint.x += direction.x * 50f;
+            float pathLength = Vector3.Distance(position, midPoint) + Vector3.Distance(midPoint, goalPosition);
+            Vector3[] path = new Vector3[] { position, midPoint, goalPosition };
+            float time = 0.2f * (pathLength / 120f);
+            float extraTime = Mathf.Clamp(0.1f * (float)(_captureCountOneFrame % 3), 0f, 0.3f);
+            time = (Mathf.Clamp(time, 0.6f, 1f) + extraTime);
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             dictionary["baseHold"] = baseHold;
-            dictionary["target"] = gameObject;
+            dictionary["target"] = flyObject;
             dictionary["missionType"] = missionType;
-            dictionary["category"] = category2;
+            dictionary["category"] = missionCategory;
             dictionary["count"] = count;
-            float normalScale = GameUIControl.instance.background.GetNormalScale(missionType, category2);
+            float normalScale = GameUIControl.instance.background.GetNormalScale(missionType, missionCategory);
             dictionary["normalScale"] = new Vector3(normalScale, normalScale, normalScale);
             if (_missionType == MissionType.JellyClear)
             {
-                gameObject.transform.localScale = Vector3.zero;
-                iTween.ScaleTo(gameObject, iTween.Hash(new object[]{
+                flyObject.transform.localScale = Vector3.zero;
+                iTween.ScaleTo(flyObject, iTween.Hash(new object[]{
 							"scale",
 							new Vector3(1f, 1f, 1f),
 							"time",
@@ -407,7 +407,7 @@ public class Scoreboard : MonoBehaviour
             }
             else
             {
-                iTween.ScaleTo(gameObject, iTween.Hash(new object[]{
+                iTween.ScaleTo(flyObject, iTween.Hash(new object[]{
 							"scale",
 							new Vector3(0.6f, 0.6f, 0.6f),
 							"time",
@@ -418,7 +418,7 @@ public class Scoreboard : MonoBehaviour
 							time * 0.4f
 						}));
             }
-            iTween.MoveTo(gameObject, iTween.Hash(new object[]{
+            iTween.MoveTo(flyObject, iTween.Hash(new object[]{
 						"path",
 						path,
 						"orienttopath",

@@ -121,17 +121,17 @@ public class SineAlpha : MonoBehaviour
 
 	public void UpdateAlpha(float alpha, bool isRising)
 	{
-		float num = (_max - _min) * 0.5f;
-		float num2 = (_max + _min) * 0.5f;
+		float amplitude = (_max - _min) * 0.5f;
+		float center = (_max + _min) * 0.5f;
 		if (_isForEZGUI && _packedSprite)
 		{
 			Color color = _packedSprite.Color;
-			color.a = Mathf.Min(num2 + alpha * num, 1f);
+			color.a = Mathf.Min(center + alpha * amplitude, 1f);
 			_packedSprite.Color = color;
 		}
 		else if (_uiSprite)
 		{
-			_uiSprite.alpha = Mathf.Min(num2 + alpha * num, 1f);
+			_uiSprite.alpha = Mathf.Min(center + alpha * amplitude, 1f);
 		}
 	}
 }

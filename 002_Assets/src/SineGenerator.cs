@@ -44,29 +44,29 @@ public class SineGenerator : MonoBehaviour
 		{
 			_elapsedTime -= 1f;
 		}
-		float num = SINE_SPEED * _elapsedTime;
-		float num2 = 0f;
-		bool flag = false;
-		num2 = Mathf.Sin(3f * num + SINE_OFFSET);
-		flag = (num2 > _fastValue);
-		_fastValue = num2;
+		float phase = SINE_SPEED * _elapsedTime;
+		float value = 0f;
+		bool rising = false;
+		value = Mathf.Sin(3f * phase + SINE_OFFSET);
+		rising = (value > _fastValue);
+		_fastValue = value;
 		if (_fast != null)
 		{
-			_fast(_fastValue, flag);
+			_fast(_fastValue, rising);
 		}
-		num2 = Mathf.Sin(2f * num + SINE_OFFSET);
-		flag = (num2 > _normalValue);
-		_normalValue = num2;
+		value = Mathf.Sin(2f * phase + SINE_OFFSET);
+		rising = (value > _normalValue);
+		_normalValue = value;
 		if (_normal != null)
 		{
-			_normal(_normalValue, flag);
+			_normal(_normalValue, rising);
 		}
-		num2 = Mathf.Sin(num + SINE_OFFSET);
-		flag = (num2 > _slowValue);
-		_slowValue = num2;
+		value = Mathf.Sin(phase + SINE_OFFSET);
+		rising = (value > _slowValue);
+		_slowValue = value;
 		if (_slow != null)
 		{
-			_slow(_slowValue, flag);
+			_slow(_slowValue, rising);
 		}
 	}
 

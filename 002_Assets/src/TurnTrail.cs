@@ -37,16 +37,16 @@ public class TurnTrail : LPBehaviourDelayCall
 		Vector3 position = star.transform.position;
 		position.z = mFrom.z;
 		Vector3 from = mTo - position;
-		float num = Vector3.Angle(new Vector3(0f, 1f, 0f), from);
+		float angle = Vector3.Angle(new Vector3(0f, 1f, 0f), from);
 		if (mTo.x > position.x)
 		{
-			num = 0f - num;
+			angle = 0f - angle;
 		}
-		star.localEulerAngles = new Vector3(0f, 0f, num);
-		float num2 = Mathf.Min(Vector3.Distance(position, mFrom), _trail.maxLength);
-		if (num2 > _trail.fadeLengthBegin)
+		star.localEulerAngles = new Vector3(0f, 0f, angle);
+		float trailLength = Mathf.Min(Vector3.Distance(position, mFrom), _trail.maxLength);
+		if (trailLength > _trail.fadeLengthBegin)
 		{
-			_trail.fadeLengthBegin = num2;
+			_trail.fadeLengthBegin = trailLength;
 		}
 	}
 
