@@ -91,13 +91,11 @@ public class BombTrigger : MonoBehaviour
 	private IEnumerator _AnimBlinkStar()
 	{
 		_animEffect.gameObject.SetActive(false);
-		PackedSprite[] oddStars = _oddStars;
-		foreach (PackedSprite star in oddStars)
+		foreach (PackedSprite star in _oddStars)
 		{
 			star.color.a = 0f;
 		}
-		PackedSprite[] evenStars = _evenStars;
-		foreach (PackedSprite star in evenStars)
+		foreach (PackedSprite star in _evenStars)
 		{
 			star.color.a = 0f;
 		}
@@ -107,10 +105,9 @@ public class BombTrigger : MonoBehaviour
 		while (true)
 		{
 			yield return null;
-			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
+			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * Mathf.Deg2Rad) + 0.5f;
 			evenAlpha = 1f - oddAlpha;
-			PackedSprite[] oddStars2 = _oddStars;
-			foreach (PackedSprite star in oddStars2)
+			foreach (PackedSprite star in _oddStars)
 			{
 				star.color.a = oddAlpha;
 			}
@@ -123,15 +120,13 @@ public class BombTrigger : MonoBehaviour
 		while (!_isPushed)
 		{
 			yield return null;
-			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * ((float)Math.PI / 180f)) + 0.5f;
+			oddAlpha = 0.5f * Mathf.Sin((360f * alphaTime + 270f) * Mathf.Deg2Rad) + 0.5f;
 			evenAlpha = 1f - oddAlpha;
-			PackedSprite[] oddStars3 = _oddStars;
-			foreach (PackedSprite star in oddStars3)
+			foreach (PackedSprite star in _oddStars)
 			{
 				star.color.a = oddAlpha;
 			}
-			PackedSprite[] evenStars2 = _evenStars;
-			foreach (PackedSprite star in evenStars2)
+			foreach (PackedSprite star in _evenStars)
 			{
 				star.color.a = evenAlpha;
 			}
@@ -154,13 +149,11 @@ public class BombTrigger : MonoBehaviour
 				evenAlpha += 0.08f;
 				evenAlpha = Mathf.Min(evenAlpha, 1f);
 			}
-			PackedSprite[] oddStars4 = _oddStars;
-			foreach (PackedSprite star in oddStars4)
+			foreach (PackedSprite star in _oddStars)
 			{
 				star.color.a = oddAlpha;
 			}
-			PackedSprite[] evenStars3 = _evenStars;
-			foreach (PackedSprite star in evenStars3)
+			foreach (PackedSprite star in _evenStars)
 			{
 				star.color.a = evenAlpha;
 			}

@@ -383,7 +383,7 @@ public class Scoreboard : MonoBehaviour
             float pathLength = Vector3.Distance(position, midPoint) + Vector3.Distance(midPoint, goalPosition);
             Vector3[] path = new Vector3[] { position, midPoint, goalPosition };
             float time = 0.2f * (pathLength / 120f);
-            float extraTime = Mathf.Clamp(0.1f * (float)(_captureCountOneFrame % 3), 0f, 0.3f);
+            float extraTime = Mathf.Clamp(0.1f * (_captureCountOneFrame % 3), 0f, 0.3f);
             time = (Mathf.Clamp(time, 0.6f, 1f) + extraTime);
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
             dictionary["baseHold"] = baseHold;

@@ -6,7 +6,7 @@ public class SineGenerator : MonoBehaviour
 	private Action<float, bool> _normal;
 	private Action<float, bool> _slow;
 	private const float SINE_PERIOD = 1f;
-	private const float SINE_SPEED = (float)(2.0 * 3.1415927410125732);
+	private const float SINE_SPEED = 2f * Mathf.PI;
 	private const float SINE_OFFSET = 4.712391f;
 	private float _elapsedTime;
 	private float _fastValue = -1f;
@@ -40,9 +40,9 @@ public class SineGenerator : MonoBehaviour
 	private void Update()
 	{
 		_elapsedTime += Time.deltaTime;
-		if (_elapsedTime >= 1f)
+		if (_elapsedTime >= SINE_PERIOD)
 		{
-			_elapsedTime -= 1f;
+			_elapsedTime -= SINE_PERIOD;
 		}
 		float phase = SINE_SPEED * _elapsedTime;
 		float value = 0f;
