@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The lobby's popups (jobs 13-19): the lobby buttons that open them and the popups' own buttons,
+/// The lobby's popups: the lobby buttons that open them and the popups' own buttons,
 /// lists and arrays, as the scenes and the popup prefabs hold them.
 /// </summary>
 public static partial class SceneContent

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// The Stage scene's content beyond the scripts on its objects (GameHost.RegisterScenes): the board
 /// cell prefab, the stage's Flyweights templates, the HUD's references and arrays, the stage's buttons,
-/// and the popups of a level (start, tutorial, pause, out of moves). Only what jobs 5-12 need.
+/// and the popups of a level (start, tutorial, pause, out of moves). Only what playing a level needs.
 /// </summary>
 public static partial class SceneContent
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The tools' scenes (jobs 20-22), each started as `dotnet run --project host -- SCENE`: the level
+/// The tools' scenes, each started as `dotnet run --project host -- SCENE`: the level
 /// editor MapInfoTool over the stage, the lobby map editor NewStageLevelTool over the lobby map, and
 /// TextTool; with the inputs, lists and buttons that the tools name only through their scenes.
 /// </summary>
