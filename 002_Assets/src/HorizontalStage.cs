@@ -1136,8 +1136,8 @@ public class HorizontalStage : LPUIListItem
 			boxColider.size = new Vector3(920f, (float)stageData.lstMap[0].allHeight, 0f);
 			boxColider.center = new Vector3(0f, (float)((stageData.lstMap[0].allHeight - HorizontalStage.CLIPHEIGHT) / 2), 0f);
 		}
-		bool flag = NewStageLevelTool.instance != null;
-		if (flag)
+		bool inLevelTool = NewStageLevelTool.instance != null;
+		if (inLevelTool)
 		{
 			isLevelView = isLevel;
 		}
@@ -1145,25 +1145,25 @@ public class HorizontalStage : LPUIListItem
 		{
 			foreach (MapData map in _stageData.lstMap)
 			{
-				GameObject gameObject = (GameObject)NewLobbyControl.instance.flyweights.Acquire(18);
-				if (!(gameObject == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(18);
+				if (!(go == null))
 				{
-					HorizontalMap component = gameObject.GetComponent<HorizontalMap>();
-					component.Init(map, _mapTrans);
-					if (!flag)
+					HorizontalMap mapView = go.GetComponent<HorizontalMap>();
+					mapView.Init(map, _mapTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject);
+						_lstObject.Add(go);
 					}
 				}
 			}
-			if (!flag)
+			if (!inLevelTool)
 			{
 				_boardIntro.SetActive(false);
 			}
 		}
 		else
 		{
-			if (!flag)
+			if (!inLevelTool)
 			{
 				_boardIntro.SetActive(false);
 			}
@@ -1173,74 +1173,74 @@ public class HorizontalStage : LPUIListItem
 			}
 			if (_stageData.gate != null && _stageData.index > 0)
 			{
-				GameObject gameObject2 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(0);
-				if (gameObject2 != null)
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(0);
+				if (go != null)
 				{
-					HorizontalGate component2 = gameObject2.GetComponent<HorizontalGate>();
-					component2.Init(_stageData.gate, _buttonTrans, this);
-					_lstButton.Add(component2);
+					HorizontalGate gateView = go.GetComponent<HorizontalGate>();
+					gateView.Init(_stageData.gate, _buttonTrans, this);
+					_lstButton.Add(gateView);
 				}
 			}
 			if (_stageData.bonus != null)
 			{
-				GameObject gameObject3 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(1);
-				if (gameObject3 != null)
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(1);
+				if (go != null)
 				{
-					HorizontalBonus component3 = gameObject3.GetComponent<HorizontalBonus>();
-					component3.Init(_stageData.bonus, _buttonTrans, this);
-					component3.SetEnable(isAllGoldGrade && (LPCommon.instance.selectedLevel > 10000 || !LPCommon.instance.isSelectedLevelCompleted || LPCommon.instance.prevGrade == 3));
-					_lstButton.Add(component3);
+					HorizontalBonus bonusView = go.GetComponent<HorizontalBonus>();
+					bonusView.Init(_stageData.bonus, _buttonTrans, this);
+					bonusView.SetEnable(isAllGoldGrade && (LPCommon.instance.selectedLevel > 10000 || !LPCommon.instance.isSelectedLevelCompleted || LPCommon.instance.prevGrade == 3));
+					_lstButton.Add(bonusView);
 				}
 			}
 			for (int i = 0; i < _stageData.lstLevel.Count; i++)
 			{
 				LevelData levelData = _stageData.lstLevel[i];
-				GameObject gameObject4 = null;
+				GameObject go = null;
 				if (isBeer)
 				{
-					gameObject4 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(19);
+					go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(19);
 				}
 				else
 				{
-					gameObject4 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(2);
+					go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(2);
 				}
-				if (!(gameObject4 == null))
+				if (!(go == null))
 				{
-					HorizontalLevel component4 = gameObject4.GetComponent<HorizontalLevel>();
+					HorizontalLevel levelView = go.GetComponent<HorizontalLevel>();
 					if (isBeer)
 					{
-						(component4 as HorizontalLevelBeer).indexText = i + 1;
+						(levelView as HorizontalLevelBeer).indexText = i + 1;
 					}
-					component4.Init(levelData, _buttonTrans, this);
+					levelView.Init(levelData, _buttonTrans, this);
 					if (!LPCommon.instance.bShowInviteButton)
 					{
-						component4.showInviteButton(false);
+						levelView.showInviteButton(false);
 					}
 					else if (LPCommon.instance.lastUnlockLevel == -1)
 					{
 						int lastLevel = LPCommon.instance.lastLevel;
 						if (isLastStage && lastLevel > _stageData.endLevel && levelData.level == _stageData.endLevel - 1)
 						{
-							component4.showInviteButton(true);
+							levelView.showInviteButton(true);
 						}
 						else if (lastLevel >= _stageData.startLevel && lastLevel <= _stageData.endLevel)
 						{
 							if (lastLevel != _stageData.endLevel && levelData.level == lastLevel + 1)
 							{
-								component4.showInviteButton(true);
+								levelView.showInviteButton(true);
 							}
 							else if (lastLevel == _stageData.endLevel && levelData.level == lastLevel - 1)
 							{
-								component4.showInviteButton(true);
+								levelView.showInviteButton(true);
 							}
 							else
 							{
-								component4.showInviteButton(false);
+								levelView.showInviteButton(false);
 							}
 						}
 						else
 						{
-							component4.showInviteButton(false);
+							levelView.showInviteButton(false);
 						}
 					}
 					else
@@ -1248,199 +1248,199 @@ public class HorizontalStage : LPUIListItem
 						int lastUnlockLevel = LPCommon.instance.lastUnlockLevel;
 						if (isLastStage && lastUnlockLevel > _stageData.endLevel && levelData.level == _stageData.endLevel - 1)
 						{
-							component4.showInviteButton(true);
+							levelView.showInviteButton(true);
 						}
 						else if (lastUnlockLevel >= _stageData.startLevel && lastUnlockLevel <= _stageData.endLevel)
 						{
 							if (lastUnlockLevel != _stageData.endLevel && levelData.level == lastUnlockLevel + 1)
 							{
-								component4.showInviteButton(true);
+								levelView.showInviteButton(true);
 							}
 							else if (lastUnlockLevel == _stageData.endLevel && levelData.level == lastUnlockLevel - 1)
 							{
-								component4.showInviteButton(true);
+								levelView.showInviteButton(true);
 							}
 							else
 							{
-								component4.showInviteButton(false);
+								levelView.showInviteButton(false);
 							}
 						}
 						else
 						{
-							component4.showInviteButton(false);
+							levelView.showInviteButton(false);
 						}
 					}
 					if (levelData.medal == 0 && LPCommon.instance._dicLevelRewardInfo.ContainsKey((uint)levelData.level))
 					{
 						bool isLeft = levelData.pos.x > 130f;
-						component4.SetLevelReward(LPCommon.instance._dicLevelRewardInfo[(uint)levelData.level], GameMode.Normal, isLeft);
+						levelView.SetLevelReward(LPCommon.instance._dicLevelRewardInfo[(uint)levelData.level], GameMode.Normal, isLeft);
 					}
-					_lstButton.Add(component4);
+					_lstButton.Add(levelView);
 				}
 			}
 			foreach (DecoData deco in _stageData.lstDeco)
 			{
-				GameObject gameObject5 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(3);
-				if (!(gameObject5 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(3);
+				if (!(go == null))
 				{
-					HorizontalDeco component5 = gameObject5.GetComponent<HorizontalDeco>();
-					component5.Init(deco, _decoTrans);
-					if (!flag)
+					HorizontalDeco decoView = go.GetComponent<HorizontalDeco>();
+					decoView.Init(deco, _decoTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject5);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (EffectData effect in _stageData.lstEffect)
 			{
-				GameObject gameObject6 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(20);
-				if (!(gameObject6 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(20);
+				if (!(go == null))
 				{
-					HorizontalEffect component6 = gameObject6.GetComponent<HorizontalEffect>();
-					component6.clearEffect();
-					component6.Init(effect, _effectTrans);
-					if (!flag)
+					HorizontalEffect effectView = go.GetComponent<HorizontalEffect>();
+					effectView.clearEffect();
+					effectView.Init(effect, _effectTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject6);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (DecoData bg in _stageData.lstBG)
 			{
-				GameObject gameObject7 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(4);
-				if (!(gameObject7 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(4);
+				if (!(go == null))
 				{
-					HorizontalBG component7 = gameObject7.GetComponent<HorizontalBG>();
-					component7.Init(bg, _BGTrans);
-					if (!flag)
+					HorizontalBG bgView = go.GetComponent<HorizontalBG>();
+					bgView.Init(bg, _BGTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject7);
+						_lstObject.Add(go);
 					}
 				}
 			}
-			foreach (MapData map2 in _stageData.lstMap)
+			foreach (MapData map in _stageData.lstMap)
 			{
-				GameObject gameObject8 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(18);
-				if (!(gameObject8 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(18);
+				if (!(go == null))
 				{
-					HorizontalMap component8 = gameObject8.GetComponent<HorizontalMap>();
-					component8.Init(map2, _mapTrans);
-					if (!flag)
+					HorizontalMap mapView = go.GetComponent<HorizontalMap>();
+					mapView.Init(map, _mapTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject8);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			boundary.gameObject.SetActive(_stageData.lstMap.Count <= 0);
 			foreach (AniData ani in _stageData.lstAni)
 			{
-				GameObject gameObject9 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(6);
-				if (!(gameObject9 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(6);
+				if (!(go == null))
 				{
-					HorizontalAni component9 = gameObject9.GetComponent<HorizontalAni>();
-					component9.Init(ani, _aniTrans);
-					if (!flag)
+					HorizontalAni aniView = go.GetComponent<HorizontalAni>();
+					aniView.Init(ani, _aniTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject9);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (SpriteData sprite in _stageData.lstSprite)
 			{
-				GameObject gameObject10 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(7);
-				if (!(gameObject10 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(7);
+				if (!(go == null))
 				{
-					HorizontalSprite component10 = gameObject10.GetComponent<HorizontalSprite>();
-					component10.Init(sprite, _spriteTrans);
-					if (!flag)
+					HorizontalSprite spriteView = go.GetComponent<HorizontalSprite>();
+					spriteView.Init(sprite, _spriteTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject10);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			if (isAllGoldGrade)
 			{
-				GameObject gameObject11 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(15);
-				gameObject11.transform.parent = base.gameObject.transform;
-				gameObject11.transform.localScale = Vector3.one;
-				gameObject11.transform.localPosition = Vector3.zero;
-				_allGoldEff = gameObject11.GetComponent<HorizontalStageAllGoldEff>();
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(15);
+				go.transform.parent = base.gameObject.transform;
+				go.transform.localScale = Vector3.one;
+				go.transform.localPosition = Vector3.zero;
+				_allGoldEff = go.GetComponent<HorizontalStageAllGoldEff>();
 				_allGoldEff.InitGoldEff();
 				if (isAllGoldGrade && (LPCommon.instance.selectedLevel > 10000 || !LPCommon.instance.isSelectedLevelCompleted || LPCommon.instance.prevGrade == 3))
 				{
 					ShowAllGoldEff(true);
 				}
-				if (!flag)
+				if (!inLevelTool)
 				{
-					_lstObject.Add(gameObject11);
+					_lstObject.Add(go);
 				}
 			}
 		}
-		if (isComingsoon || flag)
+		if (isComingsoon || inLevelTool)
 		{
-			if (flag)
+			if (inLevelTool)
 			{
 				_introImage.mainTexture = _stageData.introTexture;
 			}
 			foreach (DecoData introDeco in _stageData.lstIntroDeco)
 			{
-				GameObject gameObject12 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(3);
-				if (!(gameObject12 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(3);
+				if (!(go == null))
 				{
-					HorizontalDeco component11 = gameObject12.GetComponent<HorizontalDeco>();
-					component11.Init(introDeco, _introDecoTrans);
-					if (!flag)
+					HorizontalDeco decoView = go.GetComponent<HorizontalDeco>();
+					decoView.Init(introDeco, _introDecoTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject12);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (AniData introAni in _stageData.lstIntroAni)
 			{
-				GameObject gameObject13 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(6);
-				if (!(gameObject13 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(6);
+				if (!(go == null))
 				{
-					HorizontalAni component12 = gameObject13.GetComponent<HorizontalAni>();
-					component12.Init(introAni, _introAniTrans);
-					if (!flag)
+					HorizontalAni aniView = go.GetComponent<HorizontalAni>();
+					aniView.Init(introAni, _introAniTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject13);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (SpriteData introSprite in _stageData.lstIntroSprite)
 			{
-				GameObject gameObject14 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(7);
-				if (!(gameObject14 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(7);
+				if (!(go == null))
 				{
-					HorizontalSprite component13 = gameObject14.GetComponent<HorizontalSprite>();
-					component13.Init(introSprite, _introSpriteTrans);
-					if (!flag)
+					HorizontalSprite spriteView = go.GetComponent<HorizontalSprite>();
+					spriteView.Init(introSprite, _introSpriteTrans);
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject14);
+						_lstObject.Add(go);
 					}
 				}
 			}
 			foreach (BalloonData introBalloon in _stageData.lstIntroBalloon)
 			{
-				GameObject gameObject15 = (GameObject)NewLobbyControl.instance.flyweights.Acquire(9);
-				if (!(gameObject15 == null))
+				GameObject go = (GameObject)NewLobbyControl.instance.flyweights.Acquire(9);
+				if (!(go == null))
 				{
-					HorizontalBalloon component14 = gameObject15.GetComponent<HorizontalBalloon>();
-					component14.Init(introBalloon, _introBalloonTrans);
+					HorizontalBalloon balloonView = go.GetComponent<HorizontalBalloon>();
+					balloonView.Init(introBalloon, _introBalloonTrans);
 					if (NewStageLevelTool.instance == null)
 					{
-						component14.isSpriteShown = true;
+						balloonView.isSpriteShown = true;
 					}
-					if (!flag)
+					if (!inLevelTool)
 					{
-						_lstObject.Add(gameObject15);
+						_lstObject.Add(go);
 					}
 				}
 			}
 		}
 		refreshLock();
-		if (flag)
+		if (inLevelTool)
 		{
 			roadControl.value = 1f;
 		}
