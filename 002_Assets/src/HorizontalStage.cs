@@ -922,8 +922,7 @@ public class HorizontalStage : LPUIListItem
 		if (_decoTrans.childCount > 0)
 		{
 			HorizontalDeco[] componentsInChildren = _decoTrans.GetComponentsInChildren<HorizontalDeco>(true);
-			HorizontalDeco[] array = componentsInChildren;
-			foreach (HorizontalDeco deco in array)
+			foreach (HorizontalDeco deco in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(deco.gameObject);
 			}
@@ -931,8 +930,7 @@ public class HorizontalStage : LPUIListItem
 		if (_introDecoTrans.childCount > 0)
 		{
 			HorizontalDeco[] componentsInChildren2 = _introDecoTrans.GetComponentsInChildren<HorizontalDeco>(true);
-			HorizontalDeco[] array2 = componentsInChildren2;
-			foreach (HorizontalDeco introDeco in array2)
+			foreach (HorizontalDeco introDeco in componentsInChildren2)
 			{
 				NewLobbyControl.instance.flyweights.Release(introDeco.gameObject);
 			}
@@ -948,8 +946,7 @@ public class HorizontalStage : LPUIListItem
 		if (_BGTrans.childCount > 0)
 		{
 			HorizontalBG[] componentsInChildren = _BGTrans.GetComponentsInChildren<HorizontalBG>(true);
-			HorizontalBG[] array = componentsInChildren;
-			foreach (HorizontalBG bg in array)
+			foreach (HorizontalBG bg in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(bg.gameObject);
 			}
@@ -965,8 +962,7 @@ public class HorizontalStage : LPUIListItem
 		if (_mapTrans.childCount > 0)
 		{
 			HorizontalMap[] componentsInChildren = _mapTrans.GetComponentsInChildren<HorizontalMap>(true);
-			HorizontalMap[] array = componentsInChildren;
-			foreach (HorizontalMap map in array)
+			foreach (HorizontalMap map in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(map.gameObject);
 			}
@@ -982,8 +978,7 @@ public class HorizontalStage : LPUIListItem
 		if (_effectTrans.childCount > 0)
 		{
 			HorizontalEffect[] componentsInChildren = _effectTrans.GetComponentsInChildren<HorizontalEffect>(true);
-			HorizontalEffect[] array = componentsInChildren;
-			foreach (HorizontalEffect effect in array)
+			foreach (HorizontalEffect effect in componentsInChildren)
 			{
 				effect.clearEffect();
 				NewLobbyControl.instance.flyweights.Release(effect.gameObject);
@@ -1000,8 +995,7 @@ public class HorizontalStage : LPUIListItem
 		if (_aniTrans.childCount > 0)
 		{
 			HorizontalAni[] componentsInChildren = _aniTrans.GetComponentsInChildren<HorizontalAni>(true);
-			HorizontalAni[] array = componentsInChildren;
-			foreach (HorizontalAni ani in array)
+			foreach (HorizontalAni ani in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(ani.gameObject);
 			}
@@ -1009,8 +1003,7 @@ public class HorizontalStage : LPUIListItem
 		if (_introAniTrans.childCount > 0)
 		{
 			HorizontalAni[] componentsInChildren2 = _introAniTrans.GetComponentsInChildren<HorizontalAni>(true);
-			HorizontalAni[] array2 = componentsInChildren2;
-			foreach (HorizontalAni introAni in array2)
+			foreach (HorizontalAni introAni in componentsInChildren2)
 			{
 				NewLobbyControl.instance.flyweights.Release(introAni.gameObject);
 			}
@@ -1026,8 +1019,7 @@ public class HorizontalStage : LPUIListItem
 		if (_spriteTrans.childCount > 0)
 		{
 			HorizontalSprite[] componentsInChildren = _spriteTrans.GetComponentsInChildren<HorizontalSprite>(true);
-			HorizontalSprite[] array = componentsInChildren;
-			foreach (HorizontalSprite sprite in array)
+			foreach (HorizontalSprite sprite in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(sprite.gameObject);
 			}
@@ -1035,8 +1027,7 @@ public class HorizontalStage : LPUIListItem
 		if (_introSpriteTrans.childCount > 0)
 		{
 			HorizontalSprite[] componentsInChildren2 = _introSpriteTrans.GetComponentsInChildren<HorizontalSprite>(true);
-			HorizontalSprite[] array2 = componentsInChildren2;
-			foreach (HorizontalSprite introSprite in array2)
+			foreach (HorizontalSprite introSprite in componentsInChildren2)
 			{
 				NewLobbyControl.instance.flyweights.Release(introSprite.gameObject);
 			}
@@ -1052,8 +1043,7 @@ public class HorizontalStage : LPUIListItem
 		if (_introBalloonTrans.childCount > 0)
 		{
 			HorizontalBalloon[] componentsInChildren = _introBalloonTrans.GetComponentsInChildren<HorizontalBalloon>(true);
-			HorizontalBalloon[] array = componentsInChildren;
-			foreach (HorizontalBalloon introBalloon in array)
+			foreach (HorizontalBalloon introBalloon in componentsInChildren)
 			{
 				NewLobbyControl.instance.flyweights.Release(introBalloon.gameObject);
 			}
@@ -1599,8 +1589,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalDeco[] array = componentsInChildren;
-		foreach (HorizontalDeco horizontalDeco in array)
+		foreach (HorizontalDeco horizontalDeco in componentsInChildren)
 		{
 			DecoData decoData = (DecoData)horizontalDeco.GetData();
 			_stageData.lstDeco.Add(decoData);
@@ -1615,8 +1604,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalEffect[] array = componentsInChildren;
-		foreach (HorizontalEffect horizontalEffect in array)
+		foreach (HorizontalEffect horizontalEffect in componentsInChildren)
 		{
 			EffectData effectData = (EffectData)horizontalEffect.GetData();
 			_stageData.lstEffect.Add(effectData);
@@ -1631,8 +1619,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalBG[] array = componentsInChildren;
-		foreach (HorizontalBG horizontalBG in array)
+		foreach (HorizontalBG horizontalBG in componentsInChildren)
 		{
 			DecoData decoData = (DecoData)horizontalBG.GetData();
 			_stageData.lstBG.Add(decoData);
@@ -1647,8 +1634,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalDeco[] array = componentsInChildren;
-		foreach (HorizontalDeco horizontalDeco in array)
+		foreach (HorizontalDeco horizontalDeco in componentsInChildren)
 		{
 			DecoData decoData = (DecoData)horizontalDeco.GetData();
 			_stageData.lstIntroDeco.Add(decoData);
@@ -1663,8 +1649,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalAni[] array = componentsInChildren;
-		foreach (HorizontalAni horizontalAni in array)
+		foreach (HorizontalAni horizontalAni in componentsInChildren)
 		{
 			AniData aniData = (AniData)horizontalAni.GetData();
 			_stageData.lstAni.Add(aniData);
@@ -1679,8 +1664,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalAni[] array = componentsInChildren;
-		foreach (HorizontalAni horizontalAni in array)
+		foreach (HorizontalAni horizontalAni in componentsInChildren)
 		{
 			AniData aniData = (AniData)horizontalAni.GetData();
 			_stageData.lstIntroAni.Add(aniData);
@@ -1695,8 +1679,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalSprite[] array = componentsInChildren;
-		foreach (HorizontalSprite horizontalSprite in array)
+		foreach (HorizontalSprite horizontalSprite in componentsInChildren)
 		{
 			SpriteData spriteData = (SpriteData)horizontalSprite.GetData();
 			_stageData.lstSprite.Add(spriteData);
@@ -1711,8 +1694,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalSprite[] array = componentsInChildren;
-		foreach (HorizontalSprite horizontalSprite in array)
+		foreach (HorizontalSprite horizontalSprite in componentsInChildren)
 		{
 			SpriteData spriteData = (SpriteData)horizontalSprite.GetData();
 			_stageData.lstIntroSprite.Add(spriteData);
@@ -1727,8 +1709,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalBalloon[] array = componentsInChildren;
-		foreach (HorizontalBalloon horizontalBalloon in array)
+		foreach (HorizontalBalloon horizontalBalloon in componentsInChildren)
 		{
 			BalloonData balloonData = (BalloonData)horizontalBalloon.GetData();
 			_stageData.lstIntroBalloon.Add(balloonData);
@@ -1743,8 +1724,7 @@ public class HorizontalStage : LPUIListItem
 		{
 			return;
 		}
-		HorizontalMap[] array = componentsInChildren;
-		foreach (HorizontalMap horizontalMap in array)
+		foreach (HorizontalMap horizontalMap in componentsInChildren)
 		{
 			MapData mapData = (MapData)horizontalMap.GetData();
 			_stageData.lstMap.Add(mapData);
