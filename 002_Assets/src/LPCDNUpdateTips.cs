@@ -21,16 +21,6 @@ public class LPCDNUpdateTips
         if (msg.needUpdate)
         {   
             string localCDNVer=PlayerPrefs.GetString("local_cdn_version");
-            int myCdnVer;
-            if (string.IsNullOrEmpty(localCDNVer))
-            {
-                myCdnVer = 0;
-            }
-            else
-            {
-                myCdnVer = int.Parse(string.Concat(localCDNVer.Split('.')));
-            } 
-            int serverCdnVer = int.Parse(string.Concat(msg.cdnVersion.Split('.')));
             if (CompareVersion(localCDNVer, msg.cdnVersion) < 0)
             {
                 LPCommonDialog.ShowOkay(msg.cdnDesc, () => { Application.Quit();});
