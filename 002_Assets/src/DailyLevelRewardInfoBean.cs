@@ -20,7 +20,7 @@ public sealed class DailyLevelRewardInfoBean
 		length += RENVIVIA.Translator.Serializer.GetByteLength(rewardListCount);
 		for (int i = 0; i < rewardList.Count; i++)
 		{
-			length += RENVIVIA.Translator.Serializer.GetIntLength((int)rewardList[i].rewardType);
+			length += RENVIVIA.Translator.Serializer.GetShortLength((short)rewardList[i].rewardType);
 			length += RENVIVIA.Translator.Serializer.GetIntLength((int)rewardList[i].rewardAmount);
 		}
 		return length;
@@ -47,7 +47,7 @@ public sealed class DailyLevelRewardInfoBean
 		RENVIVIA.Translator.Serializer.SaveByte(stream, this.rewardListCount);
 		for (int i = 0; i < rewardListCount; i++)
 		{
-			RENVIVIA.Translator.Serializer.SaveInt(stream, (int)rewardList[i].rewardType);
+			RENVIVIA.Translator.Serializer.SaveShort(stream, (short)rewardList[i].rewardType);
 			RENVIVIA.Translator.Serializer.SaveInt(stream, (int)rewardList[i].rewardAmount);
 		}
 	}

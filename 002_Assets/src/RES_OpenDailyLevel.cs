@@ -76,7 +76,7 @@ public sealed class RES_OpenDailyLevel : IMessage
         {
         nLen+=rewardRankList[i].GetLength();
         }
-        nLen+=Serializer.GetIntLength((int) this.partakeReward.rewardType);
+        nLen+=Serializer.GetShortLength((short) this.partakeReward.rewardType);
         nLen+=Serializer.GetIntLength((int) this.partakeReward.rewardAmount);
         nLen+=Serializer.GetByteLength(firstListCount);
         for(int i=0; i<this.firstList.Count; i++)
@@ -112,7 +112,7 @@ public sealed class RES_OpenDailyLevel : IMessage
         {
         this.rewardRankList[i].Save(stream);
         }
-        Serializer.SaveInt(stream, (int) this.partakeReward.rewardType);
+        Serializer.SaveShort(stream, (short) this.partakeReward.rewardType);
         Serializer.SaveInt(stream, (int) this.partakeReward.rewardAmount);
         Serializer.SaveByte(stream, (byte) this.firstList.Count);
         for(int i=0; i<this.firstList.Count; i++)

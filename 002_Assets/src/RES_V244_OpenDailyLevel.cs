@@ -67,7 +67,7 @@ public sealed class RES_V244_OpenDailyLevel : IMessage
         {
             nLength += rewardRankList[i].GetLength();
         }    
-        nLength += Serializer.GetIntLength((int)partakeReward.rewardType);
+        nLength += Serializer.GetShortLength((short)partakeReward.rewardType);
         nLength += Serializer.GetIntLength((int)partakeReward.rewardAmount);
         nLength += Serializer.GetByteLength(firstListCount);
         for (int i = 0 ; i < firstList.Count ; ++i)
@@ -115,7 +115,7 @@ public sealed class RES_V244_OpenDailyLevel : IMessage
         {
             rewardRankList[i].Save(stream);
         }
-        Serializer.SaveInt(stream, (int)partakeReward.rewardType);
+        Serializer.SaveShort(stream, (short)partakeReward.rewardType);
         Serializer.SaveInt(stream, (int)partakeReward.rewardAmount);
         Serializer.SaveByte(stream, (byte)firstList.Count);
         for ( int i = 0 ; i < firstList.Count ; ++i )
