@@ -252,7 +252,6 @@ public class RankTodayKing : BasePanel
 		
         RES_GetDailyLevelRankList resRanks = (RES_GetDailyLevelRankList)params_[0];
 		
-        currPage = resRanks.curPage;
         maxPage = resRanks.maxPage;
 
         if (beforeCurrentIndex == resRanks.curPage)
@@ -281,6 +280,7 @@ public class RankTodayKing : BasePanel
             if (resRanks.curPage >= _curMaxPage)
                 _curMaxPage = resRanks.curPage;
         }
+        currPage = resRanks.curPage;
 
         int maxIndex = dataLst.Count;
         if (maxIndex == 0)

@@ -170,7 +170,6 @@ public class RankYesterdayKing : BasePanel
 		
         RES_GetDailyLevelKingRankList resRanks = (RES_GetDailyLevelKingRankList)params_[0];
 		
-        currPage = resRanks.curPage;
         maxPage = resRanks.maxPage;
 
         if (beforeCurrentIndex == resRanks.curPage)
@@ -200,6 +199,7 @@ public class RankYesterdayKing : BasePanel
             if (resRanks.curPage >= _curMaxPage)
                 _curMaxPage = resRanks.curPage;
         }
+        currPage = resRanks.curPage;
 
         int maxIndex = dataLst.Count;
 
