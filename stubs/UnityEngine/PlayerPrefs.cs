@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.PlayerPrefs (Unity engine): kept in a JSON file under the data root.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
@@ -16,6 +17,8 @@ namespace UnityEngine
         {
             get
             {
+                if (ScriptableObject.constructing)
+                    throw new UnityException("PlayerPrefs is not allowed to be called from a ScriptableObject constructor, call it in OnEnable instead.");
                 string file = FilePath;
                 if (values == null || loadedFrom != file)
                 {
@@ -62,5 +65,10 @@ namespace UnityEngine
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
     }
 }

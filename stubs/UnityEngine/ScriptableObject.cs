@@ -1,7 +1,9 @@
 // Stand-in for UnityEngine.ScriptableObject (Unity engine): a data object outside the hierarchy;
-// CreateInstance sends it Awake and OnEnable, destroying it OnDisable and OnDestroy.
+// CreateInstance sends it Awake and OnEnable, destroying it OnDisable and OnDestroy. As in Unity, its
+// constructor may not read PlayerPrefs: the exception is logged and the object is made all the same.
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -9,9 +11,24 @@ namespace UnityEngine
     {
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 
+        [ThreadStatic] internal static bool constructing;
+
         public static ScriptableObject CreateInstance(Type type)
         {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            var so = (ScriptableObject)RuntimeHelpers.GetUninitializedObject(type);
+            constructing = true;
+            try
+            {
+                type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null).Invoke(so, null);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException ?? e);
+            }
+            finally
+            {
+                constructing = false;
+            }
             so.Send("Awake");
             so.Send("OnEnable");
             return so;

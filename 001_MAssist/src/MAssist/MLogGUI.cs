@@ -67,13 +67,13 @@ namespace MAssist
     {
       _isEditorMode = MAssistEditorHelper.isEditorMode;
       _buttonHeight = MAssistSkinManager.GetButtonHeight(_isEditorMode);
-      _isHideLog = PlayerPrefs.GetInt("MLog isShowLog", 0) == 0 ? false : true;
-      _isHideWarning = PlayerPrefs.GetInt("MLog isShowWarning", 0) == 0 ? false : true;
-      _isHideError = PlayerPrefs.GetInt("MLog isShowError", 0) == 0 ? false : true;
     }
 
     public void OnEnable()
     {
+      _isHideLog = PlayerPrefs.GetInt("MLog isShowLog", 0) == 0 ? false : true;
+      _isHideWarning = PlayerPrefs.GetInt("MLog isShowWarning", 0) == 0 ? false : true;
+      _isHideError = PlayerPrefs.GetInt("MLog isShowError", 0) == 0 ? false : true;
       if (_isEditorMode)
       {
         this.hideFlags = HideFlags.HideAndDontSave;
