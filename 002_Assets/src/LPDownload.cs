@@ -278,7 +278,10 @@ public class LPDownload : MonoBehaviour
         string xmlExt = ".xml";
         string bundleExt = ".unity3d";
 
-        strPath = root + strObjectName.ToLower() + bundleExt;
+        if (type == eResourceType.LUA)
+            strPath = "file://" + Application.streamingAssetsPath + "/" + root + strObjectName.ToLower() + luaExt;
+        else
+            strPath = root + strObjectName.ToLower() + bundleExt;
         Debug.Log("GetPath:"+strPath);
         return strPath;
     }

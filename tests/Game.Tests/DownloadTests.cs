@@ -31,6 +31,8 @@ namespace Game.Tests
             Assert.Equal(File.ReadAllText(Path.Combine(root, Bundles, "lpmapfiles.unity3d/mapdata_1.txt")), level.text);
             var tutorial = (TextAsset)LPDownload.instance.Load(LPDownload.eResourceType.XML, "TutorialData");
             Assert.Contains("<TutorialData>", tutorial.text);
+            File.WriteAllText(Path.Combine(root, Bundles, "hint.lua"), "return 1");
+            Assert.Equal(File.ReadAllBytes(Path.Combine(root, Bundles, "hint.lua")), (byte[])LPDownload.instance.Load(LPDownload.eResourceType.LUA, "Hint"));
             // on lobby entry the prefetch runs over UDownload's late list (nothing is late offline) and waits for the network
             Assert.Same(UDownload._lateDownloadList, LPSimpleDownload.instance.totalItems);
             Assert.True(LPSimpleDownload.instance.IsInvoking("CheckDownload"));
