@@ -18,7 +18,7 @@ namespace UnityEngine
             get
             {
                 if (ScriptableObject.constructing)
-                    throw new UnityException("PlayerPrefs is not allowed to be called from a ScriptableObject constructor, call it in OnEnable instead.");
+                    throw new InvalidOperationException("PlayerPrefs is not allowed to be called from a ScriptableObject constructor, call it in OnEnable instead.");
                 string file = FilePath;
                 if (values == null || loadedFrom != file)
                 {
@@ -65,10 +65,5 @@ namespace UnityEngine
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
-    }
-
-    public class UnityException : Exception
-    {
-        public UnityException(string message) : base(message) { }
     }
 }
